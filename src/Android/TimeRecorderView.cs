@@ -12,6 +12,7 @@ using Android.Views;
 using Android.Widget;
 
 using MonoDroid.Dialog;
+using RadioGroup = MonoDroid.Dialog.RadioGroup;
 
 namespace belreria
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.XPath;
 using System.Data;
-using Mono.Data.Sqlite;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZXing.Mobile;
@@ -24,7 +23,6 @@ using Android.Text;
 using Android.Webkit;
 using Dropins.Chooser.Android;
 using MonoDroid.Dialog;
-using datamap = belreria.datamap;
 using Location = Android.Locations.Location;
 
 namespace belreria

@@ -62,7 +62,7 @@ namespace belreria
 
 			view = (ViewGroup)Window.PeekDecorView();
 
-			CSList<belreria.datamap.ContactCat> clist = null;
+			CSList<datamap.ContactCat> clist = null;
 			
 			datamap.Agency ag = CSObject<datamap.Agency, int>.ReadSafe(Vacancies.nAgency);
 

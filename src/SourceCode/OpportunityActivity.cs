@@ -7,7 +7,6 @@ using Vici.CoolStorage;
 using Android.Net;
 using MonoDroid.Dialog;
 using Android.Locations;
-using System.Json;
 using Android.Content.PM;
 using Android.Runtime;
 using Android.Views;

@@ -64,80 +64,80 @@ namespace belreria
             RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
             base.OnCreate(bundle);
 
-            Vacancies.nAgency = Resources.GetInteger(Resource.Integer.agencynum);
+            Vacancies.nAgency = Resources.GetInteger(Resource.Integer.nAgency);
            
 
 
-            Vacancies.bImages = Resources.GetBoolean(Resource.Boolean.images);
+            Vacancies.bImages = Resources.GetBoolean(Resource.Boolean.bImages);
 
-            Vacancies.nLayout = Resources.GetInteger(Resource.Integer.tablelayout);
+            Vacancies.nLayout = Resources.GetInteger(Resource.Integer.nLayout);
            
-            Vacancies.bWebImages = Resources.GetBoolean(Resource.Boolean.webimages);
-            Vacancies.bTableViews = Resources.GetBoolean(Resource.Boolean.tablecoloured);
+            Vacancies.bWebImages = Resources.GetBoolean(Resource.Boolean.bWebImages);
+            Vacancies.bTableViews = Resources.GetBoolean(Resource.Boolean.bTableViews);
 
             Vacancies.V1 = Resources.GetBoolean(Resource.Boolean.V1);
 
            
-            Vacancies.bSocial = Resources.GetBoolean(Resource.Boolean.social);
+            Vacancies.bSocial = Resources.GetBoolean(Resource.Boolean.bSocial);
             Vacancies.restart = false;
-            Vacancies.bTemp =  Resources.GetBoolean(Resource.Boolean.temp);
+            Vacancies.bTemp =  Resources.GetBoolean(Resource.Boolean.bTemp);
 
-            Vacancies.bTypes = Resources.GetBoolean(Resource.Boolean.type);
+            Vacancies.bTypes = Resources.GetBoolean(Resource.Boolean.bTypes);
 
-            Vacancies.maxRange = Resources.GetInteger(Resource.Integer.maxr);
+            Vacancies.maxRange = Resources.GetInteger(Resource.Integer.maxRange);
             Vacancies.maxValue = Vacancies.maxRange;
-            Vacancies.callus = Resources.GetBoolean(Resource.Boolean.callus);
-            Vacancies.bCallme = Resources.GetBoolean(Resource.Boolean.Callme);
+            Vacancies.callus = Resources.GetBoolean(Resource.Boolean.bCallus);
+            Vacancies.bCallme = Resources.GetBoolean(Resource.Boolean.bCallme);
 
-            Vacancies.bRefer = Resources.GetBoolean(Resource.Boolean.Refer);
+            Vacancies.bRefer = Resources.GetBoolean(Resource.Boolean.bRefer);
 
-            Vacancies.bPayslip = Resources.GetBoolean(Resource.Boolean.RefPayslipertool);
-
-
-
-            Vacancies.TitleColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.titlecolor));
-
-            Vacancies.TintColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.tintcolor));
+            Vacancies.bPayslip = Resources.GetBoolean(Resource.Boolean.bPayslip);
 
 
-            Vacancies.WindowColorA = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.windowcolora));
-            Vacancies.MenuColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.menucolor));
 
-            Vacancies.WindowColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.windowcolorb));
-            Vacancies.TextColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.textcolor));
-            Vacancies.HeadlineColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.headlinecolor));
-            Vacancies.ButtonColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.buttoncolor));
+            Vacancies.TitleColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.TitleColor));
 
-            Vacancies.bDiag = Resources.GetBoolean(Resource.Boolean.diag);
-
-            Vacancies.bNeg = Resources.GetBoolean(Resource.Boolean.neg);
-
-            Vacancies.bSlider = Resources.GetBoolean(Resource.Boolean.rangeslider);
+            Vacancies.TintColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.TintColor));
 
 
-            Vacancies.bAvailable = Resources.GetBoolean(Resource.Boolean.available);
+            Vacancies.WindowColorA = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.WindowColorA));
+            Vacancies.MenuColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.MenuColor));
+
+            Vacancies.WindowColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.WindowColor));
+            Vacancies.TextColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.TextColor));
+            Vacancies.HeadlineColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.HeadlineColor));
+            Vacancies.ButtonColor = Android.Graphics.Color.ParseColor(Resources.GetString(Resource.String.ButtonColor));
+
+            Vacancies.bDiag = Resources.GetBoolean(Resource.Boolean.bDiag);
+
+            Vacancies.bNeg = Resources.GetBoolean(Resource.Boolean.bNeg);
+
+            Vacancies.bSlider = Resources.GetBoolean(Resource.Boolean.bSlider);
 
 
-            Vacancies.bEmail = Resources.GetBoolean(Resource.Boolean.email);
+            Vacancies.bAvailable = Resources.GetBoolean(Resource.Boolean.bAvailable);
+
+
+            Vacancies.bEmail = Resources.GetBoolean(Resource.Boolean.bEmail);
 
            
-            Vacancies.bTweet = Resources.GetBoolean(Resource.Boolean.tweet);
+            Vacancies.bTweet = Resources.GetBoolean(Resource.Boolean.bTweet);
 
-            Vacancies.bSimilar = Resources.GetBoolean(Resource.Boolean.similar);
+            Vacancies.bSimilar = Resources.GetBoolean(Resource.Boolean.bSimilar);
 
-            Vacancies.bForceApply = Resources.GetBoolean(Resource.Boolean.forceapply);
-            Vacancies.bExtra = Resources.GetBoolean(Resource.Boolean.extra);
-            Vacancies.bExtra2 = Resources.GetBoolean(Resource.Boolean.extra2);
-            Vacancies.bCitz = Resources.GetBoolean(Resource.Boolean.citz);
-            Vacancies.bNick = Resources.GetBoolean(Resource.Boolean.nickname);
-            Vacancies.bNews = Resources.GetBoolean(Resource.Boolean.news);
+            Vacancies.bForceApply = Resources.GetBoolean(Resource.Boolean.bForceApply);
+            Vacancies.bExtra = Resources.GetBoolean(Resource.Boolean.bExtra);
+            Vacancies.bExtra2 = Resources.GetBoolean(Resource.Boolean.bExtra2);
+            Vacancies.bCitz = Resources.GetBoolean(Resource.Boolean.bCitz);
+            Vacancies.bNick = Resources.GetBoolean(Resource.Boolean.bNick);
+            Vacancies.bNews = Resources.GetBoolean(Resource.Boolean.bNews);
          
-            Vacancies.bSalary = Resources.GetBoolean(Resource.Boolean.displaysalary);
+            Vacancies.bSalary = Resources.GetBoolean(Resource.Boolean.bSalary);
 
-           Vacancies.dropboxAppKey  = Resources.GetString(Resource.String.dropboxkey);
+           Vacancies.dropboxAppKey  = Resources.GetString(Resource.String.dropboxAppKey);
          Vacancies.agency_guid=   Resources.GetString(Resource.String.agencyguid);
         
-            if (Resources.GetBoolean(Resource.Boolean.claims))
+            if (Resources.GetBoolean(Resource.Boolean.bExpenses))
             {
                 Vacancies.ExpenseClaim = DefaultExpenses.Get();
                

@@ -9,7 +9,6 @@ using Android.Widget;
 using MonoDroid.Dialog;
 using datamap;
 using Vici.CoolStorage;
-using System.Json;
 using Android.Net;
 
 namespace belreria

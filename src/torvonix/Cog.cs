@@ -10,7 +10,6 @@ using Android.Views;
 using Vici.CoolStorage;
 using System.IO;
 using Android.Runtime;
-using System.Json;
 using Android.Content.Res;
 using System.Timers;
 using Android.Util;

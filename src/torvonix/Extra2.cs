@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Vici.CoolStorage;
-using System.Json;
 using MonoDroid.Dialog;
 
 namespace belreria
@@ -24,14 +23,14 @@ namespace belreria
             if (bundle != null)
             {
                 Vacancies.nAgency = bundle.GetInt("Agency");
-                Vacancies.TitleColor = Color.ParseColor(Resources.GetString(Resource.Color.TitleColor));
+                Vacancies.TitleColor = Color.ParseColor(Resources.GetString(Resource.String.TitleColor));
                 Vacancies.TintColor = Color.ParseColor(Resources.GetString(Resource.Color.myColor));
-                Vacancies.WindowColorA = Color.ParseColor(Resources.GetString(Resource.Color.WindowColorA));
-                Vacancies.MenuColor = Color.ParseColor(Resources.GetString(Resource.Color.MenuColor));
-                Vacancies.WindowColor = Color.ParseColor(Resources.GetString(Resource.Color.WindowColor));
-                Vacancies.TextColor = Color.ParseColor(Resources.GetString(Resource.Color.TextColor));
-                Vacancies.HeadlineColor = Color.ParseColor(Resources.GetString(Resource.Color.HeadlineColor));
-                Vacancies.ButtonColor = Color.ParseColor(Resources.GetString(Resource.Color.ButtonColor));
+                Vacancies.WindowColorA = Color.ParseColor(Resources.GetString(Resource.String.WindowColorA));
+                Vacancies.MenuColor = Color.ParseColor(Resources.GetString(Resource.String.MenuColor));
+                Vacancies.WindowColor = Color.ParseColor(Resources.GetString(Resource.String.WindowColor));
+                Vacancies.TextColor = Color.ParseColor(Resources.GetString(Resource.String.TextColor));
+                Vacancies.HeadlineColor = Color.ParseColor(Resources.GetString(Resource.String.HeadlineColor));
+                Vacancies.ButtonColor = Color.ParseColor(Resources.GetString(Resource.String.ButtonColor));
             }
             InitializeRoot();
             base.OnCreate(bundle);

@@ -6,6 +6,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using MonoDroid.Dialog;
+using RadioGroup = MonoDroid.Dialog.RadioGroup;
 using Vici.CoolStorage;
 using datamap;
 using System.IO;

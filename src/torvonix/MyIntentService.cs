@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Locations;
 using System.Data;
-using System.Json;
 using Android.Media;
 using Vici.CoolStorage;
 using Android.Support.V4.App;

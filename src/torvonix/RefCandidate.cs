@@ -8,9 +8,9 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using MonoDroid.Dialog;
+using RadioGroup = MonoDroid.Dialog.RadioGroup;
 using datamap;
 using Vici.CoolStorage;
-using System.Json;
 using System.IO;
 
 namespace belreria
@@ -125,14 +125,14 @@ namespace belreria
             if (bundle != null)
             {
                 Vacancies.nAgency = bundle.GetInt("Agency");
-                Vacancies.TitleColor = Color.ParseColor(Resources.GetString(Resource.Color.TitleColor));
+                Vacancies.TitleColor = Color.ParseColor(Resources.GetString(Resource.String.TitleColor));
                 Vacancies.TintColor = Color.ParseColor(Resources.GetString(Resource.Color.myColor));
-                Vacancies.WindowColorA = Color.ParseColor(Resources.GetString(Resource.Color.WindowColorA));
-                Vacancies.MenuColor = Color.ParseColor(Resources.GetString(Resource.Color.MenuColor));
-                Vacancies.WindowColor = Color.ParseColor(Resources.GetString(Resource.Color.WindowColor));
-                Vacancies.TextColor = Color.ParseColor(Resources.GetString(Resource.Color.TextColor));
-                Vacancies.HeadlineColor = Color.ParseColor(Resources.GetString(Resource.Color.HeadlineColor));
-                Vacancies.ButtonColor = Color.ParseColor(Resources.GetString(Resource.Color.ButtonColor));
+                Vacancies.WindowColorA = Color.ParseColor(Resources.GetString(Resource.String.WindowColorA));
+                Vacancies.MenuColor = Color.ParseColor(Resources.GetString(Resource.String.MenuColor));
+                Vacancies.WindowColor = Color.ParseColor(Resources.GetString(Resource.String.WindowColor));
+                Vacancies.TextColor = Color.ParseColor(Resources.GetString(Resource.String.TextColor));
+                Vacancies.HeadlineColor = Color.ParseColor(Resources.GetString(Resource.String.HeadlineColor));
+                Vacancies.ButtonColor = Color.ParseColor(Resources.GetString(Resource.String.ButtonColor));
             }
             First = new EntryElement("First Name", "First Name", "");
             Last = new EntryElement("Last Name", "Last Name", "");

@@ -54,7 +54,7 @@ namespace belreria
             };
             return b.Write(strData);
         }
-        public static void ButtonColor(Button b)
+        public static void ButtonColor(this Button b)
         {
             ((Android.Graphics.Drawables.GradientDrawable)b.Background).SetColor(Vacancies.ButtonColor.ToArgb());
             b.SetTextColor(Vacancies.MenuColor);

@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using MonoDroid.Dialog;
 using System.Data;
-using System.Json;
 using Android.Content.Res;
 using System.Timers;
 using datamap;

@@ -21,7 +21,6 @@ namespace belreria
 	using System.Runtime;
 	using Android.Graphics.Drawables;
 	using Android.Graphics;
-	using Web;
 
 	using Android.Graphics.Drawables.Shapes;
 

@@ -14,9 +14,6 @@ using Android.Graphics;
 
 using MonoDroid.Dialog;
 using datamap;
-using helper;
-using datalayer;
-using object_store;
 using Vici.CoolStorage;
 using System.Collections.Generic;
 
@@ -94,7 +91,6 @@ namespace belreria
 
 
 			view = (ViewGroup)Window.PeekDecorView ();
-			BelreriaTracking ats = Vacancies.ats;
 			datamap.Agency agn = datamap.Agency.ReadSafe(Vacancies.nAgency);
 			FindViewById<View>(Resource.Id.tinter).SetBackgroundColor(Vacancies.TintColor);
 

@@ -4,6 +4,7 @@ using Android.Runtime;
 using Android.Widget;
 using Android.Views;
 using datamap;
+using Attribute = datamap.Attribute;
 using System;
 using System.Data;
 using Vici.CoolStorage;

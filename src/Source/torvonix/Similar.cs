@@ -89,7 +89,7 @@ namespace belreria
 		
 		void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
 		{
-			Vacancies.JobID=((datamap.QueryResult) listAdapter.GetItemAtPosition(e.Position)).JobID;
+			Vacancies.JobID=listAdapter.GetItemAtPosition(e.Position).JobID;
 			Vacancies.bJob=true;
 			StartActivity(typeof(AgencyJobItem));	
 		}

@@ -90,7 +90,7 @@ namespace belreria
             {
                 view.SetBackgroundColor(Vacancies.WindowColor);
             }
-            var rec = CSObject<belreria.datamap.Agency, int>.ReadSafe(Vacancies.nAgency);
+            var rec = CSObject<datamap.Agency, int>.ReadSafe(Vacancies.nAgency);
             if (Vacancies.nAgency == 3085)
             {
                 this.setCustomText(view, Resource.Id.txtlinkedTitle, Resource.String.ixmeLiaTitle, "");

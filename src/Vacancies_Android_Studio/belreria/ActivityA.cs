@@ -157,7 +157,7 @@ namespace belreria
 			}
 			Vacancies.bSalary = this.Resources.GetBoolean(Resource.Boolean.bSalary);
 			Vacancies.bFilters = this.Resources.GetBoolean(Resource.Boolean.bFilters);
-			Vacancies.callus = this.Resources.GetBoolean(Resource.Boolean.callus);
+			Vacancies.callus = this.Resources.GetBoolean(Resource.Boolean.bCallus);
 			Vacancies.bCallme = this.Resources.GetBoolean(Resource.Boolean.bCallme);
 			Vacancies.bRefer = this.Resources.GetBoolean(Resource.Boolean.bRefer);
 			Vacancies.bEmail = this.Resources.GetBoolean(Resource.Boolean.bEmail);
@@ -165,14 +165,14 @@ namespace belreria
 			Vacancies.bSimilar = this.Resources.GetBoolean(Resource.Boolean.bSimilar);
 			Vacancies.bForceApply = this.Resources.GetBoolean(Resource.Boolean.bForceApply);
 
-			Vacancies.TitleColor= Color.ParseColor (Resources.GetString( Resource.Color.TitleColor));
-			Vacancies.TintColor= Color.ParseColor (Resources.GetString( Resource.Color.TintColor));
-			Vacancies.WindowColorA= Color.ParseColor (Resources.GetString( Resource.Color.WindowColorA));
-			Vacancies.MenuColor= Color.ParseColor (Resources.GetString( Resource.Color.MenuColor));
-			Vacancies.WindowColor= Color.ParseColor (Resources.GetString( Resource.Color.WindowColor));
-			Vacancies.TextColor= Color.ParseColor (Resources.GetString( Resource.Color.TextColor));
-			Vacancies.HeadlineColor= Color.ParseColor (Resources.GetString( Resource.Color.HeadlineColor));
-			Vacancies.ButtonColor= Color.ParseColor (Resources.GetString( Resource.Color.ButtonColor));
+			Vacancies.TitleColor= Color.ParseColor (Resources.GetString( Resource.String.TitleColor));
+			Vacancies.TintColor= Color.ParseColor (Resources.GetString( Resource.String.TintColor));
+			Vacancies.WindowColorA= Color.ParseColor (Resources.GetString( Resource.String.WindowColorA));
+			Vacancies.MenuColor= Color.ParseColor (Resources.GetString( Resource.String.MenuColor));
+			Vacancies.WindowColor= Color.ParseColor (Resources.GetString( Resource.String.WindowColor));
+			Vacancies.TextColor= Color.ParseColor (Resources.GetString( Resource.String.TextColor));
+			Vacancies.HeadlineColor= Color.ParseColor (Resources.GetString( Resource.String.HeadlineColor));
+			Vacancies.ButtonColor= Color.ParseColor (Resources.GetString( Resource.String.ButtonColor));
 
 			Vacancies.bDiag= this.Resources.GetBoolean(Resource.Boolean.bDiag);
 			Vacancies.bSlider = this.Resources.GetBoolean(Resource.Boolean.bSlider);
@@ -186,7 +186,7 @@ namespace belreria
 
 			Vacancies.bNews = this.Resources.GetBoolean(Resource.Boolean.bNews);
 			Vacancies.dropboxAppKey=this.Resources.GetString(Resource.String.dropboxAppKey);
-			Vacancies.agency_guid=this.Resources.GetString(Resource.String.agency_guid);
+			Vacancies.agency_guid=this.Resources.GetString(Resource.String.agencyguid);
 			if (Vacancies.screen != 0)	
 			
 				Vacancies.SelectColors ();

@@ -246,7 +246,7 @@ namespace belreria
                     logoimage.SetBackgroundResource(Resource.Drawable.logo_belreria);
             }
 
-            var coy = Vacancies.ats.Agency.ReadSafe(Vacancies.nAgency);
+            var coy = datamap.Agency.ReadSafe(Vacancies.nAgency);
 
             View lblAgencyName = FindViewById<View>(Resource.Id.lblAgencyName_paye);
             lblAgencyName.SetBackgroundColor(Vacancies.TintColor);
@@ -534,7 +534,6 @@ namespace belreria
     using Android.Widget;
     using belreria;
     using datamap;
-    using MessageBox;
     using System;
     using System.Collections.Generic;
     using System.Linq;

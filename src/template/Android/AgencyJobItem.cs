@@ -23,6 +23,7 @@ using Vici.CoolStorage;
 using datamap;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Path = System.IO.Path;
 
 
 namespace belreria

@@ -517,6 +517,18 @@ namespace belreria
 		}
 	}
 
+	public class citizenship
+	{
+		public string title;
+		public string value;
+		public bool bOn;
+		public citizenship(string t,string v,bool b)
+		{
+			title = t;
+			value = v;
+			bOn = b;
+		}
+	}
 	public class CitizenListAdapter : BaseAdapter {
 		Activity context;
 		bool bPhone;
@@ -780,6 +792,18 @@ namespace belreria
 		}
 	}
 
+	public class filter
+	{
+		public string title;
+		public int type;
+		public object item;
+		public filter(string t,int ty,object i)
+		{
+			title = t;
+			type = ty;
+			item = i;
+		}
+	}
 	public class FilterListAdapter : BaseAdapter {
 		Activity context;
 		public List<filter> items;
@@ -857,6 +881,17 @@ namespace belreria
 		}
 	}
 
+
+	public class Time
+	{
+		public string OverTime;
+		public DateTime date;
+		public Time(string o,DateTime d)
+		{
+			OverTime = o;
+			date = d;
+		}
+	}
 
 	public class jobtype
 	{

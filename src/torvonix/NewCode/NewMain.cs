@@ -15,7 +15,6 @@ using Android.Runtime;
 using Android.Views;
 using datamap;
 using Vici.CoolStorage;
-using methods;
 using Android.Graphics.Drawables;
 using System.Xml.Linq;
 using Android.Telephony;
@@ -132,7 +131,7 @@ namespace belreria
 
                             if (Vacancies.SyncAvail(ref Vacancies.bookings.Events) == false)
                             {
-                                methods.Vacancies.StoreAvail(JsonConvert.SerializeObject(new connex.Availability { candidate_guid = methods.Vacancies.strGUID, username = "<username>", password = "<password>", agency_guid = methods.Vacancies.agency_guid, Events = methods.Vacancies.bookings.Events }));
+                                Vacancies.StoreAvail(JsonConvert.SerializeObject(new connex.Availability { candidate_guid = Vacancies.strGUID, username = "<username>", password = "<password>", agency_guid = Vacancies.agency_guid, Events = Vacancies.bookings.Events }));
                                 Toast toast = Toast.MakeText(this, "Unable to connect.  Your changes are saved locally on this device but not yet sent.  Press Sync again when you have a stable internet connection.",
                                                      ToastLength.Long);
                                 toast.SetGravity(GravityFlags.Center, 0, 0);
@@ -928,7 +927,7 @@ namespace belreria
                                         Availability.username = "<username>";
                                         Availability.password = "<password>";
                                         Availability.agency_guid = Vacancies.agency_guid;
-                                        strAvail = Vacancies.SendJson("https://bookings.example/json.aspx", JsonConvert.SerializeObject(Availability), 30000);
+                                        strAvail = Vacancies.SendJson(Vacancies.strBookings + "json.aspx", JsonConvert.SerializeObject(Availability), 30000);
                                         progress.Dismiss();
                                         if (string.IsNullOrEmpty(strAvail))
                                         {
@@ -1299,7 +1298,7 @@ namespace belreria
                                         Availability.username = "<username>";
                                         Availability.password = "<password>";
                                         Availability.agency_guid = Vacancies.agency_guid;
-                                        strAvail = Vacancies.SendJson("https://bookings.example/json.aspx", JsonConvert.SerializeObject(Availability), 30000);
+                                        strAvail = Vacancies.SendJson(Vacancies.strBookings + "json.aspx", JsonConvert.SerializeObject(Availability), 30000);
                                       
                                     if (string.IsNullOrEmpty(strAvail))
                                          {
@@ -1921,7 +1920,7 @@ namespace belreria
                                         Availability.username = "<username>";
                                         Availability.password = "<password>";
                                         Availability.agency_guid = Vacancies.agency_guid;
-                                        sAvail = Vacancies.SendJson("https://bookings.example/json.aspx", JsonConvert.SerializeObject(Availability), 30000);
+                                        sAvail = Vacancies.SendJson(Vacancies.strBookings + "json.aspx", JsonConvert.SerializeObject(Availability), 30000);
                                         if (string.IsNullOrEmpty(sAvail))
                                         {
                                             Vacancies.Synced = true;
@@ -2072,7 +2071,7 @@ namespace belreria
                                         Availability.username = "<username>";
                                         Availability.password = "<password>";
                                         Availability.agency_guid = Vacancies.agency_guid;
-                                        sAvail = Vacancies.SendJson("https://bookings.example/json.aspx", JsonConvert.SerializeObject(Availability), 30000);
+                                        sAvail = Vacancies.SendJson(Vacancies.strBookings + "json.aspx", JsonConvert.SerializeObject(Availability), 30000);
                                         if (string.IsNullOrEmpty(sAvail))
                                         {
                                             Vacancies.Synced = true;
@@ -2530,7 +2529,7 @@ namespace belreria
                                             Availability.username = "<username>";
                                             Availability.password = "<password>";
                                             Availability.agency_guid = Vacancies.agency_guid;
-                                            sAvail = Vacancies.SendJson("https://bookings.example/json.aspx", JsonConvert.SerializeObject(Availability), 30000);
+                                            sAvail = Vacancies.SendJson(Vacancies.strBookings + "json.aspx", JsonConvert.SerializeObject(Availability), 30000);
                                             if (string.IsNullOrEmpty(sAvail))
                                             {
                                                 Vacancies.Synced = true;

@@ -55,6 +55,22 @@ namespace belreria
 			}
 		}
 		
+		public class Array
+		{
+			
+			// aapt resource value: 0x7f0c0000
+			public const int sectorColors = 2131492864;
+			
+			static Array()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Array()
+			{
+			}
+		}
+		
 		public class Attribute
 		{
 			
@@ -321,6 +337,9 @@ namespace belreria
 			// aapt resource value: 0x7f080056
 			public const int menufinderred = 2131230806;
 			
+			// aapt resource value: 0x7f080057
+			public const int myColor = 2131230807;
+			
 			// aapt resource value: 0x7f080029
 			public const int passcodeBackgroundOverride = 2131230761;
 			
@@ -539,8 +558,17 @@ namespace belreria
 			// aapt resource value: 0x7f020003
 			public const int applications = 2130837507;
 			
+			// aapt resource value: 0x7f02008f
+			public const int applied_icon = 2130837647;
+			
 			// aapt resource value: 0x7f020004
 			public const int Apply = 2130837508;
+			
+			// aapt resource value: 0x7f020090
+			public const int arrowright = 2130837648;
+			
+			// aapt resource value: 0x7f020091
+			public const int biometric = 2130837649;
 			
 			// aapt resource value: 0x7f020005
 			public const int borders = 2130837509;
@@ -572,6 +600,9 @@ namespace belreria
 			// aapt resource value: 0x7f02000e
 			public const int btPlusCats = 2130837518;
 			
+			// aapt resource value: 0x7f020092
+			public const int calcdisabled = 2130837650;
+			
 			// aapt resource value: 0x7f02000f
 			public const int calendar = 2130837519;
 			
@@ -581,11 +612,20 @@ namespace belreria
 			// aapt resource value: 0x7f020011
 			public const int Cancel = 2130837521;
 			
+			// aapt resource value: 0x7f020093
+			public const int cancel2 = 2130837651;
+			
 			// aapt resource value: 0x7f020012
 			public const int Cancelbig = 2130837522;
 			
 			// aapt resource value: 0x7f020013
 			public const int Cancelled = 2130837523;
+			
+			// aapt resource value: 0x7f020094
+			public const int cancelled2 = 2130837652;
+			
+			// aapt resource value: 0x7f020095
+			public const int cog_icon = 2130837653;
 			
 			// aapt resource value: 0x7f020014
 			public const int common_bar_light_gray_bottom = 2130837524;
@@ -689,6 +729,18 @@ namespace belreria
 			// aapt resource value: 0x7f020035
 			public const int datecellselectedmarked = 2130837557;
 			
+			// aapt resource value: 0x7f020096
+			public const int defaultcv = 2130837654;
+			
+			// aapt resource value: 0x7f020097
+			public const int delete = 2130837655;
+			
+			// aapt resource value: 0x7f020098
+			public const int delete3 = 2130837656;
+			
+			// aapt resource value: 0x7f020099
+			public const int delete36 = 2130837657;
+			
 			// aapt resource value: 0x7f020036
 			public const int dialog_disclosure = 2130837558;
 			
@@ -737,6 +789,9 @@ namespace belreria
 			// aapt resource value: 0x7f020045
 			public const int favorites = 2130837573;
 			
+			// aapt resource value: 0x7f02009a
+			public const int Favourite = 2130837658;
+			
 			// aapt resource value: 0x7f020046
 			public const int file = 2130837574;
 			
@@ -782,6 +837,9 @@ namespace belreria
 			// aapt resource value: 0x7f020053
 			public const int Icon = 2130837587;
 			
+			// aapt resource value: 0x7f02009b
+			public const int icon = 2130837659;
+			
 			// aapt resource value: 0x7f020054
 			public const int Icon2 = 2130837588;
 			
@@ -800,14 +858,29 @@ namespace belreria
 			// aapt resource value: 0x7f020059
 			public const int IconsMessages = 2130837593;
 			
+			// aapt resource value: 0x7f02009c
+			public const int id = 2130837660;
+			
+			// aapt resource value: 0x7f02009d
+			public const int img = 2130837661;
+			
 			// aapt resource value: 0x7f02005a
 			public const int imgNew = 2130837594;
 			
 			// aapt resource value: 0x7f02005b
 			public const int imgOld = 2130837595;
 			
+			// aapt resource value: 0x7f02009e
+			public const int info = 2130837662;
+			
 			// aapt resource value: 0x7f02005c
 			public const int jobapp = 2130837596;
+			
+			// aapt resource value: 0x7f02009f
+			public const int keys = 2130837663;
+			
+			// aapt resource value: 0x7f0200a0
+			public const int letter = 2130837664;
 			
 			// aapt resource value: 0x7f02005d
 			public const int LinkedIn = 2130837597;
@@ -821,6 +894,12 @@ namespace belreria
 			// aapt resource value: 0x7f020060
 			public const int LoginLinkedIn = 2130837600;
 			
+			// aapt resource value: 0x7f0200a1
+			public const int logo_belreria = 2130837665;
+			
+			// aapt resource value: 0x7f0200a2
+			public const int logo_welvavik = 2130837666;
+			
 			// aapt resource value: 0x7f020061
 			public const int logobutton = 2130837601;
 			
@@ -830,8 +909,17 @@ namespace belreria
 			// aapt resource value: 0x7f020063
 			public const int Marked0_0 = 2130837603;
 			
+			// aapt resource value: 0x7f0200a3
+			public const int medical = 2130837667;
+			
 			// aapt resource value: 0x7f020064
 			public const int messages = 2130837604;
+			
+			// aapt resource value: 0x7f0200a4
+			public const int n = 2130837668;
+			
+			// aapt resource value: 0x7f0200a5
+			public const int n_i = 2130837669;
 			
 			// aapt resource value: 0x7f020065
 			public const int news = 2130837605;
@@ -839,8 +927,17 @@ namespace belreria
 			// aapt resource value: 0x7f020066
 			public const int newspec = 2130837606;
 			
+			// aapt resource value: 0x7f0200a6
+			public const int next = 2130837670;
+			
+			// aapt resource value: 0x7f0200a7
+			public const int next2 = 2130837671;
+			
 			// aapt resource value: 0x7f020067
 			public const int orange_plus = 2130837607;
+			
+			// aapt resource value: 0x7f0200a8
+			public const int p_a = 2130837672;
 			
 			// aapt resource value: 0x7f020068
 			public const int Payslip = 2130837608;
@@ -869,6 +966,9 @@ namespace belreria
 			// aapt resource value: 0x7f020070
 			public const int Register = 2130837616;
 			
+			// aapt resource value: 0x7f0200a9
+			public const int right = 2130837673;
+			
 			// aapt resource value: 0x7f020071
 			public const int roundrect = 2130837617;
 			
@@ -886,6 +986,9 @@ namespace belreria
 			
 			// aapt resource value: 0x7f020075
 			public const int Share = 2130837621;
+			
+			// aapt resource value: 0x7f0200aa
+			public const int sign = 2130837674;
 			
 			// aapt resource value: 0x7f020076
 			public const int Signout = 2130837622;
@@ -923,6 +1026,9 @@ namespace belreria
 			// aapt resource value: 0x7f020081
 			public const int tick = 2130837633;
 			
+			// aapt resource value: 0x7f0200ab
+			public const int ticked = 2130837675;
+			
 			// aapt resource value: 0x7f020082
 			public const int tigers = 2130837634;
 			
@@ -949,6 +1055,24 @@ namespace belreria
 			
 			// aapt resource value: 0x7f02008a
 			public const int txtInputRateYear = 2130837642;
+			
+			// aapt resource value: 0x7f0200ac
+			public const int types = 2130837676;
+			
+			// aapt resource value: 0x7f0200ad
+			public const int Unfavourite = 2130837677;
+			
+			// aapt resource value: 0x7f0200ae
+			public const int unnread = 2130837678;
+			
+			// aapt resource value: 0x7f0200af
+			public const int unread = 2130837679;
+			
+			// aapt resource value: 0x7f0200b0
+			public const int unread_icon = 2130837680;
+			
+			// aapt resource value: 0x7f0200b1
+			public const int unticked = 2130837681;
 			
 			// aapt resource value: 0x7f02008b
 			public const int Update = 2130837643;
@@ -1007,6 +1131,12 @@ namespace belreria
 			
 			// aapt resource value: 0x7f0b00db
 			public const int GMCRow = 2131427547;
+			
+			// aapt resource value: 0x7f0b0125
+			public const int ImageFavP = 2131427621;
+			
+			// aapt resource value: 0x7f0b0126
+			public const int JobCategoryListLayout = 2131427622;
 			
 			// aapt resource value: 0x7f0b001d
 			public const int L1 = 2131427357;
@@ -1092,6 +1222,9 @@ namespace belreria
 			// aapt resource value: 0x7f0b0084
 			public const int LimageView1 = 2131427460;
 			
+			// aapt resource value: 0x7f0b0127
+			public const int LinearLayoutG = 2131427623;
+			
 			// aapt resource value: 0x7f0b0081
 			public const int LlogoButton = 2131427457;
 			
@@ -1124,6 +1257,9 @@ namespace belreria
 			
 			// aapt resource value: 0x7f0b0077
 			public const int LtweetButton = 2131427447;
+			
+			// aapt resource value: 0x7f0b0128
+			public const int MyRecyclerView = 2131427624;
 			
 			// aapt resource value: 0x7f0b0100
 			public const int PostCode = 2131427584;
@@ -1224,6 +1360,12 @@ namespace belreria
 			// aapt resource value: 0x7f0b0091
 			public const int a2 = 2131427473;
 			
+			// aapt resource value: 0x7f0b0129
+			public const int allButton = 2131427625;
+			
+			// aapt resource value: 0x7f0b012a
+			public const int allButton2 = 2131427626;
+			
 			// aapt resource value: 0x7f0b006f
 			public const int allFiltersDeselectButton = 2131427439;
 			
@@ -1233,11 +1375,23 @@ namespace belreria
 			// aapt resource value: 0x7f0b0033
 			public const int applyForVacancy = 2131427379;
 			
+			// aapt resource value: 0x7f0b012b
+			public const int asv = 2131427627;
+			
 			// aapt resource value: 0x7f0b0092
 			public const int b1 = 2131427474;
 			
 			// aapt resource value: 0x7f0b0093
 			public const int b2 = 2131427475;
+			
+			// aapt resource value: 0x7f0b012c
+			public const int bRemove = 2131427628;
+			
+			// aapt resource value: 0x7f0b012d
+			public const int bia = 2131427629;
+			
+			// aapt resource value: 0x7f0b012e
+			public const int bib = 2131427630;
 			
 			// aapt resource value: 0x7f0b00a9
 			public const int blockProfile = 2131427497;
@@ -1263,14 +1417,50 @@ namespace belreria
 			// aapt resource value: 0x7f0b00a6
 			public const int btnEmail = 2131427494;
 			
+			// aapt resource value: 0x7f0b01b1
+			public const int btnEnglish = 2131427761;
+			
 			// aapt resource value: 0x7f0b0072
 			public const int btnFav = 2131427442;
 			
 			// aapt resource value: 0x7f0b0015
 			public const int btnFilter = 2131427349;
 			
+			// aapt resource value: 0x7f0b012f
+			public const int btnFilters = 2131427631;
+			
 			// aapt resource value: 0x7f0b001a
 			public const int btnList = 2131427354;
+			
+			// aapt resource value: 0x7f0b0130
+			public const int btnMain0 = 2131427632;
+			
+			// aapt resource value: 0x7f0b0131
+			public const int btnMain1 = 2131427633;
+			
+			// aapt resource value: 0x7f0b0132
+			public const int btnMain2 = 2131427634;
+			
+			// aapt resource value: 0x7f0b0133
+			public const int btnMain3 = 2131427635;
+			
+			// aapt resource value: 0x7f0b0134
+			public const int btnMain4 = 2131427636;
+			
+			// aapt resource value: 0x7f0b0135
+			public const int btnMain5 = 2131427637;
+			
+			// aapt resource value: 0x7f0b0136
+			public const int btnMain6 = 2131427638;
+			
+			// aapt resource value: 0x7f0b0137
+			public const int btnMain7 = 2131427639;
+			
+			// aapt resource value: 0x7f0b0138
+			public const int btnMain8 = 2131427640;
+			
+			// aapt resource value: 0x7f0b0139
+			public const int btnMain9 = 2131427641;
 			
 			// aapt resource value: 0x7f0b0112
 			public const int btnNewshift = 2131427602;
@@ -1278,8 +1468,14 @@ namespace belreria
 			// aapt resource value: 0x7f0b00ab
 			public const int btnProfile = 2131427499;
 			
+			// aapt resource value: 0x7f0b013a
+			public const int btnReset = 2131427642;
+			
 			// aapt resource value: 0x7f0b003c
 			public const int btnSave = 2131427388;
+			
+			// aapt resource value: 0x7f0b013b
+			public const int btnSearch = 2131427643;
 			
 			// aapt resource value: 0x7f0b0010
 			public const int btnSend = 2131427344;
@@ -1287,14 +1483,62 @@ namespace belreria
 			// aapt resource value: 0x7f0b0067
 			public const int btnSettings = 2131427431;
 			
+			// aapt resource value: 0x7f0b013c
+			public const int btnTopAdd = 2131427644;
+			
+			// aapt resource value: 0x7f0b01b0
+			public const int btnUnavailable = 2131427760;
+			
 			// aapt resource value: 0x7f0b0064
 			public const int btnVat = 2131427428;
+			
+			// aapt resource value: 0x7f0b01b2
+			public const int btnWelsh = 2131427762;
+			
+			// aapt resource value: 0x7f0b013d
+			public const int btnixmeLia = 2131427645;
+			
+			// aapt resource value: 0x7f0b013e
+			public const int btnserverSearch = 2131427646;
+			
+			// aapt resource value: 0x7f0b013f
+			public const int button22 = 2131427647;
+			
+			// aapt resource value: 0x7f0b0140
+			public const int buttonCancel = 2131427648;
+			
+			// aapt resource value: 0x7f0b0141
+			public const int buttonDel = 2131427649;
+			
+			// aapt resource value: 0x7f0b0142
+			public const int buttonOk = 2131427650;
+			
+			// aapt resource value: 0x7f0b0143
+			public const int buttonSave = 2131427651;
+			
+			// aapt resource value: 0x7f0b0144
+			public const int buttonlayout = 2131427652;
 			
 			// aapt resource value: 0x7f0b0014
 			public const int buttonsLayout = 2131427348;
 			
+			// aapt resource value: 0x7f0b0145
+			public const int buttonsettings_paye = 2131427653;
+			
+			// aapt resource value: 0x7f0b0146
+			public const int buttonshift = 2131427654;
+			
+			// aapt resource value: 0x7f0b0147
+			public const int calendarView1 = 2131427655;
+			
 			// aapt resource value: 0x7f0b000d
 			public const int calendarView2 = 2131427341;
+			
+			// aapt resource value: 0x7f0b0148
+			public const int calendar_month_view = 2131427656;
+			
+			// aapt resource value: 0x7f0b0149
+			public const int calendarmonth = 2131427657;
 			
 			// aapt resource value: 0x7f0b0032
 			public const int callMeBackButton = 2131427378;
@@ -1322,6 +1566,12 @@ namespace belreria
 			
 			// aapt resource value: 0x7f0b0061
 			public const int claimAmount = 2131427425;
+			
+			// aapt resource value: 0x7f0b014a
+			public const int contactList = 2131427658;
+			
+			// aapt resource value: 0x7f0b014b
+			public const int contactSave = 2131427659;
 			
 			// aapt resource value: 0x7f0b0124
 			public const int contentFrame = 2131427620;
@@ -1461,6 +1711,9 @@ namespace belreria
 			// aapt resource value: 0x7f0b010c
 			public const int editOKButton = 2131427596;
 			
+			// aapt resource value: 0x7f0b014c
+			public const int editTextRate = 2131427660;
+			
 			// aapt resource value: 0x7f0b00b8
 			public const int email = 2131427512;
 			
@@ -1475,6 +1728,15 @@ namespace belreria
 			
 			// aapt resource value: 0x7f0b0105
 			public const int empty3 = 2131427589;
+			
+			// aapt resource value: 0x7f0b014d
+			public const int expListView1 = 2131427661;
+			
+			// aapt resource value: 0x7f0b014e
+			public const int expendable = 2131427662;
+			
+			// aapt resource value: 0x7f0b014f
+			public const int expenses = 2131427663;
 			
 			// aapt resource value: 0x7f0b0103
 			public const int extra = 2131427587;
@@ -1515,6 +1777,9 @@ namespace belreria
 			// aapt resource value: 0x7f0b0109
 			public const int friendName = 2131427593;
 			
+			// aapt resource value: 0x7f0b0150
+			public const int header = 2131427664;
+			
 			// aapt resource value: 0x7f0b00b6
 			public const int header1 = 2131427510;
 			
@@ -1527,11 +1792,68 @@ namespace belreria
 			// aapt resource value: 0x7f0b0036
 			public const int iAmInterestedButton = 2131427382;
 			
+			// aapt resource value: 0x7f0b0151
+			public const int ilt = 2131427665;
+			
+			// aapt resource value: 0x7f0b0152
+			public const int im = 2131427666;
+			
+			// aapt resource value: 0x7f0b0153
+			public const int image = 2131427667;
+			
+			// aapt resource value: 0x7f0b0154
+			public const int imageView = 2131427668;
+			
 			// aapt resource value: 0x7f0b0107
 			public const int imageView1 = 2131427591;
 			
+			// aapt resource value: 0x7f0b0155
+			public const int imageView2 = 2131427669;
+			
+			// aapt resource value: 0x7f0b0156
+			public const int imageViewApps = 2131427670;
+			
+			// aapt resource value: 0x7f0b0157
+			public const int imageViewCategories = 2131427671;
+			
+			// aapt resource value: 0x7f0b0158
+			public const int imageViewProfile = 2131427672;
+			
+			// aapt resource value: 0x7f0b0159
+			public const int imageViewRFA = 2131427673;
+			
+			// aapt resource value: 0x7f0b015a
+			public const int imageadd = 2131427674;
+			
+			// aapt resource value: 0x7f0b015b
+			public const int imageatt = 2131427675;
+			
+			// aapt resource value: 0x7f0b015c
+			public const int imagecv = 2131427676;
+			
+			// aapt resource value: 0x7f0b015d
+			public const int imgApply = 2131427677;
+			
+			// aapt resource value: 0x7f0b015e
+			public const int imgLinked = 2131427678;
+			
+			// aapt resource value: 0x7f0b015f
+			public const int imgReg = 2131427679;
+			
+			// aapt resource value: 0x7f0b0160
+			public const int imgbtnedit = 2131427680;
+			
+			// aapt resource value: 0x7f0b0161
+			public const int inBtns = 2131427681;
+			
+			// aapt resource value: 0x7f0b0162
+			public const int includes = 2131427682;
+			
 			// aapt resource value: 0x7f0b0037
 			public const int itemContentView = 2131427383;
+			
+			// aapt resource value: 0x7f0b0163
+			public const int itemListView = 2131427683;
 			
 			// aapt resource value: 0x7f0b007a
 			public const int jobBullet = 2131427450;
@@ -1581,8 +1903,20 @@ namespace belreria
 			// aapt resource value: 0x7f0b000a
 			public const int layoutCalendar = 2131427338;
 			
+			// aapt resource value: 0x7f0b0164
+			public const int lblAgencyName_paye = 2131427684;
+			
 			// aapt resource value: 0x7f0b009a
 			public const int linearLayout1 = 2131427482;
+			
+			// aapt resource value: 0x7f0b0165
+			public const int linearlayout = 2131427685;
+			
+			// aapt resource value: 0x7f0b0166
+			public const int list = 2131427686;
+			
+			// aapt resource value: 0x7f0b0167
+			public const int listJobs = 2131427687;
 			
 			// aapt resource value: 0x7f0b003b
 			public const int listView = 2131427387;
@@ -1602,6 +1936,30 @@ namespace belreria
 			// aapt resource value: 0x7f0b00df
 			public const int locationLabel = 2131427551;
 			
+			// aapt resource value: 0x7f0b0168
+			public const int logo_paye = 2131427688;
+			
+			// aapt resource value: 0x7f0b0169
+			public const int mainTable = 2131427689;
+			
+			// aapt resource value: 0x7f0b016a
+			public const int mainsom = 2131427690;
+			
+			// aapt resource value: 0x7f0b016b
+			public const int menu = 2131427691;
+			
+			// aapt resource value: 0x7f0b016c
+			public const int never = 2131427692;
+			
+			// aapt resource value: 0x7f0b016d
+			public const int newitem = 2131427693;
+			
+			// aapt resource value: 0x7f0b016e
+			public const int news_date = 2131427694;
+			
+			// aapt resource value: 0x7f0b016f
+			public const int news_title = 2131427695;
+			
 			// aapt resource value: 0x7f0b00ca
 			public const int nickname = 2131427530;
 			
@@ -1610,6 +1968,36 @@ namespace belreria
 			
 			// aapt resource value: 0x7f0b00c9
 			public const int nicknameLabel = 2131427529;
+			
+			// aapt resource value: 0x7f0b0170
+			public const int notbar = 2131427696;
+			
+			// aapt resource value: 0x7f0b0171
+			public const int oText = 2131427697;
+			
+			// aapt resource value: 0x7f0b0172
+			public const int oText1 = 2131427698;
+			
+			// aapt resource value: 0x7f0b0173
+			public const int ok = 2131427699;
+			
+			// aapt resource value: 0x7f0b0174
+			public const int page2_button2 = 2131427700;
+			
+			// aapt resource value: 0x7f0b0175
+			public const int page2_button2p = 2131427701;
+			
+			// aapt resource value: 0x7f0b0176
+			public const int page2_button3 = 2131427702;
+			
+			// aapt resource value: 0x7f0b0177
+			public const int page2_button4 = 2131427703;
+			
+			// aapt resource value: 0x7f0b0178
+			public const int page2_button5 = 2131427704;
+			
+			// aapt resource value: 0x7f0b0179
+			public const int page2_button6 = 2131427705;
 			
 			// aapt resource value: 0x7f0b00ba
 			public const int password = 2131427514;
@@ -1689,11 +2077,17 @@ namespace belreria
 			// aapt resource value: 0x7f0b011b
 			public const int registerWithAgencyButton2 = 2131427611;
 			
+			// aapt resource value: 0x7f0b017a
+			public const int relLay = 2131427706;
+			
 			// aapt resource value: 0x7f0b0113
 			public const int rootView = 2131427603;
 			
 			// aapt resource value: 0x7f0b000b
 			public const int screenTitle = 2131427339;
+			
+			// aapt resource value: 0x7f0b017b
+			public const int scroller = 2131427707;
 			
 			// aapt resource value: 0x7f0b0082
 			public const int scrollview = 2131427458;
@@ -1710,14 +2104,35 @@ namespace belreria
 			// aapt resource value: 0x7f0b00a1
 			public const int seekbar = 2131427489;
 			
+			// aapt resource value: 0x7f0b017c
+			public const int selLang1 = 2131427708;
+			
+			// aapt resource value: 0x7f0b017d
+			public const int selLang2 = 2131427709;
+			
+			// aapt resource value: 0x7f0b017e
+			public const int selLang3 = 2131427710;
+			
+			// aapt resource value: 0x7f0b017f
+			public const int selLang4 = 2131427711;
+			
 			// aapt resource value: 0x7f0b0056
 			public const int shiftDescription = 2131427414;
+			
+			// aapt resource value: 0x7f0b0180
+			public const int shiftbar = 2131427712;
 			
 			// aapt resource value: 0x7f0b00bb
 			public const int signInButton = 2131427515;
 			
 			// aapt resource value: 0x7f0b00bc
 			public const int signOutButton = 2131427516;
+			
+			// aapt resource value: 0x7f0b0181
+			public const int signatureLayout = 2131427713;
+			
+			// aapt resource value: 0x7f0b0182
+			public const int signaturePad = 2131427714;
 			
 			// aapt resource value: 0x7f0b0114
 			public const int signatureView = 2131427604;
@@ -1749,6 +2164,21 @@ namespace belreria
 			// aapt resource value: 0x7f0b002b
 			public const int tableRow6 = 2131427371;
 			
+			// aapt resource value: 0x7f0b0183
+			public const int tableRowCategories = 2131427715;
+			
+			// aapt resource value: 0x7f0b0184
+			public const int tableRowLinked = 2131427716;
+			
+			// aapt resource value: 0x7f0b0185
+			public const int tableRowProfile = 2131427717;
+			
+			// aapt resource value: 0x7f0b0186
+			public const int tableRowRFA = 2131427718;
+			
+			// aapt resource value: 0x7f0b0187
+			public const int tableRowReg = 2131427719;
+			
 			// aapt resource value: 0x7f0b00a4
 			public const int tbl = 2131427492;
 			
@@ -1770,17 +2200,113 @@ namespace belreria
 			// aapt resource value: 0x7f0b00af
 			public const int textVacanciesSettings = 2131427503;
 			
+			// aapt resource value: 0x7f0b0188
+			public const int textView = 2131427720;
+			
+			// aapt resource value: 0x7f0b0189
+			public const int textView1 = 2131427721;
+			
+			// aapt resource value: 0x7f0b018a
+			public const int textView2 = 2131427722;
+			
+			// aapt resource value: 0x7f0b018b
+			public const int textView3 = 2131427723;
+			
+			// aapt resource value: 0x7f0b018c
+			public const int textView4 = 2131427724;
+			
+			// aapt resource value: 0x7f0b018d
+			public const int textViewCategories = 2131427725;
+			
+			// aapt resource value: 0x7f0b018e
+			public const int textViewProfile = 2131427726;
+			
+			// aapt resource value: 0x7f0b018f
+			public const int textViewRFA = 2131427727;
+			
+			// aapt resource value: 0x7f0b0190
+			public const int textbanner = 2131427728;
+			
 			// aapt resource value: 0x7f0b0115
 			public const int textmessage = 2131427605;
 			
 			// aapt resource value: 0x7f0b011a
 			public const int textmessage2 = 2131427610;
 			
+			// aapt resource value: 0x7f0b0191
+			public const int tinter = 2131427729;
+			
+			// aapt resource value: 0x7f0b0192
+			public const int title1 = 2131427730;
+			
+			// aapt resource value: 0x7f0b0193
+			public const int title2 = 2131427731;
+			
 			// aapt resource value: 0x7f0b011d
 			public const int titleSalaryRow = 2131427613;
 			
+			// aapt resource value: 0x7f0b0194
+			public const int title_rule = 2131427732;
+			
+			// aapt resource value: 0x7f0b0195
+			public const int title_text = 2131427733;
+			
+			// aapt resource value: 0x7f0b0196
+			public const int top_bit = 2131427734;
+			
+			// aapt resource value: 0x7f0b0197
+			public const int txt1 = 2131427735;
+			
+			// aapt resource value: 0x7f0b0198
+			public const int txt10 = 2131427736;
+			
+			// aapt resource value: 0x7f0b0199
+			public const int txt11 = 2131427737;
+			
+			// aapt resource value: 0x7f0b019a
+			public const int txt12 = 2131427738;
+			
+			// aapt resource value: 0x7f0b019b
+			public const int txt2 = 2131427739;
+			
+			// aapt resource value: 0x7f0b019c
+			public const int txt3 = 2131427740;
+			
+			// aapt resource value: 0x7f0b019d
+			public const int txt4 = 2131427741;
+			
+			// aapt resource value: 0x7f0b019e
+			public const int txt5 = 2131427742;
+			
+			// aapt resource value: 0x7f0b019f
+			public const int txt6 = 2131427743;
+			
+			// aapt resource value: 0x7f0b01a0
+			public const int txt7 = 2131427744;
+			
+			// aapt resource value: 0x7f0b01a1
+			public const int txt8 = 2131427745;
+			
+			// aapt resource value: 0x7f0b01a2
+			public const int txt9 = 2131427746;
+			
 			// aapt resource value: 0x7f0b0060
 			public const int txtAmount = 2131427424;
+			
+			// aapt resource value: 0x7f0b01a3
+			public const int txtBtn0 = 2131427747;
+			
+			// aapt resource value: 0x7f0b01a4
+			public const int txtBtn1 = 2131427748;
+			
+			// aapt resource value: 0x7f0b01a5
+			public const int txtBtn2 = 2131427749;
+			
+			// aapt resource value: 0x7f0b01a6
+			public const int txtBtn3 = 2131427750;
+			
+			// aapt resource value: 0x7f0b01a7
+			public const int txtBtn4 = 2131427751;
 			
 			// aapt resource value: 0x7f0b0058
 			public const int txtDate = 2131427416;
@@ -1790,6 +2316,9 @@ namespace belreria
 			
 			// aapt resource value: 0x7f0b0055
 			public const int txtDesc = 2131427413;
+			
+			// aapt resource value: 0x7f0b01a8
+			public const int txtEmailAddress = 2131427752;
 			
 			// aapt resource value: 0x7f0b009d
 			public const int txtLarge = 2131427485;
@@ -1803,6 +2332,9 @@ namespace belreria
 			// aapt resource value: 0x7f0b005a
 			public const int txtRec = 2131427418;
 			
+			// aapt resource value: 0x7f0b01a9
+			public const int txtSearch = 2131427753;
+			
 			// aapt resource value: 0x7f0b009b
 			public const int txtSmall = 2131427483;
 			
@@ -1812,8 +2344,14 @@ namespace belreria
 			// aapt resource value: 0x7f0b005f
 			public const int txtTap = 2131427423;
 			
+			// aapt resource value: 0x7f0b01aa
+			public const int txtTitle = 2131427754;
+			
 			// aapt resource value: 0x7f0b0062
 			public const int txtVat = 2131427426;
+			
+			// aapt resource value: 0x7f0b01ab
+			public const int txtlinkedTitle = 2131427755;
 			
 			// aapt resource value: 0x7f0b00d3
 			public const int updatebutton = 2131427539;
@@ -1839,6 +2377,15 @@ namespace belreria
 			// aapt resource value: 0x7f0b0063
 			public const int vatAmount = 2131427427;
 			
+			// aapt resource value: 0x7f0b01ac
+			public const int videoView1 = 2131427756;
+			
+			// aapt resource value: 0x7f0b01ad
+			public const int webItem = 2131427757;
+			
+			// aapt resource value: 0x7f0b01ae
+			public const int webView1 = 2131427758;
+			
 			// aapt resource value: 0x7f0b003a
 			public const int widget28 = 2131427386;
 			
@@ -1847,6 +2394,9 @@ namespace belreria
 			
 			// aapt resource value: 0x7f0b003e
 			public const int widget29 = 2131427390;
+			
+			// aapt resource value: 0x7f0b01af
+			public const int wine = 2131427759;
 			
 			static Id()
 			{
@@ -1886,8 +2436,17 @@ namespace belreria
 		public class Layout
 		{
 			
+			// aapt resource value: 0x7f030062
+			public const int agencyjoblist = 2130903138;
+			
 			// aapt resource value: 0x7f030000
 			public const int app_store_interstitial = 2130903040;
+			
+			// aapt resource value: 0x7f030063
+			public const int attribute = 2130903139;
+			
+			// aapt resource value: 0x7f030064
+			public const int auth = 2130903140;
 			
 			// aapt resource value: 0x7f030001
 			public const int availability = 2130903041;
@@ -1913,8 +2472,14 @@ namespace belreria
 			// aapt resource value: 0x7f030008
 			public const int button_plain_item = 2130903048;
 			
+			// aapt resource value: 0x7f030065
+			public const int calendar = 2130903141;
+			
 			// aapt resource value: 0x7f030009
 			public const int category_row = 2130903049;
+			
+			// aapt resource value: 0x7f030066
+			public const int citizen = 2130903142;
 			
 			// aapt resource value: 0x7f03000a
 			public const int citview = 2130903050;
@@ -1922,11 +2487,26 @@ namespace belreria
 			// aapt resource value: 0x7f03000b
 			public const int claimdetails = 2130903051;
 			
+			// aapt resource value: 0x7f030067
+			public const int contactitem = 2130903143;
+			
 			// aapt resource value: 0x7f03000c
 			public const int contactlist_row = 2130903052;
 			
+			// aapt resource value: 0x7f030068
+			public const int contactview = 2130903144;
+			
 			// aapt resource value: 0x7f03000d
 			public const int cv = 2130903053;
+			
+			// aapt resource value: 0x7f030069
+			public const int cvlist = 2130903145;
+			
+			// aapt resource value: 0x7f03006a
+			public const int Daltetra = 2130903146;
+			
+			// aapt resource value: 0x7f03006b
+			public const int dialog = 2130903147;
 			
 			// aapt resource value: 0x7f03000e
 			public const int dialog_boolfieldleft = 2130903054;
@@ -2009,8 +2589,23 @@ namespace belreria
 			// aapt resource value: 0x7f030028
 			public const int editexpense = 2130903080;
 			
+			// aapt resource value: 0x7f03006c
+			public const int entry = 2130903148;
+			
+			// aapt resource value: 0x7f03006d
+			public const int expenseheader = 2130903149;
+			
+			// aapt resource value: 0x7f03006e
+			public const int expenseheaderrow = 2130903150;
+			
 			// aapt resource value: 0x7f030029
 			public const int expenselist = 2130903081;
+			
+			// aapt resource value: 0x7f03006f
+			public const int ExpenseList3 = 2130903151;
+			
+			// aapt resource value: 0x7f030070
+			public const int expenserow = 2130903152;
 			
 			// aapt resource value: 0x7f03002a
 			public const int expenses = 2130903082;
@@ -2021,17 +2616,29 @@ namespace belreria
 			// aapt resource value: 0x7f03002c
 			public const int filelist = 2130903084;
 			
+			// aapt resource value: 0x7f030071
+			public const int fileliststyle = 2130903153;
+			
 			// aapt resource value: 0x7f03002d
 			public const int filter_item = 2130903085;
 			
 			// aapt resource value: 0x7f03002e
 			public const int FPSLayout = 2130903086;
 			
+			// aapt resource value: 0x7f030072
+			public const int huband = 2130903154;
+			
+			// aapt resource value: 0x7f030073
+			public const int ImageIntent = 2130903155;
+			
 			// aapt resource value: 0x7f03002f
 			public const int IndCatAt = 2130903087;
 			
 			// aapt resource value: 0x7f030030
 			public const int Industry_row = 2130903088;
+			
+			// aapt resource value: 0x7f030074
+			public const int Item = 2130903156;
 			
 			// aapt resource value: 0x7f030031
 			public const int job_buttons = 2130903089;
@@ -2045,6 +2652,12 @@ namespace belreria
 			// aapt resource value: 0x7f030034
 			public const int job_item_row3 = 2130903092;
 			
+			// aapt resource value: 0x7f030075
+			public const int job_list = 2130903157;
+			
+			// aapt resource value: 0x7f030076
+			public const int jobapps = 2130903158;
+			
 			// aapt resource value: 0x7f030035
 			public const int jobbuttonslogo = 2130903093;
 			
@@ -2056,6 +2669,9 @@ namespace belreria
 			
 			// aapt resource value: 0x7f030038
 			public const int jobnonstop = 2130903096;
+			
+			// aapt resource value: 0x7f030077
+			public const int jobsfound = 2130903159;
 			
 			// aapt resource value: 0x7f030039
 			public const int jobtype_row = 2130903097;
@@ -2093,8 +2709,26 @@ namespace belreria
 			// aapt resource value: 0x7f030044
 			public const int linkedin_view = 2130903108;
 			
+			// aapt resource value: 0x7f030078
+			public const int list = 2130903160;
+			
 			// aapt resource value: 0x7f030045
 			public const int list_item = 2130903109;
+			
+			// aapt resource value: 0x7f030079
+			public const int list_item_cat = 2130903161;
+			
+			// aapt resource value: 0x7f03007a
+			public const int list_item_contact = 2130903162;
+			
+			// aapt resource value: 0x7f03007b
+			public const int list_item_new = 2130903163;
+			
+			// aapt resource value: 0x7f03007c
+			public const int list_item_new2 = 2130903164;
+			
+			// aapt resource value: 0x7f03007d
+			public const int list_item_new3 = 2130903165;
 			
 			// aapt resource value: 0x7f030046
 			public const int ListControl_ChildItem = 2130903110;
@@ -2108,8 +2742,41 @@ namespace belreria
 			// aapt resource value: 0x7f030049
 			public const int ListControl_Item = 2130903113;
 			
+			// aapt resource value: 0x7f03007e
+			public const int listLayoutIndustrytitle = 2130903166;
+			
+			// aapt resource value: 0x7f03009f
+			public const int listreferrals = 2130903199;
+			
 			// aapt resource value: 0x7f03004a
 			public const int Main = 2130903114;
+			
+			// aapt resource value: 0x7f03007f
+			public const int main5 = 2130903167;
+			
+			// aapt resource value: 0x7f030080
+			public const int main5A = 2130903168;
+			
+			// aapt resource value: 0x7f030081
+			public const int main5B = 2130903169;
+			
+			// aapt resource value: 0x7f030082
+			public const int main5C = 2130903170;
+			
+			// aapt resource value: 0x7f030083
+			public const int main5D = 2130903171;
+			
+			// aapt resource value: 0x7f030084
+			public const int main5E = 2130903172;
+			
+			// aapt resource value: 0x7f030085
+			public const int main5F = 2130903173;
+			
+			// aapt resource value: 0x7f030086
+			public const int main5G = 2130903174;
+			
+			// aapt resource value: 0x7f030087
+			public const int main5Tab = 2130903175;
 			
 			// aapt resource value: 0x7f03004b
 			public const int main_filter = 2130903115;
@@ -2117,11 +2784,32 @@ namespace belreria
 			// aapt resource value: 0x7f03004c
 			public const int MainA = 2130903116;
 			
+			// aapt resource value: 0x7f030088
+			public const int MyEntryElement = 2130903176;
+			
+			// aapt resource value: 0x7f0300a0
+			public const int NewAvailability = 2130903200;
+			
 			// aapt resource value: 0x7f03004d
 			public const int newsabout_row = 2130903117;
 			
+			// aapt resource value: 0x7f0300a1
+			public const int OppCalendar = 2130903201;
+			
+			// aapt resource value: 0x7f030089
+			public const int Page2 = 2130903177;
+			
+			// aapt resource value: 0x7f03008a
+			public const int Page2a = 2130903178;
+			
+			// aapt resource value: 0x7f03008b
+			public const int Page2p = 2130903179;
+			
 			// aapt resource value: 0x7f03004e
 			public const int paye = 2130903118;
+			
+			// aapt resource value: 0x7f03008c
+			public const int payecalc = 2130903180;
 			
 			// aapt resource value: 0x7f03004f
 			public const int plain_item = 2130903119;
@@ -2144,14 +2832,38 @@ namespace belreria
 			// aapt resource value: 0x7f030055
 			public const int profilelayout1 = 2130903125;
 			
+			// aapt resource value: 0x7f03008d
+			public const int profilesettings = 2130903181;
+			
+			// aapt resource value: 0x7f03008e
+			public const int profilesettingsnd = 2130903182;
+			
 			// aapt resource value: 0x7f030056
 			public const int qrcode = 2130903126;
+			
+			// aapt resource value: 0x7f03008f
+			public const int qrcodes = 2130903183;
 			
 			// aapt resource value: 0x7f030057
 			public const int refer = 2130903127;
 			
+			// aapt resource value: 0x7f030090
+			public const int relLay2 = 2130903184;
+			
+			// aapt resource value: 0x7f030091
+			public const int relLay5 = 2130903185;
+			
+			// aapt resource value: 0x7f030092
+			public const int search = 2130903186;
+			
 			// aapt resource value: 0x7f030058
 			public const int search_item = 2130903128;
+			
+			// aapt resource value: 0x7f0300a2
+			public const int SelectLang = 2130903202;
+			
+			// aapt resource value: 0x7f030093
+			public const int shiftcal = 2130903187;
 			
 			// aapt resource value: 0x7f030059
 			public const int shiftcalendar = 2130903129;
@@ -2162,17 +2874,50 @@ namespace belreria
 			// aapt resource value: 0x7f03005b
 			public const int sign = 2130903131;
 			
+			// aapt resource value: 0x7f030094
+			public const int Signature = 2130903188;
+			
 			// aapt resource value: 0x7f03005c
 			public const int social_login = 2130903132;
 			
 			// aapt resource value: 0x7f03005d
 			public const int speclayout = 2130903133;
 			
+			// aapt resource value: 0x7f030095
+			public const int splash = 2130903189;
+			
 			// aapt resource value: 0x7f03005e
 			public const int vacancies_list_row = 2130903134;
 			
 			// aapt resource value: 0x7f03005f
 			public const int Video = 2130903135;
+			
+			// aapt resource value: 0x7f030096
+			public const int VideoImage = 2130903190;
+			
+			// aapt resource value: 0x7f030097
+			public const int viewattribute = 2130903191;
+			
+			// aapt resource value: 0x7f030098
+			public const int viewbookingcal = 2130903192;
+			
+			// aapt resource value: 0x7f030099
+			public const int viewbookingdetails = 2130903193;
+			
+			// aapt resource value: 0x7f03009a
+			public const int viewcv = 2130903194;
+			
+			// aapt resource value: 0x7f03009b
+			public const int viewfilter = 2130903195;
+			
+			// aapt resource value: 0x7f03009c
+			public const int viewindustry = 2130903196;
+			
+			// aapt resource value: 0x7f03009d
+			public const int viewnews = 2130903197;
+			
+			// aapt resource value: 0x7f03009e
+			public const int webview = 2130903198;
 			
 			// aapt resource value: 0x7f030060
 			public const int zxingscanneractivitylayout = 2130903136;
@@ -2211,8 +2956,17 @@ namespace belreria
 			// aapt resource value: 0x7f050091
 			public const int Available = 2131034257;
 			
+			// aapt resource value: 0x7f0500b7
+			public const int BELRERIATitle = 2131034295;
+			
+			// aapt resource value: 0x7f0500b8
+			public const int BELRERIATitleTeacher = 2131034296;
+			
 			// aapt resource value: 0x7f0500b3
 			public const int ButtonColor = 2131034291;
+			
+			// aapt resource value: 0x7f0500b9
+			public const int CV = 2131034297;
 			
 			// aapt resource value: 0x7f050096
 			public const int Categories = 2131034262;
@@ -2225,6 +2979,9 @@ namespace belreria
 			
 			// aapt resource value: 0x7f0500a7
 			public const int Clear3 = 2131034279;
+			
+			// aapt resource value: 0x7f0500ba
+			public const int Close = 2131034298;
 			
 			// aapt resource value: 0x7f050092
 			public const int ConnexDate = 2131034258;
@@ -2243,6 +3000,12 @@ namespace belreria
 			
 			// aapt resource value: 0x7f050086
 			public const int Country = 2131034246;
+			
+			// aapt resource value: 0x7f0500bb
+			public const int Discard = 2131034299;
+			
+			// aapt resource value: 0x7f0500bc
+			public const int DiscardEng = 2131034300;
 			
 			// aapt resource value: 0x7f05007b
 			public const int EditProfile = 2131034235;
@@ -2286,6 +3049,9 @@ namespace belreria
 			// aapt resource value: 0x7f050083
 			public const int IHaveWorkPermit = 2131034243;
 			
+			// aapt resource value: 0x7f0500bd
+			public const int IKIms = 2131034301;
+			
 			// aapt resource value: 0x7f050084
 			public const int IRequireSponsorship = 2131034244;
 			
@@ -2325,6 +3091,12 @@ namespace belreria
 			// aapt resource value: 0x7f050098
 			public const int MinSalary = 2131034264;
 			
+			// aapt resource value: 0x7f0500be
+			public const int Msg041 = 2131034302;
+			
+			// aapt resource value: 0x7f0500bf
+			public const int MyCats = 2131034303;
+			
 			// aapt resource value: 0x7f0500a9
 			public const int NMC = 2131034281;
 			
@@ -2334,11 +3106,26 @@ namespace belreria
 			// aapt resource value: 0x7f050078
 			public const int Nickname = 2131034232;
 			
+			// aapt resource value: 0x7f0500c0
+			public const int No = 2131034304;
+			
+			// aapt resource value: 0x7f0500c1
+			public const int OK = 2131034305;
+			
+			// aapt resource value: 0x7f0500c2
+			public const int Ok = 2131034306;
+			
+			// aapt resource value: 0x7f0500c3
+			public const int Okay = 2131034307;
+			
 			// aapt resource value: 0x7f05007e
 			public const int Password = 2131034238;
 			
 			// aapt resource value: 0x7f050077
 			public const int PhoneNo = 2131034231;
+			
+			// aapt resource value: 0x7f0500c4
+			public const int Pick = 2131034308;
 			
 			// aapt resource value: 0x7f0500ab
 			public const int Position = 2131034283;
@@ -2379,6 +3166,12 @@ namespace belreria
 			// aapt resource value: 0x7f05008d
 			public const int TFSCounty = 2131034253;
 			
+			// aapt resource value: 0x7f0500c5
+			public const int Take = 2131034309;
+			
+			// aapt resource value: 0x7f0500c6
+			public const int Teacher = 2131034310;
+			
 			// aapt resource value: 0x7f0500b0
 			public const int TextColor = 2131034288;
 			
@@ -2387,6 +3180,18 @@ namespace belreria
 			
 			// aapt resource value: 0x7f0500b1
 			public const int TitleColor = 2131034289;
+			
+			// aapt resource value: 0x7f0500c7
+			public const int TryAgain = 2131034311;
+			
+			// aapt resource value: 0x7f0500c8
+			public const int TryAgainEng = 2131034312;
+			
+			// aapt resource value: 0x7f0500c9
+			public const int USCV = 2131034313;
+			
+			// aapt resource value: 0x7f0500ca
+			public const int USMyCats = 2131034314;
 			
 			// aapt resource value: 0x7f050099
 			public const int Unlimited = 2131034265;
@@ -2418,11 +3223,17 @@ namespace belreria
 			// aapt resource value: 0x7f050070
 			public const int UpdateInterval7 = 2131034224;
 			
+			// aapt resource value: 0x7f0500cb
+			public const int Video = 2131034315;
+			
 			// aapt resource value: 0x7f0500af
 			public const int WindowColor = 2131034287;
 			
 			// aapt resource value: 0x7f0500ad
 			public const int WindowColorA = 2131034285;
+			
+			// aapt resource value: 0x7f0500cc
+			public const int Yes = 2131034316;
 			
 			// aapt resource value: 0x7f050081
 			public const int YourCVs = 2131034241;
@@ -2442,8 +3253,20 @@ namespace belreria
 			// aapt resource value: 0x7f050015
 			public const int anyWordSearch = 2131034133;
 			
+			// aapt resource value: 0x7f0500cd
+			public const int appUrl = 2131034317;
+			
 			// aapt resource value: 0x7f05000b
 			public const int app_name = 2131034123;
+			
+			// aapt resource value: 0x7f0500ce
+			public const int apply = 2131034318;
+			
+			// aapt resource value: 0x7f0500cf
+			public const int apply_cy = 2131034319;
+			
+			// aapt resource value: 0x7f0500d0
+			public const int bookingsUrl = 2131034320;
 			
 			// aapt resource value: 0x7f050023
 			public const int btnAddCV = 2131034147;
@@ -2511,6 +3334,15 @@ namespace belreria
 			// aapt resource value: 0x7f050024
 			public const int btnYes = 2131034148;
 			
+			// aapt resource value: 0x7f0500d1
+			public const int button_ok = 2131034321;
+			
+			// aapt resource value: 0x7f0500d2
+			public const int cancel = 2131034322;
+			
+			// aapt resource value: 0x7f0500d3
+			public const int confirm = 2131034323;
+			
 			// aapt resource value: 0x7f0500a0
 			public const int crashToastText = 2131034272;
 			
@@ -2547,11 +3379,26 @@ namespace belreria
 			// aapt resource value: 0x7f050014
 			public const int downloadButton = 2131034132;
 			
+			// aapt resource value: 0x7f0500d4
+			public const int dropFileUrl = 2131034324;
+			
+			// aapt resource value: 0x7f0500d5
+			public const int dropUrl = 2131034325;
+			
 			// aapt resource value: 0x7f0500b4
 			public const int dropboxAppKey = 2131034292;
 			
 			// aapt resource value: 0x7f050013
 			public const int errorLoadingMessage = 2131034131;
+			
+			// aapt resource value: 0x7f0500d6
+			public const int gcm_title = 2131034326;
+			
+			// aapt resource value: 0x7f0500d7
+			public const int ixmeLia = 2131034327;
+			
+			// aapt resource value: 0x7f0500d8
+			public const int ixmeLiaTitle = 2131034328;
 			
 			// aapt resource value: 0x7f050000
 			public const int library_name = 2131034112;
@@ -2661,14 +3508,35 @@ namespace belreria
 			// aapt resource value: 0x7f050041
 			public const int msgUploadingDocumentDialog = 2131034177;
 			
+			// aapt resource value: 0x7f0500d9
+			public const int needregister = 2131034329;
+			
+			// aapt resource value: 0x7f0500da
+			public const int needregister_cy = 2131034330;
+			
 			// aapt resource value: 0x7f05000e
 			public const int newCategoryEntries = 2131034126;
+			
+			// aapt resource value: 0x7f0500db
+			public const int no = 2131034331;
 			
 			// aapt resource value: 0x7f05000d
 			public const int noCategoryEntries = 2131034125;
 			
+			// aapt resource value: 0x7f0500dc
+			public const int ok = 2131034332;
+			
 			// aapt resource value: 0x7f05000f
 			public const int oldCategoryEntries = 2131034127;
+			
+			// aapt resource value: 0x7f0500dd
+			public const int referregister = 2131034333;
+			
+			// aapt resource value: 0x7f0500de
+			public const int referregister_cy = 2131034334;
+			
+			// aapt resource value: 0x7f0500df
+			public const int regular = 2131034335;
 			
 			// aapt resource value: 0x7f05000a
 			public const int resourcePostfix = 2131034122;
@@ -2741,6 +3609,12 @@ namespace belreria
 			
 			// aapt resource value: 0x7f0500a2
 			public const int signincapt3 = 2131034274;
+			
+			// aapt resource value: 0x7f0500e0
+			public const int updateUrl = 2131034336;
+			
+			// aapt resource value: 0x7f0500e1
+			public const int yes = 2131034337;
 			
 			static String()
 			{

@@ -6,7 +6,6 @@ using Android.Graphics;
 using Android.Views;
 using Android.Widget;
 using Android.OS;
-using EmpMonitor;
 using System.IO;
 using Java.IO;
 using belreria;

@@ -8,7 +8,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Android.OS;
-using EmpMonitor;
 using Java.IO;
 using belreria;
 using Org.Json;

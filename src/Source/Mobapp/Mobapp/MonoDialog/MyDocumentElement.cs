@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using System.Threading;
 using Android.OS;
-using EmpMonitor;
 using System.IO;
 using Java.IO;
 using belreria;

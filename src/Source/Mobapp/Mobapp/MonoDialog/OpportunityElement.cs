@@ -8,7 +8,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Android.OS;
-using EmpMonitor;
 using Java.IO;
 using belreria;
 using Org.Json;
@@ -54,7 +53,7 @@ namespace MonoDroid.Dialog
 
                 builder.SetPositiveButton("Ok", async (a, b) =>
                 {
-                    string strR = Vacancies.GetWeb("http://bookings.example/delete.aspx?GUID=" + Vacancies.strGUID + "&ID=" + ID.ToString());
+                    string strR = Vacancies.GetWeb(Vacancies.strBookings + "delete.aspx?GUID=" + Vacancies.strGUID + "&ID=" + ID.ToString());
                     if (!String.IsNullOrEmpty(strR))
                     {
                         Section s = Parent as Section;

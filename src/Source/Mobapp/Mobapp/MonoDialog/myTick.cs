@@ -7,7 +7,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Android.OS;
-using EmpMonitor;
 using Java.IO;
 using belreria;
 

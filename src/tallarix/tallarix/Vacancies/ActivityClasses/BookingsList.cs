@@ -7,6 +7,7 @@ using datamap;
 using Newtonsoft.Json;
 
 using Vici.CoolStorage;
+using tallarix = connex;
 using Android.Content;
 
 using Android.App;

@@ -27,6 +27,7 @@ using Java.IO;
 using System.IO;
 
 using Dropins.Chooser.Android;
+using Path = System.IO.Path;
 
 namespace belreria
 {

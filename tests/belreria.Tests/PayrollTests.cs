@@ -1,0 +1,70 @@
+using belreria.payroll;
+using Xunit;
+
+namespace belreria.Tests
+{
+	// Figures from StatutoryValues: NI limits a week ET 155, ST 156, UAP 770, UEL 815 (annual / 52, to the pound),
+	// a month ET 672, ST 676, UAP 3337, UEL 3532 (annual / 12); basic band 31786 / 52 = 612, / 12 = 2649 (rounded up).
+	public class PayrollTests
+	{
+		static Payroll Run(Parameters pa)
+		{
+			Payroll pr = new Payroll();
+			pr.CalcPayslip(pa);
+			return pr;
+		}
+		static decimal[] Figures(PaySlip p)
+		{
+			return new[] { p.GrossTaxablePay, p.PAYETax, p.EmployeeNI, p.EmployerNI, p.NetPay };
+		}
+
+		// 37.5 h x 15.00 = 562.50, 1000L week one: 562.50 - 10000/52 (192.31) = 370 taxable, 20% = 74.00;
+		// NI A: 12% x (562.50 - 155) = 48.90, employer 13.8% x (562.50 - 156) = 56.10; net 562.50 - 48.90 - 74.00
+		[Fact]
+		public void WeeklyBasicRatePaye()
+		{
+			Assert.Equal(new[] { 562.50m, 74.00m, 48.90m, 56.10m, 439.60m }, Figures(Run(new Parameters()).m_PAYEPayslip));
+		}
+
+		// 150 h x 30.00 = 4500, 1000L month one: 4500 - 833.33 = 3666 taxable, 20% x 2649 + 40% x 1017 = 529.80 + 406.80;
+		// NI A: 12% x (3532 - 672) + 2% x (4500 - 3532) = 343.20 + 19.36, employer 13.8% x (4500 - 676) = 527.71
+		[Fact]
+		public void MonthlyHigherRatePaye()
+		{
+			Parameters pa = new Parameters { m_pCycle = TPayrollPeriod.ppMonthly, m_dHours = 150, m_dRate = 30 };
+			Assert.Equal(new[] { 4500m, 936.60m, 362.56m, 527.71m, 3200.84m }, Figures(Run(pa).m_PAYEPayslip));
+		}
+
+		// week 2 cumulative: pay to date 1125.00 - 2 x 192.31 = 740 taxable, 20% = 148.00, 200.00 paid before: 52.00 back
+		[Fact]
+		public void CumulativeOverpaymentIsRefunded()
+		{
+			Parameters pa = new Parameters { m_bWeekOne = false, m_dWeekNo = 2, m_dPastPay = 562.50m, m_dPastTax = 200 };
+			Assert.Equal(new[] { 562.50m, -52.00m, 48.90m, 56.10m, 565.60m }, Figures(Run(pa).m_PAYEPayslip));
+		}
+
+		// letter C: no employee NI, the employer pays as for A; CalcNI answers the employer's rate on the next pound, 0 below ST
+		[Fact]
+		public void LetterCEmployerOnly()
+		{
+			PayrollEngine pe = new PayrollEngine();
+			pe.Initialize(1, 1);
+			Assert.Equal(13.80m, pe.CalcNI("C", TPayrollPeriod.ppWeekly, 562.50m));
+			Assert.Equal(new[] { 0m, 56.10m }, new[] { pe.EmployeeNI, pe.EmployerNI });
+			Assert.Equal(0m, pe.CalcNI("C", TPayrollPeriod.ppWeekly, 150m));
+			Assert.Equal(0m, pe.EmployerNI);
+		}
+
+		// 37.5 h x (15 x 1.1207) = 630.39, less margin 20 = 610.39; basic 37.5 x 6.50 = 243.75, holiday 12.08% = 29.44,
+		// employer NI on 273.19 = 16.17; bonus (610.39 - 243.75 - 29.44 - 16.17 - 50 expenses) / 1.138 = 238.16;
+		// taxable 511.35: tax 20% x 319 = 63.80, NI 12% x 356.35 = 42.76, employer 13.8% x 355.35 = 49.04;
+		// to bank 630.39 - 20 - 49.04 - 42.76 - 63.80 = 454.79
+		[Fact]
+		public void UmbrellaPayslip()
+		{
+			PaySlip p = Run(new Parameters { m_dMargin = 20, m_dExpenses = 50 }).m_UmbrellaPayslip;
+			Assert.Equal(new[] { 630.39m, 29.44m, 238.16m, 50m, 454.79m }, new[] { p.PaymentTotal, p.HolidayPay, p.Bonus, p.AllowableExpenses, p.FundsToBank });
+			Assert.Equal(new[] { 511.35m, 63.80m, 42.76m, 49.04m, 404.79m }, Figures(p));
+		}
+	}
+}
