@@ -424,10 +424,11 @@ namespace belreria
                             for (int i = 0; i < Lines.Length; i++)
                             {
                                 Vals = Lines[i].Split(new char[] { '~' });
+                                int n = i;
                                 if ((i % 50) == 0)
                                     ((Activity)ct).RunOnUiThread(() =>
                                     {
-                                        progress.SetTitle("Processing " + i.ToString() + " of " + Lines.Length.ToString());
+                                        progress.SetTitle("Processing " + n.ToString() + " of " + Lines.Length.ToString());
                                     });
                                 switch (Vals[0])
                                 {

@@ -83,10 +83,10 @@ namespace Android.Net
         public ConnectivityType Type => ConnectivityType.Wifi;
     }
 
-    /// <summary>The phone is always online.</summary>
+    /// <summary>The phone's network: none while Phone.Online is false.</summary>
     public class ConnectivityManager : Java.Lang.Object
     {
-        public NetworkInfo ActiveNetworkInfo => new NetworkInfo();
+        public NetworkInfo ActiveNetworkInfo => Android.Device.Phone.Current?.Online == false ? null : new NetworkInfo();
     }
 }
 

@@ -27,6 +27,8 @@ namespace Android.Device
         /// <summary>Called by `pick PATH` when something waits for the user to pick a file (the system picker, the Dropbox chooser...).</summary>
         public Action<string> PendingPick { get; set; }
         public int CommandTimeoutSeconds { get; set; } = 60;
+        /// <summary>Whether the phone has a network, as ConnectivityManager reports it.</summary>
+        public bool Online { get; set; } = true;
 
         internal Android.Content.Res.Resources Resources { get; }
         internal string PackageName { get; }
@@ -747,6 +749,10 @@ namespace Android.Device
             var matches = roots.SelectMany(All).Where(v => NameOf(v) == spec).ToList();
             if (matches.Count == 0)
                 matches = roots.SelectMany(All).Where(v => v is TextView t && string.Equals(t.Text.Trim(), spec.Trim(), StringComparison.OrdinalIgnoreCase)).ToList();
+            if (matches.Count == 0)
+                matches = roots.SelectMany(All).Where(v => v.Id == View.NoId && v.GetType().Name == spec).ToList();
+            if (matches.Count == 0)
+                matches = roots.SelectMany(All).Where(v => v is ImageView && v.Describe() == spec).ToList(); // an icon by its drawable: @name
             if (k >= matches.Count) throw new CommandError(matches.Count == 0 ? "no view " + spec + " on the screen" : "only " + matches.Count + " views " + spec + " on the screen");
             return matches[k];
         }
@@ -766,7 +772,7 @@ namespace Android.Device
             for (View c = v, p = v.Parent as View; p != null; c = p, p = p.Parent as View)
             {
                 if (p is ExpandableListView ev) { ev.Tap(ev.Rows.IndexOf(c)); return; }
-                if (p is AdapterView av) { var i = av.Rows.IndexOf(c); av.PerformItemClick(c, i, av.GetItemIdAtPosition(i)); return; }
+                if (p is AdapterView av) { var i = av.Rows.IndexOf(c); if (av.HasTouch) av.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 1, 1, 0)); av.PerformItemClick(c, i, av.GetItemIdAtPosition(i)); return; }
                 if (p.HasClickHandler) { p.PerformClick(); return; }
             }
             Print("(nothing happens)");
@@ -894,6 +900,7 @@ namespace Android.Device
                             if (cmd == "longtap") { if (!v.PerformItemLongClick(row, n, v.GetItemIdAtPosition(n))) Print("(nothing happens)"); break; }
                             var adapter = v.RawAdapter as IListAdapter;
                             if (adapter != null && !adapter.IsEnabled(n)) { Print("(row " + n + " is disabled)"); break; }
+                            if (v.HasTouch) v.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, Android.Util.DisplayMetrics.Phone.WidthPixels / 2, 1, 0)); // a finger in the row's middle
                             if (!v.PerformItemClick(row, n, v.GetItemIdAtPosition(n))) Print("(nothing happens)");
                             break;
                         }

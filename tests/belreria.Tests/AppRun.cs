@@ -17,7 +17,7 @@ namespace belreria.Tests
 	public sealed class AppRun : IDisposable
 	{
 		public readonly Server Server;
-		public readonly Phone Phone;
+		public Phone Phone;
 		public readonly StringWriter Output = new StringWriter();
 		static List<(FieldInfo, object)> fresh;
 
@@ -45,13 +45,28 @@ namespace belreria.Tests
 			get { return Path.Combine(Phone.DataFolder, "Documents", "pol.db3"); }
 		}
 
-		// starts the app and waits for the home screen with the server's data
-		public static AppRun Home()
+		// starts the app (after setup, e.g. of the server's data or resource overrides) and waits for the home screen with the server's data
+		public static AppRun Home(Action<AppRun> setup = null)
 		{
-			var run = new AppRun();
+			var run = new AppRun(start: false);
+			if (setup != null)
+				setup(run);
+			run.Phone.Start();
 			run.Until("MainActivity");
 			run.Until(() => File.Exists(run.Db) && run.Phone.WaitIdle() && !run.Phone.Screen().Contains("-- dialog"));
 			return run;
+		}
+
+		// the app's process ends and the phone starts it again on the same data folder
+		public void Restart()
+		{
+			var old = Phone;
+			old.Dispose();
+			ResetStatics();
+			Phone = new Phone(old.DataFolder, typeof(Vacancies).Assembly, TextWriter.Synchronized(Output));
+			foreach (var o in old.Overrides)
+				Phone.Overrides[o.Key] = o.Value;
+			Phone.Start();
 		}
 
 		public string Run(params string[] commands)
