@@ -66,11 +66,11 @@ namespace belreria
 			if ((int)Android.OS.Build.VERSION.SdkInt < 11)
 				RequestWindowFeature(WindowFeatures.NoTitle);
 			SetDB();
-			// IndustrySelection sets IndustryID and Bad just before it opens this screen; at home GetBadge has cleared Bad,
-			// and IndustryID is left over from the filter screens (an attribute id for attributefilterlist)
+			// IndustrySelection opens this screen for the industry it has just put in IndustryID; the home screen's tiles open it
+			// as a new task, for all categories (IndustryID may be left over from the filter screens)
 			if (bundle != null)
 				nIndustry = bundle.GetInt("JobListIndustry");
-			else if (Vacancies.Bad)
+			else if ((Intent.Flags & ActivityFlags.NewTask) == 0)
 				nIndustry = Vacancies.IndustryID;
 			Industry ind = nIndustry == 0 ? null : CSObject<Industry, int>.ReadSafe(nIndustry);
 			if (ind == null)

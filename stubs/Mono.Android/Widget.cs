@@ -113,8 +113,9 @@ namespace Android.Widget
 
     public class Button : TextView
     {
-        public Button(Context context) : base(context) { }
-        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        // the app's buttons are drawn on a shape (GradientDrawable) that helper.ButtonColor tints
+        public Button(Context context) : base(context) { Background = new Android.Graphics.Drawables.GradientDrawable(); }
+        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Background = new Android.Graphics.Drawables.GradientDrawable(); }
         public Button(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
         protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
@@ -201,7 +202,7 @@ namespace Android.Widget
         internal override string Describe()
         {
             if (Drawable is BitmapDrawable b && b.Bitmap != null && ImageResource == 0 && b.ResourceId == 0) return "picture " + b.Bitmap.Width + "x" + b.Bitmap.Height;
-            var id = ImageResource != 0 ? ImageResource : (Drawable as BitmapDrawable)?.ResourceId ?? 0;
+            var id = ImageResource != 0 ? ImageResource : ((Drawable ?? Background) as BitmapDrawable)?.ResourceId ?? 0; // an icon set as the background shows too
             return id != 0 ? "@" + Phone.Current.Resources.Table.Name(id) : null;
         }
     }
