@@ -165,6 +165,10 @@ namespace AgencyServer
 				case "unregister":
 					S.PushTokens.Remove(r["Token"] ?? "");
 					return Ok();
+				case "forgotpassword":
+					// the agency e-mails the password: kept as a note
+					var f = S.FindUser(r["EmailAddress"]);
+					return f == null ? Err(1, "There is no account for " + r["EmailAddress"] + ".") : Ok(AddNote(f, "forgotpassword", r, "EmailAddress"));
 			}
 			var u = S.FindUser(r["GUID"]);
 			if (u == null)
@@ -244,6 +248,10 @@ namespace AgencyServer
 				case "refcol":
 				case "regvac":
 					return Ok(AddNote(u, req == "refcol" ? "RefCol" : "RegVac", r, "Details"));
+				case "refer":
+					return FindJob(r) == null ? Err(1, "This job is no longer available.") : Ok(AddNote(u, "refer", r, "Details", "Ref"));
+				case "listreferrals":
+					return Json(new { errorCode = 0, data = u.Notes.Where(n => n.Kind == "refer" || n.Kind == "RefCol" || n.Kind == "RegVac").Select(Referral) });
 			}
 			return Text("Unknown request " + r["Request"], 400);
 		}
@@ -305,6 +313,15 @@ namespace AgencyServer
 			return id;
 		}
 
+		// a referral as listreferrals sends it: refer's Details are name, e-mail, ref, title; RefCol's and RegVac's first, last, e-mail, phone, title, ...
+		static object Referral(Note n)
+		{
+			string[] p = (n.Fields["Details"] ?? "").Split("<br/>");
+			string P(int i) => i < p.Length ? p[i] : "";
+			bool friend = n.Kind == "refer";
+			return new { n.ID, Type = n.Kind, Name = friend ? P(0) : (P(0) + " " + P(1)).Trim(), Email = P(friend ? 1 : 2), Ref = friend ? n.Fields["Ref"] : "", Title = P(friend ? 3 : 4), n.Date };
+		}
+
 		int AddNote(User u, string kind, Req r, params string[] fields)
 		{
 			var n = new Note { ID = State.NewId(), Kind = kind, Date = DateTime.Now, FileName = r.File?.FileName, Content = r.File == null ? null : r.Bytes() };
@@ -334,7 +351,8 @@ namespace AgencyServer
 			if (u == null) return Err(1, "Please sign in again: this account is not known.");
 			if (string.IsNullOrEmpty(r["data"])) return Err(1, "No Dropbox link was sent.");
 			int id = State.NewId();
-			(document ? u.Documents : u.CVs).Add(new Upload { ID = id, name = r["name"], type = document ? r.Int("type") : 0, filename = id + "-" + r["name"], Link = r["data"] });
+			(document ? u.Documents : u.CVs).Add(new Upload { ID = id, name = r["name"], type = document ? r.Int("type") : 0, filename = id + "-" + r["name"], Link = r["data"],
+				Content = Uri.TryCreate(r["data"], UriKind.Absolute, out var l) && l.IsFile && File.Exists(l.LocalPath) ? File.ReadAllBytes(l.LocalPath) : null }); // the linked file, fetched
 			return Ok(id);
 		}
 

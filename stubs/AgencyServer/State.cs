@@ -151,7 +151,7 @@ namespace AgencyServer
 	public class Application { public int APPLICATIONID, JOBID, CVID; public string Ref, Filters; public DateTime Date; public List<int> Statuses = new List<int>(); }
 	public class Message { public int ID; public int? ThreadID; public string Text; public bool FromCandidate; public DateTime Date; }
 	public class Opportunity { public int ID; public string SubJect, Location; }
-	// What the candidate sent that the agency only keeps: expense, expenseimage, available, RefCol, RegVac, callback, CallJob, interested.
+	// What the candidate sent that the agency only keeps: expense, expenseimage, available, RefCol, RegVac, refer (all three listed by listreferrals), callback, CallJob, interested.
 	public class Note
 	{
 		public int ID;

@@ -49,12 +49,20 @@ namespace belreria.Tests
 		public static AppRun Home(Action<AppRun> setup = null)
 		{
 			var run = new AppRun(start: false);
-			if (setup != null)
-				setup(run);
-			run.Phone.Start();
-			run.Until("MainActivity");
-			run.Until(() => File.Exists(run.Db) && run.Phone.WaitIdle() && !run.Phone.Screen().Contains("-- dialog"));
-			return run;
+			try
+			{
+				if (setup != null)
+					setup(run);
+				run.Phone.Start();
+				run.Until("MainActivity");
+				run.Until(() => File.Exists(run.Db) && run.Phone.WaitIdle() && !run.Phone.Screen().Contains("-- dialog"));
+				return run;
+			}
+			catch
+			{
+				run.Dispose();
+				throw;
+			}
 		}
 
 		// the app's process ends and the phone starts it again on the same data folder
