@@ -43,8 +43,8 @@ namespace belreria
 
         public override bool OnTouchEvent(MotionEvent e)
         {
-            int x = (int)(e.GetX() / vRatio);
-            int y = (int)(e.GetY() / hRatio);
+            int x = (int)(e.GetX() / hRatio);
+            int y = (int)(e.GetY() / vRatio);
             int nCo = getHotspotColor(x, y);
             if (nCo != -1)
             {

@@ -876,6 +876,20 @@ namespace Android.Device
                 switch (cmd)
                 {
                     case "tap": Tap(Find(rest)); break;
+                    case "touch": // a finger down and up at X Y of the screen, on what no view takes: the activity's own OnTouchEvent
+                        {
+                            var xy = rest.Split(' ').Select(t => float.Parse(t, global::System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                            if (top == null || xy.Length != 2) throw new CommandError("usage: touch X Y (on an activity)");
+                            foreach (var a in new[] { MotionEventActions.Down, MotionEventActions.Up }) top.DispatchTouchEvent(MotionEvent.Obtain(0, 0, a, xy[0], xy[1], 0));
+                            break;
+                        }
+                    case "enter": // the Enter key in a text field: down and up to its key listener
+                        {
+                            var v = Find(rest);
+                            v.FireFocus(true);
+                            foreach (var a in new[] { KeyEventActions.Down, KeyEventActions.Up }) v.FireKey(Keycode.Enter, new KeyEvent(a, Keycode.Enter));
+                            break;
+                        }
                     case "type":
                         {
                             var id = First(out var text);
@@ -944,7 +958,7 @@ namespace Android.Device
                             top.PerformKeyDown(Keycode.Back);
                             break;
                         }
-                    default: throw new CommandError("unknown command " + cmd + " (screen, tap, type, item, longtap, menu, dialog, link, pick, back, start, push, wait, quit)");
+                    default: throw new CommandError("unknown command " + cmd + " (screen, tap, touch, type, enter, item, longtap, menu, dialog, link, pick, back, start, push, wait, quit)");
                 }
             }
         }

@@ -45,8 +45,8 @@ namespace belreria.Tests
 			get { return Path.Combine(Phone.DataFolder, "Documents", "pol.db3"); }
 		}
 
-		// starts the app (after setup, e.g. of the server's data or resource overrides) and waits for the home screen with the server's data
-		public static AppRun Home(Action<AppRun> setup = null)
+		// starts the app (after setup, e.g. of the server's data or resource overrides) and waits for the home screen (or another first screen) with the server's data
+		public static AppRun Home(Action<AppRun> setup = null, string first = "MainActivity")
 		{
 			var run = new AppRun(start: false);
 			try
@@ -54,7 +54,7 @@ namespace belreria.Tests
 				if (setup != null)
 					setup(run);
 				run.Phone.Start();
-				run.Until("MainActivity");
+				run.Until(first);
 				run.Until(() => File.Exists(run.Db) && run.Phone.WaitIdle() && !run.Phone.Screen().Contains("-- dialog"));
 				return run;
 			}

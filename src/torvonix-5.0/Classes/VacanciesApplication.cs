@@ -83,6 +83,7 @@ namespace belreria
 			strBookings = Resources.GetString(Resource.String.bookingsUrl);
 			strApp = Resources.GetString(Resource.String.appUrl);
 			strPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+			strIndustry = Resources.GetStringArray(Resource.Array.strIndustry);
 		}
 
 		// reads the agency and the signed-in user back from the database after the process was restarted
@@ -99,6 +100,7 @@ namespace belreria
 			{
 				signedin = u.SignedIn;
 				strGUID = u.GUID;
+				strPhoneNo = u.PhoneNo;
 				strCit = u.Citizenship;
 			}
 		}
@@ -161,7 +163,8 @@ namespace belreria
 			{ "Close", "Cau" }, { "Cancel", "Canslo" }, { "Profile & Settings", "Proffil a Gosodiadau" }, { "Career Tools", "Offer Gyrfa" },
 			{ "Sector", "Sector" }, { "Job Applications", "Ceisiadau am Swyddi" }, { "Search", "Chwilio" }, { "Opportunities", "Cyfleoedd" },
 			{ "Filters", "Hidlwyr" }, { "About & Contacts", "Amdanom ni a Chysylltiadau" }, { "Favourites", "Ffefrynnau" }, { "Home", "Hafan" },
-			{ "News", "Newyddion" }, { "Location", "Lleoliad" }
+			{ "News", "Newyddion" }, { "Location", "Lleoliad" }, { "Search Jobs", "Chwilio am Swyddi" }, { "My Profile", "Fy Mhroffil" },
+			{ "Contact Us", "Cysylltwch â Ni" }, { "Language", "Iaith" }
 		};
 
 		// the text in the language chosen (nIRet 1 = Welsh)
@@ -431,9 +434,10 @@ namespace belreria
 			m_Hours.Remove(time);
 		}
 
-		// the days shown again after m_Hoursx was replaced
+		// the days shown again after m_Hoursx was replaced (by m_Hoursy itself on the home screen): its own lists, so edits leave the last sent alone
 		public static void Update()
 		{
+			m_Hoursx = m_Hoursx.Select(l => l == null ? null : new List<Time>(l)).ToArray();
 			if (m_Hoursx[0] == null)
 				m_Hoursx[0] = new List<Time>();
 		}

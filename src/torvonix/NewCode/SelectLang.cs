@@ -38,7 +38,6 @@ namespace belreria
 		{
 			Vacancies.nIRet = n;
 			Vacancies.nLang = n;
-			NSUserDefaults.StandardUserDefaults.SetInt(n, "Lang");
 			NSUserDefaults.StandardUserDefaults.SetString("Two", "Step");
 			Finish();
 		}

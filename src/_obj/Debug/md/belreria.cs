@@ -61,6 +61,9 @@ namespace belreria
 			// aapt resource value: 0x7f0c0000
 			public const int sectorColors = 2131492864;
 			
+			// aapt resource value: 0x7f0c0001
+			public const int strIndustry = 2131492865;
+			
 			static Array()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
