@@ -175,8 +175,8 @@ namespace belreria
 				password.Text, Resource.String.msgSigningInDialog, false);
 		}
 
-		// registers a new candidate, or saves the signed-in candidate's changes: the full register of authdrop
-		void Register()
+		// registers a new candidate, or saves the signed-in candidate's changes: the full register of authdrop; nDone: the form just filled in
+		void Register(int nDone = 0)
 		{
 			if (Missing(email, Resource.String.msgErrorRequiredEmail) || Missing(password, Resource.String.msgErrorRequiredPassword))
 				return;
@@ -199,7 +199,7 @@ namespace belreria
 				return;
 			}
 			int nCode = 0;
-			Intent form = Vacancies.signedin ? null : NextForm(out nCode);
+			Intent form = Vacancies.signedin ? null : NextForm(nDone, out nCode);
 			if (form != null)
 			{
 				if (nCode == 44)
@@ -226,7 +226,7 @@ namespace belreria
 		}
 
 		// the agency's forms before a new registration, as authdrop asks for them (33 branch, 44 the extra details)
-		Intent NextForm(out int nCode)
+		Intent NextForm(int nDone, out int nCode)
 		{
 			nCode = 44;
 			int a = Vacancies.nAgency;
@@ -237,7 +237,8 @@ namespace belreria
 			}
 			if (a == 3108 && ExtraMissing())
 				return new Intent(this, typeof(ExtraGeneral));
-			if (a == 3084 && string.IsNullOrEmpty(Vacancies.strExtra))
+			// ExtraDetailsITS sets strExtra when it stops, after this screen has its result
+			if (a == 3084 && string.IsNullOrEmpty(Vacancies.strExtra) && nDone != 44)
 				return new Intent(this, typeof(ExtraDetailsITS));
 			if (a == 3196 && ExtraMissing())
 				return new Intent(this, typeof(ExtraGeneral247));
@@ -266,10 +267,9 @@ namespace belreria
 		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
 		{
 			base.OnActivityResult(requestCode, resultCode, data);
-			int nCode = 0;
 			// go on once the form asked for is filled in
-			if ((requestCode == 33 || requestCode == 44) && (NextForm(out nCode) == null || nCode != requestCode))
-				Register();
+			if (requestCode == 33 || requestCode == 44)
+				Register(requestCode);
 		}
 
 		static string Api(string strRequest)

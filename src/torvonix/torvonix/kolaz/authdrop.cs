@@ -457,7 +457,7 @@ namespace belreria
 				}
 				DoLoginProcess(retap, strLinkToken);
 			}
-			else
+			else if (retap.errorCode == 3)
 			{
 				if (retap.errorCode == 3)
 				{
