@@ -16,7 +16,11 @@ namespace Android.Device
     /// <summary>The phone. One at a time in a process (Phone.Current); its UI thread runs the app's activities.</summary>
     public sealed class Phone : IDisposable
     {
-        public static Phone Current { get; private set; }
+        // the phone whose app runs the calling code (its threads and timers carry it), else the last one made: a thread left
+        // over from an earlier phone in the same process (a test's download, say) reaches its own phone, not the next one
+        public static Phone Current { get => own.Value ?? last; private set => last = value; }
+        static Phone last;
+        static readonly AsyncLocal<Phone> own = new AsyncLocal<Phone>();
 
         public string DataFolder { get; }
         public string ExternalStorage { get; }
@@ -47,7 +51,7 @@ namespace Android.Device
 
         public Phone(string dataFolder, Assembly app, TextWriter output)
         {
-            if (Current != null && !Current.disposed) throw new InvalidOperationException("A phone is already running in this process; dispose it first.");
+            if (last != null && !last.disposed) throw new InvalidOperationException("A phone is already running in this process; dispose it first.");
             DataFolder = Path.GetFullPath(dataFolder);
             Directory.CreateDirectory(DataFolder);
             System.Environment.SetEnvironmentVariable("HOME", DataFolder);
@@ -57,7 +61,7 @@ namespace Android.Device
             Directory.CreateDirectory(ExternalStorage);
             App = app ?? throw new ArgumentNullException(nameof(app));
             Output = output ?? TextWriter.Null;
-            Current = this;
+            Current = own.Value = this;
             SharedPreferences.Reset();
             var h = System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes(DataFolder));
             DeviceId = "35" + string.Concat(h.Take(13).Select(b => (b % 10).ToString()));
@@ -129,6 +133,7 @@ namespace Android.Device
 
         void Loop()
         {
+            own.Value = this;
             while (true)
             {
                 (int gen, Action a) next;
@@ -207,7 +212,7 @@ namespace Android.Device
             if (disposed) return;
             lock (gate) { disposed = true; Monitor.PulseAll(gate); }
             ui.Join(5000);
-            if (Current == this) Current = null;
+            if (last == this) last = null;
         }
 
         // ------------------------------------------------------------ the app's process

@@ -87,7 +87,14 @@ namespace belreria.Tests
 
 		public void Until(string text)
 		{
-			Assert.True(Phone.Wait(text, 30), "not seen: " + text + "\n" + Phone.Screen());
+			Assert.True(Phone.Wait(text, 30), "not seen: " + text + "\n" + Phone.Screen() + "\n" + Tail());
+		}
+
+		// the end of what the phone printed, for a failed wait
+		string Tail()
+		{
+			string s = Output.ToString();
+			return s.Substring(Math.Max(0, s.Length - 3000));
 		}
 
 		public void Until(Func<bool> done)
@@ -95,7 +102,7 @@ namespace belreria.Tests
 			var end = DateTime.Now.AddSeconds(30);
 			while (!done())
 			{
-				Assert.True(DateTime.Now < end, "timed out\n" + Phone.Screen());
+				Assert.True(DateTime.Now < end, "timed out\n" + Phone.Screen() + "\n" + Tail());
 				System.Threading.Thread.Sleep(100);
 			}
 		}

@@ -242,8 +242,8 @@ namespace belreria
 			TextView txtDatcreatedl = view.FindViewById (Resource.Id.txt12) as TextView;
 			txtFrD.SetText (item.StartDateTime.ToShortDateString(), TextView.BufferType.Normal);
 			txtDntD.SetText (item.EndDateTime.ToShortDateString(), TextView.BufferType.Normal);			
-			txtFrT.SetText (item.StartDateTime.ToString("hh:mm"), TextView.BufferType.Normal);
-			txtDntT.SetText (item.EndDateTime.ToString("hh:mm"), TextView.BufferType.Normal);
+			txtFrT.SetText (item.StartDateTime.ToString("HH:mm"), TextView.BufferType.Normal);
+			txtDntT.SetText (item.EndDateTime.ToString("HH:mm"), TextView.BufferType.Normal);
 			txtStatus.SetText (item.DayState, TextView.BufferType.Normal);
 			txtDesc.SetText (item.Description, TextView.BufferType.Normal);
 			txtLocation.SetText (item.Location, TextView.BufferType.Normal);
@@ -343,7 +343,7 @@ namespace belreria
 			} else if (item.DayState.IndexOf ("PM -") != -1) {
 				data = "PM";
 			} else {
-				data = item.StartDateTime.ToString ("hh:mm") + " - " + item.EndDateTime.ToString ("hh:mm");
+				data = item.StartDateTime.ToString ("HH:mm") + " - " + item.EndDateTime.ToString ("HH:mm");
 			}
 
 

@@ -498,6 +498,7 @@ namespace belreria
 	            var sPath = System.Environment.GetFolderPath (System.Environment.SpecialFolder.MyDocuments);
 	            var dbPath = System.IO.Path.Combine (sPath, "pol.db3");
 		       Console.WriteLine(sPath);
+			    bool bDb = System.IO.File.Exists(dbPath);
 			    if (!System.IO.File.Exists(dbPath)) 
 			    {
 
@@ -2720,7 +2721,7 @@ namespace belreria
                 }
 
 
-                if (System.IO.File.Exists(dbPath)) 
+                if (bDb) 
                 {
                 if (Vacancies.bSwitch)
                 {
