@@ -267,10 +267,6 @@ namespace belreria
                 expense.VatAmount = (expense.NetAmount != 0) ? Math.Round(expense.NetAmount / 120 * 20, 2) : 0;
                 vatAmount.Value = (expense.VatAmount != 0) ? expense.VatAmount.ToString () : "";
             } 
-            if (expense.VatAmount > expense.NetAmount * 0.20M) {
-                expense.VatAmount = Math.Round(expense.NetAmount / 120 * 20, 2);
-                vatAmount.Value = (expense.VatAmount != 0) ? expense.VatAmount.ToString () : "";
-            }
             try {
                 expense.VatAmount = Convert.ToDecimal (vatAmount.Value);
                 if (expense.VatAmount < 0) {
@@ -282,6 +278,10 @@ namespace belreria
                 vatAmount.Value = "";
                 expense.VatAmount = 0;
                 
+            }
+            if (expense.VatAmount > expense.NetAmount * 0.20M) {
+                expense.VatAmount = Math.Round(expense.NetAmount / 120 * 20, 2);
+                vatAmount.Value = (expense.VatAmount != 0) ? expense.VatAmount.ToString () : "";
             }
 
         }

@@ -171,6 +171,7 @@ namespace MonoDroid.Dialog
 	{
 		readonly Context context;
 		readonly List<Element> rows = new List<Element>();
+		RootElement root;
 
 		public DialogAdapter(Context context)
 		{
@@ -179,18 +180,7 @@ namespace MonoDroid.Dialog
 
 		public void Reload(RootElement root)
 		{
-			rows.Clear();
-			if (root != null)
-			{
-				foreach (Section s in root.Sections)
-				{
-					if (!s.Hidden && !string.IsNullOrEmpty(s.Caption))
-					{
-						rows.Add(s);
-					}
-					rows.AddRange(s.Elements);
-				}
-			}
+			this.root = root;
 			NotifyDataSetChanged();
 		}
 
@@ -203,9 +193,25 @@ namespace MonoDroid.Dialog
 			return rows[position];
 		}
 
+		// counted from the Root when the list asks, as the library does: elements added after the screen is built show
 		public override int Count
 		{
-			get { return rows.Count; }
+			get
+			{
+				rows.Clear();
+				if (root != null)
+				{
+					foreach (Section s in root.Sections)
+					{
+						if (!s.Hidden && !string.IsNullOrEmpty(s.Caption))
+						{
+							rows.Add(s);
+						}
+						rows.AddRange(s.Elements);
+					}
+				}
+				return rows.Count;
+			}
 		}
 
 		public override Java.Lang.Object GetItem(int position)

@@ -9,7 +9,7 @@ namespace datamap
 	public class ExpenseClaim
 	{
 		public List<ExpenseCategory> m_Categories = new List<ExpenseCategory>();
-		public Vehicle Vehicle;
+		public Vehicle Vehicle = new Vehicle();
 		public BaseExpense ClaimDetails = new BaseExpense();
 	}
 

@@ -66,6 +66,7 @@ namespace belreria
                 }
                 nCat++;
             }
+            if (_date != Vacancies.ExpenseDate.Date) return bOk;
             Ea = new CalExpenseListAdapter(this, lsx);
             lst.Adapter = Ea;
             Ea.NotifyDataSetChanged();
@@ -330,6 +331,7 @@ namespace belreria
             // Set Action to perform when the user selects a date on the month view:
             calendarView.OnDateSelect = new Action<DateTime>((date) =>
             {
+                Vacancies.ExpenseDate = date;
             });
 
             // Set Action to perform when user selects another Month on month view:
