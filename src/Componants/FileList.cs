@@ -170,7 +170,7 @@ namespace belreria
                     {
                         string types = ".DOCX.PDF.TXT.DOC.RTF";
                         string ext = System.IO.Path.GetExtension(ff.AbsolutePath).ToUpper();
-                        if(types.IndexOf(ext) != -1)
+                        if(ext != "" && types.IndexOf(ext) != -1)
     						fls.Add(new Option(ff.Name, "File Size: " + ff.Length(), ff.AbsolutePath));
 					}
 				}

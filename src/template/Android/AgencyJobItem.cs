@@ -155,7 +155,7 @@ namespace belreria
 			if (Vacancies.bApplied)
 			{
 				Vacancies.bApplied = false;
-				Vacancies.cancancel = true;
+				Vacancies.cancancel = Vacancies.Success;
 				showCustomDialog(Vacancies.strMessage);
 				updateVac();
 			}
@@ -340,6 +340,7 @@ namespace belreria
 				{
 					btnApply.SetImageResource(Resource.Drawable.cancel2);
 					btnApply.Click -= handleapply;
+					btnApply.Click -= handlecancel;
 					btnApply.Click += handlecancel;
 				}
 				else
@@ -1253,7 +1254,7 @@ namespace belreria
 							}
 
 						}
-						Vacancies.cancancel = true;
+						Vacancies.cancancel = sr.errorCode == 0;
 						//update AgencyJobItem
 						updateVac();
 
