@@ -290,11 +290,7 @@ namespace MonoDroid.Dialog
 		{
 			get
 			{
-				if (entry != null)
-				{
-					val = entry.Text;
-				}
-				return val;
+				return val; // what was typed (TextChanged) or set: an untouched field keeps its null, as the library's does
 			}
 			set
 			{

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using belreria.payroll;
 using Xunit;
 
@@ -65,6 +67,62 @@ namespace belreria.Tests
 			PaySlip p = Run(new Parameters { m_dMargin = 20, m_dExpenses = 50 }).m_UmbrellaPayslip;
 			Assert.Equal(new[] { 630.39m, 29.44m, 238.16m, 50m, 454.79m }, new[] { p.PaymentTotal, p.HolidayPay, p.Bonus, p.AllowableExpenses, p.FundsToBank });
 			Assert.Equal(new[] { 511.35m, 63.80m, 42.76m, 49.04m, 404.79m }, Figures(p));
+		}
+
+		// the calculator's title and its open rows, "caption figure"
+		static string Calc(AppRun run, params string[] commands)
+		{
+			string s = run.Run(commands.Append("screen").ToArray());
+			return Regex.Match(s, "== payecalculator \"\\w+\"").Value + string.Concat(Regex.Matches(s, "\\[textView1\\] TextView \"(.*)\"\\s+\\[textView2\\] TextView \"(.*)\"")
+				.Select(m => "|" + m.Groups[1].Value + " " + m.Groups[2].Value));
+		}
+
+		// a job's pay button: 55000 a year / 1800 = 30.56 an hour, 37.5 h a week; no tax code saved is code 0:
+		// 20% x 612 + 40% x 534; a rate that does not parse is taken as 14.50
+		[Fact]
+		public void JobPayButtonOpensTheWeeklyPaye()
+		{
+			using (var run = AppRun.Home())
+			{
+				string s = Calc(run, "tap btnMain0", "item JobCategoryListLayout 0", "item listJobs 0", "tap page2_button2p");
+				Assert.Contains("\"30.56\"", run.Phone.Screen());
+				Assert.Equal("== payecalculator \"Weekly\"|PAYE £724.18|Taxable Pay £1,146.00|Deductions: |Employee NI £85.82|Employer NI £136.62"
+					+ "|PAYE Tax £336.00|Deductions total: £421.82|Net Pay £724.18", s);
+				s = Calc(run, "type editTextRate 12,x0", "enter editTextRate");
+				Assert.Contains("\"14.50\"", run.Phone.Screen());
+				Assert.Contains("|Taxable Pay £543.75|", s);
+			}
+		}
+
+		// 3139's Salary Calculator takes thousands a year: 26 is 500.00 a week; the settings' Monthly, BR and C (the tax code
+		// left empty) come back: 26000 / 12, 20% of 2166, no employee NI, employer 13.8% x (2166.67 - 676)
+		[Fact]
+		public void SalaryCalculatorReadsTheSettingsBack()
+		{
+			using (var run = AppRun.Home(r => r.Phone.Overrides["nAgency"] = "3139"))
+			{
+				string s = Calc(run, "start Daltetra", "item listView1 0", "tap Salary Calculator", "type editTextRate 26", "enter editTextRate");
+				Assert.Contains("|Taxable Pay £500.00|", s);
+				s = Calc(run, "tap buttonsettings_paye", "tap dialog_BoolField", "tap Tax Letter", "dialog 5", "tap NI Letter", "dialog 2", "tap ok", "tap PAYE");
+				Assert.Equal("== payecalculator \"Monthly\"|PAYE £1,733.47|Taxable Pay £2,166.67|Deductions: |Employee NI £0.00|Employer NI £205.71"
+					+ "|PAYE Tax £433.20|Deductions total: £433.20|Net Pay £1,733.47", s);
+			}
+		}
+
+		// 3065's home tile: the advance mode on the saved hours, margin, expenses, tax code and CIS (which its settings screen
+		// does not offer): 40 h x 15.00, the umbrella as above with 1060L; sole trader 600 - 20, CIS 30% off that
+		[Fact]
+		public void AdvanceModeShowsUmbrellaSoleTraderAndCis()
+		{
+			using (var run = AppRun.Home(r => { r.Phone.Overrides["nAgency"] = "3065"; r.Phone.Overrides["nLayout"] = "2"; }))
+			{
+				foreach (var (v, k) in new[] { ("40", "Hours"), ("20", "Margin"), ("50", "Expense"), ("1060", "TaxCode") })
+					NSUserDefaults.StandardUserDefaults.SetString(v, k);
+				NSUserDefaults.StandardUserDefaults.SetInt(1, "CIS");
+				string s = Calc(run, "tap btnMain0", "type editTextRate 15", "enter editTextRate");
+				Assert.Contains("|Umbrella Co £439.09|Taxable Pay £484.64|Net Pay £389.08|Expenses £50.00|Holiday Pay £31.41|", s);
+				Assert.Contains("|PAYE Tax £56.00|Deductions total: £140.91|Net Pay £439.09|Sole Trader £580.00|CIS £406.00", s);
+			}
 		}
 	}
 }
