@@ -741,7 +741,7 @@ namespace Android.Device
         {
             var top = home ? null : stack.LastOrDefault();
             var d = top == null ? null : TopDialog;
-            if (d != null) { if (d is AlertDialog ad && ad.CustomView != null) yield return ad.CustomView; yield return d.Content; }
+            if (d != null) { if (d is AlertDialog ad && ad.CustomView != null) yield return ad.CustomView; yield return d.Content; yield break; } // a dialog is modal: the screen under it takes no touch
             if (top != null) yield return top.Window.Decor;
         }
 

@@ -163,7 +163,7 @@ namespace belreria.Tests
 				Until(run, "The password is incorrect.");
 				run.Run("dialog OK");
 				Form(run, "sam.taylor@example.com", "other", "Sam", "Other", "0770", 76);
-				Until(run, "The password is incorrect.");
+				run.Until("The password is incorrect.");
 				Assert.Equal("Taylor", run.Server.State.FindUser("sam.taylor@example.com").Last_Name);
 				run.Run("dialog OK", "type email nobody@example.org", "tap signInButton");
 				Until(run, "There is no account for nobody@example.org");

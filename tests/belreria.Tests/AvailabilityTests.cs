@@ -100,7 +100,7 @@ namespace belreria.Tests
 				Assert.Contains("Please sign in to send your availability.", run.Phone.Screen());
 				run.Run("dialog OK");
 				Assert.Contains("== Social", run.Phone.Screen());
-				run.Run("back", "back", "tap btnMain1");
+				run.Run("back", "back", "dialog Yes", "tap btnMain1");
 				run.Until("== Social");
 			}
 		}
