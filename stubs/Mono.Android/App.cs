@@ -113,7 +113,8 @@ namespace Android.App
         public Activity Parent => null;
         public ComponentName ComponentName => new ComponentName(this, GetType());
         public ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
-        public View CurrentFocus => null;
+        public View CurrentFocus => Focused(window.Decor);
+        static View Focused(View v) => v.IsFocused ? v : v.ScreenChildren.Select(Focused).FirstOrDefault(f => f != null);
         public string Title { get => title; set => title = value; }
         public Java.Lang.ICharSequence TitleFormatted { get => title == null ? null : new Java.Lang.String(title); set => title = value?.ToString(); }
         public void SetTitle(int titleId) => title = GetString(titleId);
@@ -142,7 +143,8 @@ namespace Android.App
         public virtual bool OnTouchEvent(MotionEvent e) => false;
         public virtual bool OnKeyDown([GeneratedEnum] Keycode keyCode, KeyEvent e) { if (keyCode == Keycode.Back) { OnBackPressed(); return true; } return false; }
         public virtual bool OnKeyUp([GeneratedEnum] Keycode keyCode, KeyEvent e) => false;
-        public virtual bool DispatchKeyEvent(KeyEvent e) => e.Action == KeyEventActions.Down ? OnKeyDown(e.KeyCode, e) : OnKeyUp(e.KeyCode, e);
+        // the window hands a key to the focused view's key listener first, then to the activity's OnKeyDown / OnKeyUp
+        public virtual bool DispatchKeyEvent(KeyEvent e) => (CurrentFocus?.FireKey(e.KeyCode, e) ?? false) || (e.Action == KeyEventActions.Down ? OnKeyDown(e.KeyCode, e) : OnKeyUp(e.KeyCode, e));
         public virtual bool DispatchTouchEvent(MotionEvent ev) => OnTouchEvent(ev);
         public virtual void OnContentChanged() { }
         public virtual void OnUserInteraction() { }

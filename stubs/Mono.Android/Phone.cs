@@ -762,6 +762,12 @@ namespace Android.Device
             return matches[k];
         }
 
+        void Focus(View v) // one view has the focus: the one before loses it
+        {
+            foreach (var o in Roots().SelectMany(All).Where(x => x.IsFocused && x != v).ToList()) o.FireFocus(false);
+            v.FireFocus(true);
+        }
+
         sealed class CommandError : Exception { public CommandError(string m) : base(m) { } }
 
         void Tap(View v)
@@ -885,14 +891,16 @@ namespace Android.Device
                         {
                             var xy = rest.Split(' ').Select(t => float.Parse(t, global::System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                             if (top == null || xy.Length != 2) throw new CommandError("usage: touch X Y (on an activity)");
+                            if (TopDialog != null) { Print("(the dialog takes the touch)"); break; }
                             foreach (var a in new[] { MotionEventActions.Down, MotionEventActions.Up }) top.DispatchTouchEvent(MotionEvent.Obtain(0, 0, a, xy[0], xy[1], 0));
                             break;
                         }
-                    case "enter": // the Enter key in a text field: down and up to its key listener
+                    case "enter": // the Enter key in a text field: down and up through the activity's DispatchKeyEvent to the focused field's key listener
                         {
                             var v = Find(rest);
-                            v.FireFocus(true);
-                            foreach (var a in new[] { KeyEventActions.Down, KeyEventActions.Up }) v.FireKey(Keycode.Enter, new KeyEvent(a, Keycode.Enter));
+                            Focus(v);
+                            foreach (var a in new[] { KeyEventActions.Down, KeyEventActions.Up })
+                                if (TopDialog != null) v.FireKey(Keycode.Enter, new KeyEvent(a, Keycode.Enter)); else top.DispatchKeyEvent(new KeyEvent(a, Keycode.Enter));
                             break;
                         }
                     case "type":
@@ -903,7 +911,7 @@ namespace Android.Device
                             catch (CommandError) when (id == "date" || id == "time") { v = Roots().SelectMany(All).FirstOrDefault(x => id == "date" ? x is DatePicker : x is TimePicker) ?? throw new CommandError("no " + id + " picker on the screen"); }
                             if (v is DatePicker dp) dp.DateTime = DateTime.Parse(text, global::System.Globalization.CultureInfo.InvariantCulture);
                             else if (v is TimePicker tp) { var ts = TimeSpan.Parse(text, global::System.Globalization.CultureInfo.InvariantCulture); tp.CurrentHour = new Java.Lang.Integer(ts.Hours); tp.CurrentMinute = new Java.Lang.Integer(ts.Minutes); }
-                            else if (v is TextView tv) { if (!tv.Enabled) throw new CommandError(id + " is disabled"); tv.FireFocus(true); tv.Text = text; }
+                            else if (v is TextView tv) { if (!tv.Enabled) throw new CommandError(id + " is disabled"); Focus(tv); tv.Text = text; }
                             else throw new CommandError(id + " is a " + v.GetType().Name + ", not a text field");
                             break;
                         }
