@@ -78,7 +78,8 @@ namespace belreria.Tests
 			}
 		}
 
-		// the phrase first; none: all the words anywhere; none: any word; none of any: an empty list
+		// the phrase first; none: all the words anywhere (here on the Enter key, through search's DispatchKeyEvent); none: any word;
+		// none of any: an empty list
 		[Fact]
 		public void KeywordSearchTriesThePhraseThenAllWordsThenAnyWord()
 		{
@@ -88,7 +89,7 @@ namespace belreria.Tests
 				string s = Search(run, "counterbalance trucks");
 				Assert.Contains("ListView (1 rows)", s);
 				Assert.Contains("\"Forklift Driver\"", s);
-				s = Search(run, "licence Trafford");
+				s = Screen(run, "type txtSearch licence Trafford", "enter txtSearch");
 				Assert.Contains("ListView (1 rows)", s);
 				Assert.Contains("\"Forklift Driver\"", s);
 				s = Search(run, "Warehouse Finance");
@@ -175,7 +176,8 @@ namespace belreria.Tests
 			}
 		}
 
-		// a job's page link opens the jobs named in its hidden related list (references REF!...) once the page has built it
+		// a job's page link opens the jobs named in its hidden related list (references REF!...) once the page has built it;
+		// back from one of them, the list is the same
 		[Fact]
 		public void SimilarJobsComeFromThePageLink()
 		{
@@ -190,6 +192,9 @@ namespace belreria.Tests
 				string s = Screen(run, "item listView1 0", "tap page2_button6", "link hlink://#similar");
 				Assert.Contains("== Similar", s);
 				Assert.Contains("ListView (1 rows)", s);
+				Assert.Contains("\"Counterbalance Driver\"", s);
+				s = Screen(run, "item MyRecyclerView 0", "back");
+				Assert.Contains("== Similar", s);
 				Assert.Contains("\"Counterbalance Driver\"", s);
 			}
 		}

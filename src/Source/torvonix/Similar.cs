@@ -20,6 +20,7 @@ namespace belreria
 	{
 		JobListAdapter2 listAdapter; 
 		datamap.QueryResult[] koop;
+		string strLinked;
 
 
 		public override bool OnCreateOptionsMenu(IMenu menu)
@@ -47,7 +48,7 @@ namespace belreria
 		}
       	public void DoSearch()
       	{
-			string strSQL = "select distinct job.JobID from job  where  " + Vacancies.strLinked + " order by job.date DESC ";
+			string strSQL = "select distinct job.JobID from job  where  " + strLinked + " order by job.date DESC ";
 			koop = CSDatabase.RunQuery<datamap.QueryResult>( strSQL );
 			
 			listAdapter.items =koop;
@@ -65,6 +66,7 @@ namespace belreria
 			base.OnCreate(bundle);
 			ViewGroup view = (ViewGroup)Window.PeekDecorView();
 			
+			strLinked = Vacancies.strLinked;
 			string strSQL = "select distinct job.JobID from job  where  " + Vacancies.strLinked + " order by job.date DESC ";
 			koop = CSDatabase.RunQuery<datamap.QueryResult>( strSQL );
 			listAdapter = new JobListAdapter2(this, koop);
