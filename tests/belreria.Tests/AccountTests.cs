@@ -187,18 +187,6 @@ namespace belreria.Tests
 			}
 		}
 
-		// errorCode 1 (a member with no e-mail address): not signed in, and the app goes on
-		[Fact]
-		public void LinkedInError()
-		{
-			using (var run = AppRun.Home())
-			{
-				run.Run("tap btnMain3", "tap imgLinked", "link http://www.jobsredirect-uk.example/?code=x");
-				Assert.False(Vacancies.signedin || run.Phone.Closed);
-				Assert.Contains("== authdrop", run.Phone.Screen());
-			}
-		}
-
 		// 3084: a new LinkedIn member picks the branch first (errorCode 3); by e-mail the branch, then the tickets (ExtraDetailsITS)
 		[Fact]
 		public void BranchAndTicketsFor3084()

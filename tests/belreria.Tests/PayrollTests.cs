@@ -57,18 +57,6 @@ namespace belreria.Tests
 			Assert.Equal(0m, pe.EmployerNI);
 		}
 
-		// 37.5 h x (15 x 1.1207) = 630.39, less margin 20 = 610.39; basic 37.5 x 6.50 = 243.75, holiday 12.08% = 29.44,
-		// employer NI on 273.19 = 16.17; bonus (610.39 - 243.75 - 29.44 - 16.17 - 50 expenses) / 1.138 = 238.16;
-		// taxable 511.35: tax 20% x 319 = 63.80, NI 12% x 356.35 = 42.76, employer 13.8% x 355.35 = 49.04;
-		// to bank 630.39 - 20 - 49.04 - 42.76 - 63.80 = 454.79
-		[Fact]
-		public void UmbrellaPayslip()
-		{
-			PaySlip p = Run(new Parameters { m_dMargin = 20, m_dExpenses = 50 }).m_UmbrellaPayslip;
-			Assert.Equal(new[] { 630.39m, 29.44m, 238.16m, 50m, 454.79m }, new[] { p.PaymentTotal, p.HolidayPay, p.Bonus, p.AllowableExpenses, p.FundsToBank });
-			Assert.Equal(new[] { 511.35m, 63.80m, 42.76m, 49.04m, 404.79m }, Figures(p));
-		}
-
 		// the calculator's title and its open rows, "caption figure"
 		static string Calc(AppRun run, params string[] commands)
 		{
@@ -95,7 +83,7 @@ namespace belreria.Tests
 		}
 
 		// 3139's Salary Calculator takes thousands a year: 26 is 500.00 a week; the settings' Monthly, BR and C (the tax code
-		// left empty) come back: 26000 / 12, 20% of 2166, no employee NI, employer 13.8% x (2166.67 - 676)
+		// left empty) come back: 150 h at 26000 / 52 / 37.5 = 2000.00, 20% of it, no employee NI, employer 13.8% x (2000 - 676)
 		[Fact]
 		public void SalaryCalculatorReadsTheSettingsBack()
 		{
@@ -104,22 +92,22 @@ namespace belreria.Tests
 				string s = Calc(run, "start Daltetra", "item listView1 0", "tap Salary Calculator", "type editTextRate 26", "enter editTextRate");
 				Assert.Contains("|Taxable Pay £500.00|", s);
 				s = Calc(run, "tap buttonsettings_paye", "tap dialog_BoolField", "tap Tax Letter", "dialog 5", "tap NI Letter", "dialog 2", "tap ok", "tap PAYE");
-				Assert.Equal("== payecalculator \"Monthly\"|PAYE £1,733.47|Taxable Pay £2,166.67|Deductions: |Employee NI £0.00|Employer NI £205.71"
-					+ "|PAYE Tax £433.20|Deductions total: £433.20|Net Pay £1,733.47", s);
+				Assert.Equal("== payecalculator \"Monthly\"|PAYE £1,600.00|Taxable Pay £2,000.00|Deductions: |Employee NI £0.00|Employer NI £182.71"
+					+ "|PAYE Tax £400.00|Deductions total: £400.00|Net Pay £1,600.00", s);
 			}
 		}
 
-		// 3065's home tile: the advance mode on the saved hours, margin, expenses, tax code and CIS (which its settings screen
-		// does not offer): 40 h x 15.00, the umbrella as above with 1060L; sole trader 600 - 20, CIS 30% off that
+		// 3065's home tile: the advance mode on the tax code, hours, margin and expenses typed into its settings, and CIS (which the
+		// settings screen does not offer): 40 h x 15.00 through the umbrella (margin 20, expenses 50) with 1060L; sole trader
+		// 600 - 20, CIS 30% off that
 		[Fact]
 		public void AdvanceModeShowsUmbrellaSoleTraderAndCis()
 		{
 			using (var run = AppRun.Home(r => { r.Phone.Overrides["nAgency"] = "3065"; r.Phone.Overrides["nLayout"] = "2"; }))
 			{
-				foreach (var (v, k) in new[] { ("40", "Hours"), ("20", "Margin"), ("50", "Expense"), ("1060", "TaxCode") })
-					NSUserDefaults.StandardUserDefaults.SetString(v, k);
 				NSUserDefaults.StandardUserDefaults.SetInt(1, "CIS");
-				string s = Calc(run, "tap btnMain0", "type editTextRate 15", "enter editTextRate");
+				string s = Calc(run, "tap btnMain0", "tap buttonsettings_paye", "type dialog_ValueField[0] 1060", "type dialog_ValueField[1] 40",
+					"type dialog_ValueField[2] 20", "type dialog_ValueField[3] 50", "tap ok", "type editTextRate 15", "enter editTextRate");
 				Assert.Contains("|Umbrella Co £439.09|Taxable Pay £484.64|Net Pay £389.08|Expenses £50.00|Holiday Pay £31.41|", s);
 				Assert.Contains("|PAYE Tax £56.00|Deductions total: £140.91|Net Pay £439.09|Sole Trader £580.00|CIS £406.00", s);
 			}

@@ -664,6 +664,8 @@ namespace belreria
                         },
 				}
             };
+            if (Vacancies.advance)
+                Root.Add(new Section() { hours, margin, expenses });
         }
     }
 }

@@ -123,7 +123,7 @@ namespace belreria
             {
                 pa.m_dHours = 37.5M;
                 if (pa.m_pCycle == TPayrollPeriod.ppMonthly)
-                    pa.m_dHours = Vacancies.nAgency == 3139 ? 162.5M : 150;
+                    pa.m_dHours = 150;
             }
 
             pa.m_dExpenses = System.Convert.ToDecimal(NSUserDefaults.StandardUserDefaults.StringForKey("Expense"));

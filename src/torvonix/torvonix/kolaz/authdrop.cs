@@ -457,7 +457,7 @@ namespace belreria
 				}
 				DoLoginProcess(retap, strLinkToken);
 			}
-			else if (retap.errorCode == 3)
+			else
 			{
 				if (retap.errorCode == 3)
 				{
