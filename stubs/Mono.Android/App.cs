@@ -113,8 +113,7 @@ namespace Android.App
         public Activity Parent => null;
         public ComponentName ComponentName => new ComponentName(this, GetType());
         public ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
-        public View CurrentFocus => Focused(window.Decor);
-        static View Focused(View v) => v.IsFocused ? v : v.ScreenChildren.Select(Focused).FirstOrDefault(f => f != null);
+        public View CurrentFocus => Phone.All(window.Decor).FirstOrDefault(v => v.IsFocused);
         public string Title { get => title; set => title = value; }
         public Java.Lang.ICharSequence TitleFormatted { get => title == null ? null : new Java.Lang.String(title); set => title = value?.ToString(); }
         public void SetTitle(int titleId) => title = GetString(titleId);

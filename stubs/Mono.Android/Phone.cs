@@ -729,7 +729,7 @@ namespace Android.Device
 
         // ------------------------------------------------------------ the user's fingers
 
-        IEnumerable<View> All(View root)
+        internal static IEnumerable<View> All(View root)
         {
             if (root == null || root.Visibility != ViewStates.Visible) yield break;
             yield return root;
