@@ -63,6 +63,7 @@ namespace belreria
 					last = cp;
 				james.Add(cp);
 			}
+			sr.Close();
             listAdapter = new CitizenListAdapter(this, james);
 			listView.Adapter = listAdapter;
             listView.ItemClick += listView_ItemClick;

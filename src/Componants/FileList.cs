@@ -42,7 +42,19 @@ namespace belreria
                     System.Console.WriteLine("OK");
                     WebClient client = new WebClient();
                     string strWeb = Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=addcv&GUID=" + Vacancies.strGUID + "&FileName=" + System.Uri.EscapeDataString(pickfile.Name) + "&EC=1";
-                    byte[] res = client.UploadFile(strWeb, pickfile.AbsolutePath);
+                    byte[] res;
+                    try
+                    {
+                        res = client.UploadFile(strWeb, pickfile.AbsolutePath);
+                    }
+                    catch (WebException)
+                    {
+                        return;
+                    }
+                    finally
+                    {
+                        client.Dispose();
+                    }
                     string responseString = System.Text.Encoding.UTF8.GetString(res);
                     if (string.IsNullOrEmpty(responseString))
                         return;
@@ -145,7 +157,7 @@ namespace belreria
 
 		private void fill(File f)
 		{
-            File[] dirs = f.ListFiles();
+            File[] dirs = f.ListFiles() ?? new File[0];
 
 			// set the title
 			Title = f.Name;
@@ -170,7 +182,7 @@ namespace belreria
                     {
                         string types = ".DOCX.PDF.TXT.DOC.RTF";
                         string ext = System.IO.Path.GetExtension(ff.AbsolutePath).ToUpper();
-                        if(ext != "" && types.IndexOf(ext) != -1)
+                        if(ext != "" && (types + ".").IndexOf(ext + ".") != -1)
     						fls.Add(new Option(ff.Name, "File Size: " + ff.Length(), ff.AbsolutePath));
 					}
 				}

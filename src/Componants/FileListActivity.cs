@@ -232,10 +232,11 @@ namespace belreria
                     file2.Close();
                 }
             }
-            if (Vacancies.myCV != null)
+            if (Vacancies.myCV != null && Vacancies.myCV.data.Count > 0)
             {
                 datamap.CV n = Vacancies.myCV.data[Vacancies.myCV.data.Count - 1];
-                listAdapter.items.Add(new CVItem(n.name, n.ID));
+                if (listAdapter.items.Find(x => x.ID == n.ID) == null)
+                    listAdapter.items.Add(new CVItem(n.name, n.ID));
                 listAdapter.NotifyDataSetChanged();
 
             }

@@ -59,6 +59,22 @@ namespace belreria.Tests
 			}
 		}
 
+		// a CV that cannot be sent (no network) leaves the file list showing
+		[Fact]
+		public void ACVThatCannotBeSentLeavesTheFileList()
+		{
+			using (var run = AppRun.Home())
+			{
+				string sd = Path.Combine(run.Phone.DataFolder, "sdcard");
+				Directory.CreateDirectory(sd);
+				File.WriteAllText(Path.Combine(sd, "cv.pdf"), "my cv");
+				SignIn(run);
+				run.Run("tap cvRow", "item itemListView 0", "tap cv.pdf");
+				run.Server.Stop();
+				Assert.Contains("== FileList", run.Run("dialog OK", "screen"));
+			}
+		}
+
 		// not signed in: the registration prompt; signed in with two CVs: the one picked goes with the application
 		[Fact]
 		public void ApplyingAsksToSignInThenSendsThePickedCVAndOffersCancel()

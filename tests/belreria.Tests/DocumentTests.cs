@@ -122,6 +122,33 @@ namespace belreria.Tests
 			}
 		}
 
+		// a signature that cannot be sent (no network) says so and leaves the screen to try again
+		[Fact]
+		public void ASignatureThatCannotBeSentSaysSo()
+		{
+			using (var run = SignedIn())
+			{
+				run.Run("start MyDocuments");
+				Download(run, "Terms of Engagement");
+				run.Run("tap @sign", "dialog Yes", "tap signaturePad");
+				run.Server.Stop();
+				run.Run("tap buttonSave");
+				run.Until("Signature Failed To Send.");
+			}
+		}
+
+		// with no agency record for the agency number the documents are still listed
+		[Fact]
+		public void DocumentsWithoutTheAgencyRecord()
+		{
+			using (var run = SignedIn())
+			{
+				Vacancies.nAgency = 3501;
+				run.Run("start MyDocuments");
+				Assert.Equal("Passport / ID|Right to Work|Qualifications|Contracts|@sign|Terms of Engagement", Rows(run));
+			}
+		}
+
 		// with no document group the types come from doctypes; each document sits under its own type, and only a waiting one (size 2) can be signed
 		[Fact]
 		public void SectionsByTypeAndTheSignedFlag()

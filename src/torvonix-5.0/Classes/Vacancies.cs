@@ -157,6 +157,8 @@ namespace belreria
 			{
 				if (bDel)
 					img.SetImageResource (Resource.Drawable.delete);
+				else
+					img.SetImageResource (0);
 			}
 			
 			if (Vacancies.screen != 0) {
@@ -354,6 +356,7 @@ namespace belreria
 
 			if (string.IsNullOrEmpty (title)) {
 				title = "Available";
+				img.SetImageResource (0);
 			} else {
 				img.SetImageResource (Resource.Drawable.defaultcv);
 			}

@@ -133,7 +133,7 @@ namespace belreria
 
 
 			string strData = "";
-			string fileName = _dir.AbsolutePath;
+			string fileName = (_dir ?? Android.OS.Environment.ExternalStorageDirectory).AbsolutePath;
 			bool bDrowningInAgency = false;
 
 			strData=Vacancies.GetWeb(Vacancies.strAPI+Vacancies.nAgency.ToString ()+"&Request=docgroup&GUID="+Vacancies.strGUID,null,false);

@@ -86,8 +86,13 @@ namespace belreria
 						
 						WebClientEx wc = new WebClientEx();
 						string filepost=Vacancies.strAPI+Vacancies.nAgency.ToString ()+"&ID="+Vacancies.signID.ToString ()+"&Request=SendImage&GUID="+Vacancies.strGUID+"&type="+Vacancies.documenttype.ToString (); 
-						byte[] bb=wc.UploadFile(filepost, filename);
-						string str=Encoding.UTF8.GetString(bb);
+						string str="";
+						try {
+							byte[] bb=wc.UploadFile(filepost, filename);
+							str=Encoding.UTF8.GetString(bb);
+						}
+						catch (WebException) {
+						}
 						if (string.IsNullOrEmpty(str)) {
 							
 							RunOnUiThread(()=>{
