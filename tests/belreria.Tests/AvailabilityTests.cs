@@ -40,13 +40,18 @@ namespace belreria.Tests
 			return Vacancies.m_Hours.Select(t => t.date.ToString("s")).ToArray();
 		}
 
-		// the days picked go to the agency as the available request's Data
+		// the days picked go to the agency as the available request's Data; with the agency out of reach, Send says so and the app stays
 		[Fact]
 		public void AvailabilitySendsTheDaysPicked()
 		{
 			using (var run = SignedIn())
 			{
+				string api = Vacancies.strAPI;
+				Vacancies.strAPI = "http://127.0.0.1:9/api.aspx?AgencyID=";
 				run.Run("start availability", Nav("calendar_month_view"), Day("calendar_month_view", 1), Day("calendar_month_view", 3), "tap btnSend");
+				run.Until("Your availability has not been sent.");
+				Vacancies.strAPI = api;
+				run.Run("dialog OK", "tap btnSend");
 				run.Until("Your availability has been sent.");
 				string data = run.Server.State.FindUser("sam.taylor@example.com").Notes.Single(n => n.Kind == "available").Fields["Data"];
 				Assert.Contains(B.AddDays(1).ToString("s"), data);
@@ -61,7 +66,9 @@ namespace belreria.Tests
 			using (var run = SignedIn())
 			{
 				string cal = "calendar_month_view";
-				run.Run("start availability", Nav(cal), Day(cal, 1), "tap btnSend", "dialog OK", Day(cal, 2), "tap btnReset");
+				run.Run("start availability", Nav(cal), Day(cal, 1), "tap btnSend");
+				run.Until("Your availability has been sent.");
+				run.Run("dialog OK", Day(cal, 2), "tap btnReset");
 				Assert.Equal(new[] { B.AddDays(1).ToString("s") }, Marked());
 				run.Run(Day(cal, 2), "back");
 				Assert.Contains("Unsent Changed will be lost", run.Phone.Screen());

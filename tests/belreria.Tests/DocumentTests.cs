@@ -55,6 +55,7 @@ namespace belreria.Tests
 				Assert.StartsWith("Terms of Engagement", File.ReadAllText(file));
 				Assert.Contains("intent: android.intent.action.VIEW", run.Run("tap Terms of Engagement"));
 				run.Run("tap @delete36", "dialog Yes");
+				run.Until(() => !run.Phone.Screen().Contains("Terms of Engagement"));
 				Assert.Empty(Sam(run).Documents);
 				Assert.Equal("Passport / ID|Right to Work|Qualifications|Contracts", Rows(run));
 			}

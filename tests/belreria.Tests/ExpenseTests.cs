@@ -133,6 +133,22 @@ namespace belreria.Tests
 			}
 		}
 
+		// the agency out of reach as the claim goes up: it fails, and the claim stays on the phone
+		[Fact]
+		public void ClaimStaysWhenItCannotBeSent()
+		{
+			using (var run = SignedIn())
+			{
+				Add(run, "Meals", "Lunch", "9");
+				run.Run("tap buttonOk", "back");
+				ConfirmDetails(run);
+				Vacancies.strAPI = "http://127.0.0.1:9/api.aspx?AgencyID=";
+				run.Run("tap includes", "dialog OK");
+				run.Until("Claim Submit Failed");
+				Assert.Equal("Lunch", In(4).Single().strDescription);
+			}
+		}
+
 		// not signed in: to Profile; not approved (allowed.aspx NO): an offer to call the first office
 		[Fact]
 		public void SendNeedsASignedInApprovedUser()

@@ -91,7 +91,9 @@ namespace belreria.Tests
 				int care = Sam(run).Opportunities[1].ID;
 				Assert.Matches("^Opportunity " + care + ": Care Shifts - Roundhay Care Home<br/>Dates: ... 05 ... \\d{4}<br/>Is there parking\\?$",
 					Sam(run).Notes.Single().Fields["Details"]);
-				s = run.Run("tap ImageButton[1]", "dialog Ok", "screen");
+				run.Run("tap ImageButton[1]", "dialog Ok");
+				run.Until(() => !run.Phone.Screen().Contains("Warehouse"));
+				s = run.Phone.Screen();
 				Assert.DoesNotContain("Warehouse", s);
 				Assert.Equal(care, Sam(run).Opportunities.Single().ID);
 			}

@@ -50,7 +50,8 @@ namespace belreria.Tests
 		static AppRun Start3079(Action<AppRun> setup = null) =>
 			AppRun.Home(r => { r.Phone.Overrides["nAgency"] = "3079"; setup?.Invoke(r); }, "Selector");
 
-		// news of a sector (Healthcare, the third): the categories of the sector and the General ones, shown without the prefix
+		// news of a sector (Healthcare, the third): the categories of the sector and the General ones, shown without the prefix;
+		// with no sector (screen 0) every category
 		[Fact]
 		public void SectorNewsKeepsItsSectorAndGeneral()
 		{
@@ -60,7 +61,9 @@ namespace belreria.Tests
 					r.Server.State.Put(new Story { CatID = r.Server.State.Put(new NewsCat { Title = t }).ID, Title = t + " story", Body = "<p>" + t + "</p>" });
 			}))
 			{
-				run.Run("tap btnMain2");
+				Vacancies.screen = 0;
+				Assert.Contains("\"Industrial-Safety\"", run.Run("start newslist", "screen"));
+				run.Run("back", "tap btnMain2");
 				run.Until(() => run.Phone.Screen().StartsWith("== MainActivity") && !run.Phone.Screen().Contains("-- dialog"));
 				run.Run("tap btnMain0");
 				string s = run.Phone.Screen();

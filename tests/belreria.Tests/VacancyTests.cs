@@ -96,6 +96,7 @@ namespace belreria.Tests
 				Assert.Contains("ListView (2 rows)", s);
 				Assert.Contains("\"Finance Manager\"", s);
 				Assert.Contains("ListView (0 rows)", Search(run, "plumber"));
+				Assert.Contains("\"Finance Manager\"", Search(run, "Finance {Manager}"));
 			}
 		}
 

@@ -45,9 +45,9 @@ namespace belreria
         protected const int MESSAGE_DIALOG = 2;
         private ViewGroup view;
 
-        private static CalendarMonthView calendarView;
-        private static CalExpenseListAdapter Ea;
-        private static ListView lst;
+        private CalendarMonthView calendarView;
+        private CalExpenseListAdapter Ea;
+        private ListView lst;
         private bool HasExpense(DateTime _date)
         {
             bool bOk = false;
@@ -177,7 +177,7 @@ namespace belreria
                                         {
                                             RunOnUiThread(() =>
                                             {
-                                                progress.Hide();
+                                                progress.Dismiss();
                                                 DefaultExpenses.Save();
                                                 AlertDialog.Builder builder4 = new AlertDialog.Builder(this);
                                                 builder4.SetMessage("Claim Submit Failed. Please try again." + ex.Message);
@@ -192,7 +192,7 @@ namespace belreria
                                         nIm++;
                                         RunOnUiThread(() => 
                                         {
-                                            progress.Hide();
+                                            progress.Dismiss();
                                             progress = ProgressDialog.Show(this, "Uploading Receipts " +   nIm.ToString() , "Please Wait...", true);
                                         });
                                     }
@@ -201,7 +201,7 @@ namespace belreria
                         }
                         RunOnUiThread(() => 
                         {
-                           progress.Hide();
+                           progress.Dismiss();
                            progress = ProgressDialog.Show(this, "Sending Claim       ", "Please Wait...", true);
                         });
 
@@ -210,13 +210,20 @@ namespace belreria
                         WebClient webClient = new WebClient();
                         NameValueCollection parameters = new NameValueCollection();
                         parameters.Add("Data", json);
-                        PageHTMLBytes = webClient.UploadValues(url, "POST", parameters);
-                        r = oUTF8.GetString(PageHTMLBytes);
+                        try
+                        {
+                            PageHTMLBytes = webClient.UploadValues(url, "POST", parameters);
+                            r = oUTF8.GetString(PageHTMLBytes);
+                        }
+                        catch (Exception)
+                        {
+                            r = "";
+                        }
                         if (string.IsNullOrEmpty(r))
                         {
                             RunOnUiThread(() => 
                             {
-                                progress.Hide();
+                                progress.Dismiss();
                                 DefaultExpenses.Save();
 
                                 AlertDialog.Builder builder2 = new AlertDialog.Builder(this);
@@ -244,7 +251,7 @@ namespace belreria
                         DefaultExpenses.Save();
                         RunOnUiThread(() => 
                         {
-                            progress.Hide();
+                            progress.Dismiss();
 		                    calendarView.Redraw();      // force any expenses to red
 
                         AlertDialog.Builder builder3 = new AlertDialog.Builder(this);

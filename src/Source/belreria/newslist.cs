@@ -112,7 +112,7 @@ namespace belreria
 
                 if (Vacancies.nAgency == 3079 || Vacancies.nAgency == 3023)
                 {
-                    if (Vacancies.screen != -1)
+                    if (Vacancies.screen != 0)
                     {
                         string s = Vacancies.strIndustry[Vacancies.screen - 1];
 
@@ -142,7 +142,7 @@ namespace belreria
                 view.SetBackgroundColor(Vacancies.WindowColor);
             }
 
-            if (Vacancies.nAgency == 3032)
+            if (Vacancies.nAgency == 3032 && agency != null)
             {
                 clNews = agency.NewCats.OrderedBy("Date-");
             }

@@ -113,8 +113,8 @@ namespace belreria
 				+ "inner join Attribute "
 				+ "on attribute.AttributeID = AttributeItem.AttributeID "
 				+ "inner join job "
-				+ "on job.JobID = catjobs.jobid WHERE attribute.AgencyID ="+Vacancies.nAgency+" and AttributeItem.Visible = 1 and jobcat.Visible = 1 " + " and (" + strSearch + "))" + " group by jobid "
-				+ " having count(attributeId)={0}) order by job.Viewed,job.date DESC", Vacancies.ats);
+				+ "on job.JobID = catjobs.jobid WHERE attribute.AgencyID ="+Vacancies.nAgency+" and AttributeItem.Visible = 1 and jobcat.Visible = 1 " + " and ({1}))" + " group by jobid "
+				+ " having count(attributeId)={0}) order by job.Viewed,job.date DESC", Vacancies.ats, strSearch);
 
 
 			koop = CSDatabase.RunQuery<QueryResult> (strsql);
@@ -132,8 +132,8 @@ namespace belreria
 					+ "inner join Attribute "
 					+ "on attribute.AttributeID = AttributeItem.AttributeID "
 					+ "inner join job "
-					+ "on job.JobID = catjobs.jobid WHERE attribute.AgencyID ="+Vacancies.nAgency+" and AttributeItem.Visible = 1 and jobcat.Visible = 1 " + " and (" + strSearch + "))" + " group by jobid "
-					+ " having count(attributeId)={0}) order by job.Viewed,job.date DESC", Vacancies.ats);
+					+ "on job.JobID = catjobs.jobid WHERE attribute.AgencyID ="+Vacancies.nAgency+" and AttributeItem.Visible = 1 and jobcat.Visible = 1 " + " and ({1}))" + " group by jobid "
+					+ " having count(attributeId)={0}) order by job.Viewed,job.date DESC", Vacancies.ats, strSearch);
 
 				koop = CSDatabase.RunQuery<QueryResult> (strsql);
 
@@ -151,8 +151,8 @@ namespace belreria
 						+ "inner join Attribute "
 						+ "on attribute.AttributeID = AttributeItem.AttributeID "
 						+ "inner join job "
-						+ "on job.JobID = catjobs.jobid WHERE attribute.AgencyID ="+Vacancies.nAgency+" and AttributeItem.Visible = 1 and jobcat.Visible = 1 " + " and (" + strSearch + "))" + " group by jobid "
-						+ " having count(attributeId)={0}) order by job.Viewed,job.date DESC", Vacancies.ats);
+						+ "on job.JobID = catjobs.jobid WHERE attribute.AgencyID ="+Vacancies.nAgency+" and AttributeItem.Visible = 1 and jobcat.Visible = 1 " + " and ({1}))" + " group by jobid "
+						+ " having count(attributeId)={0}) order by job.Viewed,job.date DESC", Vacancies.ats, strSearch);
 
 					koop = CSDatabase.RunQuery<QueryResult> (strsql);
 				}

@@ -14,6 +14,7 @@ using Android.Util;
 using Android.Graphics;
 using Newtonsoft.Json;
 using System.Net;
+using System.Threading;
 using Android.Media;
 namespace belreria
 {
@@ -142,12 +143,30 @@ namespace belreria
                     var data = new System.Collections.Specialized.NameValueCollection();
                     data.Add("Data", json);
                     data.Add("Filters", Vacancies.SendFilters());
-                    var response = wb.UploadValues(url, "POST", data);
-                    string responseInString = new UTF8Encoding().GetString(response);
+                    ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        string responseInString = "";
+                        try
+                        {
+                            var response = wb.UploadValues(url, "POST", data);
+                            responseInString = new UTF8Encoding().GetString(response);
+                        }
+                        catch (Exception)
+                        {
+                        }
+                        RunOnUiThread(() =>
+                        {
+                            if (String.IsNullOrEmpty(responseInString))
+                            {
+                                showCustomDialog ("Your availability has not been sent. Please try again.", MESSAGE_DIALOG);
+                                return;
+                            }
 						Vacancies.bSend=false;
 						btnSend.Enabled=false;
 						Vacancies.m_Hoursy = Duplicate(Vacancies.m_Hoursx);
 						showCustomDialog ("Your availability has been sent.", MESSAGE_DIALOG);							
+                        });
+                    });
 					}		
 				};
 			Button btnClear = (Button) FindViewById(Resource.Id.btnClear);	

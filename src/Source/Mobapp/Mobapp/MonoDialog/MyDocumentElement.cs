@@ -75,6 +75,8 @@ namespace MonoDroid.Dialog
                                 }
                                 catch
                                 {
+                                    if (System.IO.File.Exists(strfilename))
+                                        System.IO.File.Delete(strfilename);
                                 }
                                 who.RunOnUiThread(() =>
                                     {
@@ -170,17 +172,23 @@ namespace MonoDroid.Dialog
                 {
                     string url = Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=deletedoc&GUID=" + Vacancies.strGUID + "&ID=" + ID.ToString();
                 
-                    string strRet = Vacancies.GetWeb(url);
-                    if (String.IsNullOrEmpty(strRet))
+                    ThreadPool.QueueUserWorkItem(_ =>
                     {
-                        return;
-                    }
-                    Section s1 = Parent as Section;
-                    if (s1 != null)
-                    {
-                        s1.Remove(this);
-                        who.ReloadData();
-                    }
+                        string strRet = Vacancies.GetWeb(url);
+                        if (String.IsNullOrEmpty(strRet))
+                        {
+                            return;
+                        }
+                        who.RunOnUiThread(() =>
+                        {
+                            Section s1 = Parent as Section;
+                            if (s1 != null)
+                            {
+                                s1.Remove(this);
+                                who.ReloadData();
+                            }
+                        });
+                    });
                 });
                 builder.SetNegativeButton(Resource.String.No, (f, g) =>
                 {
@@ -217,15 +225,14 @@ namespace MonoDroid.Dialog
 			{
                 _imageView = (ImageView)rowView.GetChildAt(0);
                 _textView = (TextView)rowView.GetChildAt(2);
-                if (signed == 2)
-                {
-                    _imageView2  = (ImageView)rowView.GetChildAt(1);
-                    _imageView2.Click -= act2;
-                }
-                _imageView.Click -= act;
-                _textView.Click -= act3;
+                _imageView2  = (ImageView)rowView.GetChildAt(1);
+                MyDocumentElement owner = rowView.Tag as MyDocumentElement ?? this;
+                _imageView2.Click -= owner.act2;
+                _imageView.Click -= owner.act;
+                _textView.Click -= owner.act3;
 			}
 			{
+                rowView.Tag = this;
                 _imageView.Click += act;
                 if (signed == 2)
                 {

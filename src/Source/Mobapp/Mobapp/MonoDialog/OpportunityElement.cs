@@ -51,18 +51,24 @@ namespace MonoDroid.Dialog
                 builder.SetTitle("Delete Opportunity");
                 builder.SetMessage("Do you want to delete?");
 
-                builder.SetPositiveButton("Ok", async (a, b) =>
+                builder.SetPositiveButton("Ok", (a, b) =>
                 {
-                    string strR = Vacancies.GetWeb(Vacancies.strBookings + "delete.aspx?GUID=" + Vacancies.strGUID + "&ID=" + ID.ToString());
-                    if (!String.IsNullOrEmpty(strR))
+                    System.Threading.ThreadPool.QueueUserWorkItem(_ =>
                     {
-                        Section s = Parent as Section;
-                        if (s != null)
+                        string strR = Vacancies.GetWeb(Vacancies.strBookings + "delete.aspx?GUID=" + Vacancies.strGUID + "&ID=" + ID.ToString());
+                        if (!String.IsNullOrEmpty(strR))
                         {
-                            s.Remove(this);
+                            who.RunOnUiThread(() =>
+                            {
+                                Section s = Parent as Section;
+                                if (s != null)
+                                {
+                                    s.Remove(this);
+                                }
+                                who.ReloadData();
+                            });
                         }
-                        who.ReloadData();
-                    }
+                    });
 
                 });
 

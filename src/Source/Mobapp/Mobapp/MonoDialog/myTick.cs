@@ -63,9 +63,10 @@ namespace MonoDroid.Dialog
                 _imageView = (ImageView)rowView.GetChildAt(0);
                 _textView = (TextView)rowView.GetChildAt(1);
                 _imageView2 = (ImageView)rowView.GetChildAt(2);
-                rowView.Click -= act2;
+                rowView.Click -= (rowView.Tag as myTick ?? this).act2;
             }
             {
+                rowView.Tag = this;
                 rowView.Click += act2;
 
                 rowView.SetPadding(0, 4, 0, 4);
