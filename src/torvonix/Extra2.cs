@@ -24,7 +24,7 @@ namespace belreria
             {
                 Vacancies.nAgency = bundle.GetInt("Agency");
                 Vacancies.TitleColor = Color.ParseColor(Resources.GetString(Resource.String.TitleColor));
-                Vacancies.TintColor = Color.ParseColor(Resources.GetString(Resource.Color.myColor));
+                Vacancies.TintColor = Color.ParseColor(Resources.GetString(Resource.String.TintColor));
                 Vacancies.WindowColorA = Color.ParseColor(Resources.GetString(Resource.String.WindowColorA));
                 Vacancies.MenuColor = Color.ParseColor(Resources.GetString(Resource.String.MenuColor));
                 Vacancies.WindowColor = Color.ParseColor(Resources.GetString(Resource.String.WindowColor));

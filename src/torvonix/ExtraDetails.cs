@@ -28,7 +28,7 @@ namespace belreria
             base.OnCreate(bundle);
         }
 
-        protected override void OnStop()
+        public override void Finish()
         {
             string st = "";
             Vacancies.strExtra = "";
@@ -45,7 +45,7 @@ namespace belreria
 
             Intent intent1 = new Intent();
             SetResult(Result.Ok, intent1);
-            base.OnStop();
+            base.Finish();
         }
 
         void InitializeRoot()

@@ -72,7 +72,7 @@ namespace belreria
             ISharedPreferencesEditor editor = prefs.Edit();
             editor.PutString("last_msg", builder.ToString());
             editor.Commit();
-            createNotification(this.Resources.GetString(Resource.String.Msg041), intent.Extras.Get("alert").ToString());
+            createNotification(this.Resources.GetString(Resource.String.Msg041), Convert.ToString(intent.Extras.Get("alert")));
         }
 
         private void createNotification(string title, string desc)
@@ -86,7 +86,7 @@ namespace belreria
                 Notification notification = new Notification(Resource.Drawable.n, title);
                 notification.Flags = NotificationFlags.AutoCancel;
                 notification.SetLatestEventInfo(this, title, desc, PendingIntent.GetActivity(this, 0, generalIntent, 0));
-                mNotificationManager.Notify(DateTime.UtcNow.Millisecond, notification);
+                mNotificationManager.Notify((int)DateTime.UtcNow.Ticks, notification);
 
             }
             else
@@ -103,7 +103,7 @@ namespace belreria
                                  .SetContentTitle(title)
                                  .SetStyle(bigTextStyle)
                                  .Build();
-                mNotificationManager.Notify(DateTime.UtcNow.Millisecond, notification);
+                mNotificationManager.Notify((int)DateTime.UtcNow.Ticks, notification);
             }
         }
     }

@@ -237,7 +237,7 @@ namespace belreria
 			}
 			if (a == 3108 && ExtraMissing())
 				return new Intent(this, typeof(ExtraGeneral));
-			// ExtraDetailsITS sets strExtra when it stops, after this screen has its result
+			// ExtraDetailsITS sets strExtra when it finishes, before this screen has its result; nothing ticked leaves it empty
 			if (a == 3084 && string.IsNullOrEmpty(Vacancies.strExtra) && nDone != 44)
 				return new Intent(this, typeof(ExtraDetailsITS));
 			if (a == 3196 && ExtraMissing())
@@ -267,8 +267,8 @@ namespace belreria
 		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
 		{
 			base.OnActivityResult(requestCode, resultCode, data);
-			// go on once the form asked for is filled in
-			if (requestCode == 33 || requestCode == 44)
+			// go on once a branch is picked, or back from an extra-details form
+			if ((requestCode == 33 && resultCode == Result.Ok) || requestCode == 44)
 				Register(requestCode);
 		}
 
@@ -309,7 +309,7 @@ namespace belreria
 				RunOnUiThread(() =>
 				{
 					if (Vacancies.progress != null)
-						Vacancies.progress.Hide();
+						Vacancies.progress.Dismiss();
 					if (strError != null)
 						showCustomDialog(strError);
 					else if (Vacancies.bFromAvail || Vacancies.bFromcallme)

@@ -467,7 +467,7 @@ namespace belreria
                                         {
                                             j.Expires = DateTime.Parse(Vals[21]);
                                         }
-                                        catch (Exception ex) { j.Expires = DateTime.Parse("2015-12-01"); }
+                                        catch (Exception ex) { j.Expires = DateTime.MaxValue; }
                                         j.Save();
                                         #endregion
                                         break;
@@ -766,6 +766,7 @@ namespace belreria
                 }
                 streamWriter.Close();
             }
+            s.Close();
             Console.WriteLine("Done!!");
         }
     }

@@ -187,7 +187,44 @@ namespace belreria.Tests
 			}
 		}
 
-		// 3084: a new LinkedIn member picks the branch first (errorCode 3); by e-mail the branch, then the tickets (ExtraDetailsITS)
+		// while the agency is slow to answer, the phone still takes the user's taps
+		[Fact]
+		public void LinkedInSignInLeavesTheScreenFree()
+		{
+			using (var run = AppRun.Home())
+			{
+				run.Run("tap btnMain3", "tap imgLinked");
+				run.Phone.CommandTimeoutSeconds = 5;
+				lock (run.Server.State)
+					Assert.DoesNotContain("busy", run.Run(Bob));
+				Until(run, "signOutButton");
+			}
+		}
+
+		// a refused registration signs nobody in, and the app goes on: errorCode 1 (no e-mail address); 3084's full registration
+		// after the branch, refused with errorCode 2 (the e-mail address was registered meanwhile)
+		[Fact]
+		public void LinkedInRefused()
+		{
+			using (var run = AppRun.Home())
+			{
+				run.Run("tap btnMain3", "tap imgLinked", "link http://www.jobsredirect-uk.example/?code=x");
+				run.Until(() => run.Phone.Log.Count(l => l.StartsWith("progress: Connecting")) == 2 && !run.Phone.Screen().Contains("-- dialog"));
+				Assert.False(Vacancies.signedin || run.Phone.Closed);
+			}
+			using (var run = AppRun.Home())
+			{
+				Vacancies.nAgency = 3084;
+				Vacancies.bLinkedReg = true;
+				run.Run("start authdrop", Bob);
+				run.Until("== branch");
+				run.Server.State.AddUser(new AgencyServer.User { Email = "bob@example.org", Password = "pw" });
+				run.Run("item android:list 2");
+				Assert.False(Vacancies.signedin || run.Phone.Closed);
+			}
+		}
+
+		// 3084: a new LinkedIn member picks the branch first (errorCode 3); by e-mail the branch (back leaves it), then the tickets (ExtraDetailsITS)
 		[Fact]
 		public void BranchAndTicketsFor3084()
 		{
@@ -195,14 +232,16 @@ namespace belreria.Tests
 			{
 				Vacancies.nAgency = 3084;
 				Vacancies.bLinkedReg = true;
-				Assert.Contains("== branch", run.Run("start authdrop", Bob, "screen"));
+				run.Run("start authdrop", Bob);
+				run.Until("== branch");
 				run.Run("item android:list 2");
 				Until(run, "signOutButton");
 				Assert.Equal(2, Vacancies.nBranch);
 				run.Run("tap signOutButton");
 				Vacancies.nBranch = 0;
 				Form(run, "dan@example.org", "pw4", "Dan", "Fox", "0770", 76);
-				run.Run("item android:list 1", "item android:list 0", "item android:list 1", "back", "back");
+				Assert.Contains("== Profile", run.Run("back", "screen"));
+				run.Run("tap registerWithAgencyButton", "item android:list 1", "item android:list 0", "item android:list 1", "back", "back");
 				Until(run, "signOutButton");
 				Assert.Equal("1", run.Server.State.FindUser("dan@example.org").PostCode);
 				Assert.Equal("CSCS Card-Skilled Worker (Blue),", Vacancies.strExtra);
@@ -217,7 +256,9 @@ namespace belreria.Tests
 			{
 				Vacancies.nAgency = 3108;
 				Vacancies.bLinkedReg = true;
-				run.Run("start authdrop", Bob, "dialog Okay");
+				run.Run("start authdrop", Bob);
+				Until(run, "Please update your details");
+				run.Run("dialog Okay");
 				run.Run("item android:list 0", "dialog 1", "item android:list 1", "dialog 0", "item android:list 2", "dialog 2", "item android:list 3", "dialog 0", "back");
 				Until(run, "signOutButton");
 				Assert.Equal("{\"txtLocation\":\"Manchester\",\"txtJob_Title\":\"Entry Level\",\"txtIndustry\":\"Healthcare\",\"txtSector\":\"Nursing & Care\"}",

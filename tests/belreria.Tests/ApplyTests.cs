@@ -49,6 +49,7 @@ namespace belreria.Tests
 				Assert.DoesNotContain("photo.jpg", files);
 				run.Run("tap cv.pdf", "dialog OK", "item itemListView 1", "pick " + Path.Combine(sd, "Docs", "old.doc"));
 				run.Run("item itemListView 2", "link http://www.jobsredirect-uk.example/?code=1&email=" + Sam);
+				run.Until("LinkedIn Profile");
 				var u = run.Server.State.FindUser(Sam);
 				Assert.Equal(new[] { "cv.pdf", "old.doc", "LinkedIn Profile" }, u.CVs.Select(c => c.name));
 				Assert.Equal("my cv", Encoding.UTF8.GetString(u.CVs[0].Bytes()));

@@ -133,6 +133,24 @@ namespace belreria.Tests
 			}
 		}
 
+		// while the bookings service is slow to answer, the phone still takes the user's taps: the diary tile of layout 3
+		// (the shipped 3500) and of 3101's layout 1
+		[Fact]
+		public void DiaryTileLeavesTheScreenFree()
+		{
+			foreach (string[] v in new[] { new[] { "3500", "3" }, new[] { "3101", "1" } })
+				using (var run = AppRun.Home(r => { r.Phone.Overrides["nAgency"] = v[0]; r.Phone.Overrides["nLayout"] = v[1]; }))
+				{
+					run.Run("start Profile", "type email sam.taylor@example.com", "type password letmein", "tap signInButton");
+					run.Until("Sign Out");
+					run.Run("back");
+					run.Phone.CommandTimeoutSeconds = 5;
+					lock (run.Server.State)
+						Assert.DoesNotContain("busy", run.Run("tap btnMain1"));
+					run.Until("My Diary");
+				}
+		}
+
 		// unsent diary changes: home's dialog 6 syncs them (the agency's booking made meanwhile stays), or discards them
 		[Fact]
 		public void UnsentDiarySyncsOrDiscardsFromHome()

@@ -1289,6 +1289,8 @@ namespace belreria
                             {
                                 if (Vacancies.signedin)
                                 {
+                                    ThreadPool.QueueUserWorkItem(_ =>
+                                    {
                                     string strAvail = "";
                                    
                                     if (Vacancies.Synced)
@@ -1329,6 +1331,7 @@ namespace belreria
                                     intent3.SetFlags(ActivityFlags.SingleTop | ActivityFlags.NewTask);
 
                                     StartActivity(intent3);
+                                    });
                                 }
                                 else
                                 {
@@ -1912,6 +1915,8 @@ namespace belreria
                             {
                                 if (Vacancies.signedin)
                                 {
+                                    ThreadPool.QueueUserWorkItem(_ =>
+                                    {
                                    string sAvail = "";
                                     if (Vacancies.Synced)
                                     {
@@ -1948,6 +1953,7 @@ namespace belreria
                                     intent3 = new Intent(this, typeof(NewAvailability));
                                     intent3.SetFlags(ActivityFlags.SingleTop | ActivityFlags.NewTask);
                                     StartActivity(intent3);
+                                    });
                                 }
                                 else
                                 {
@@ -2063,6 +2069,8 @@ namespace belreria
                             {
                                 if (Vacancies.signedin)
                                 {
+                                    ThreadPool.QueueUserWorkItem(_ =>
+                                    {
                                    string sAvail = "";
                                     if (Vacancies.Synced)
                                     {
@@ -2100,6 +2108,7 @@ namespace belreria
                                     intent3.SetFlags(ActivityFlags.SingleTop | ActivityFlags.NewTask);
   
                                     StartActivity(intent3);
+                                    });
                                 }
                                 else
                                 {
@@ -2521,6 +2530,8 @@ namespace belreria
                                 {
                                     if (Vacancies.signedin)
                                     {
+                                        ThreadPool.QueueUserWorkItem(_ =>
+                                        {
                                         string sAvail = "";
                                         if (Vacancies.Synced)
                                         {
@@ -2558,6 +2569,7 @@ namespace belreria
                                         intent3.SetFlags(ActivityFlags.SingleTop | ActivityFlags.NewTask);
  
                                         StartActivity(intent3);
+                                        });
                                     }
                                     else
                                     {

@@ -51,6 +51,8 @@ namespace belreria
 
                     if (Vacancies.accessToken2 == null)
                     {
+                    System.Threading.ThreadPool.QueueUserWorkItem(_ =>
+                    {
                     Vacancies.accessToken2 =
                       Vacancies.client.ExchangeCodeForAccessToken(new Uri(url), Vacancies.requestToken);
                     string clientid = "YOUR_LINKEDIN_CLIENT_ID";
@@ -63,7 +65,7 @@ namespace belreria
                     Vacancies.client = new LinkedINSharp.LinkedINRestClient(clientid, seckey, Vacancies.accessToken2);
 					if(Vacancies.bLinkedReg)
 					{
-						activity.Login ();
+						activity.RunOnUiThread(() => activity.Login ());
 					}
 					else
 					{
@@ -72,7 +74,7 @@ namespace belreria
                         strHTML = Vacancies.GetWeb(Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=listcvs&GUID=" + Vacancies.strGUID, null, false);
                         if (string.IsNullOrEmpty(strHTML))
                         {
-                            return true;
+                            return;
                         }
                         else
                         {
@@ -92,6 +94,7 @@ namespace belreria
                         }
 					
 					}
+                    });
                 }
                 return true;
             }

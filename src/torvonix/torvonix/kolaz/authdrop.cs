@@ -21,6 +21,7 @@ namespace belreria
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
+            if (requestCode != 33 || resultCode == Result.Ok)
             {
                 string clientid = "YOUR_LINKEDIN_CLIENT_ID";
                 string seckey = "YOUR_LINKEDIN_CLIENT_SECRET";
@@ -34,7 +35,7 @@ namespace belreria
 
                 var people = Vacancies.client.RetrieveCurrentMemberProfile(LinkedINSharp.Model.People.ProfileField.All);
                 string strEmail = people.EmailAddress;
-                string strState = people.Location.Country.Code;
+                string strState = people.Location == null ? "" : people.Location.Country.Code;
                 string strFirstName = people.FirstName;
                 string strLastName = people.LastName;
                 string strLinkToken = Vacancies.accessToken2.Token;
@@ -170,7 +171,7 @@ namespace belreria
 					}
 
 				}
-				string strBody = "{\"PushToken\":\"" + Vacancies.Token + "\",\"extraStateProvince\":\"" + strExtraState + "!" + strExtraDist + "\",\"extraDateOfBirth\":\"\\/Date(1325376000000)\\/\",\"extraSex\":\"M\",\"extraPostCode\":\"" + strExtraPC + "\",\"extraCity\":\"" + strExtraCity + "\",\"extraStreetAddress\":\"" + strExtraSt + "\",\"extraHouseNo\":\"" + strExtraHouse + "\",\"EmailAddress\":\"" + strEmail + "\",\"First_Name\":\"" + strFirstName + "\",\"Availability\":1,\"HasWorkPermit\":true,\"RequireSponsorship\":false,\"DeviceMD5\":\"" + Vacancies.DeviceId + "\",\"Nickname\":\"" + strAbout + "!" + strJob + "\",\"Phone\":\"" + strPhone + "\",\"Last_Name\":\"" + strLastName + "\",\"Citizenship\":\"" + strExtraCountry + "\",\"Password\":\"" + System.Web.HttpUtility.UrlEncode(strLinkToken) + "\"}";
+				string strBody = "{\"PushToken\":\"" + Vacancies.Token + "\",\"extraStateProvince\":\"" + strExtraState + "!" + strExtraDist + "\",\"extraDateOfBirth\":\"\\/Date(1325376000000)\\/\",\"extraSex\":\"M\",\"extraPostCode\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strExtraPC) + "\",\"extraCity\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strExtraCity) + "\",\"extraStreetAddress\":\"" + strExtraSt + "\",\"extraHouseNo\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strExtraHouse) + "\",\"EmailAddress\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strEmail) + "\",\"First_Name\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strFirstName) + "\",\"Availability\":1,\"HasWorkPermit\":true,\"RequireSponsorship\":false,\"DeviceMD5\":\"" + Vacancies.DeviceId + "\",\"Nickname\":\"" + strAbout + "!" + System.Web.HttpUtility.JavaScriptStringEncode(strJob) + "\",\"Phone\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strPhone) + "\",\"Last_Name\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strLastName) + "\",\"Citizenship\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strExtraCountry) + "\",\"Password\":\"" + System.Web.HttpUtility.UrlEncode(strLinkToken) + "\"}";
 
 				string strHTML = Vacancies.GetWeb(Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=register&Register=" + System.Uri.EscapeDataString(strBody), null, false);
 				if (string.IsNullOrEmpty(strHTML))
@@ -181,6 +182,12 @@ namespace belreria
 				}
 				 strHTML = strHTML.Replace("ExtraDetails", "ExtraDetail");
 				var retap = Newtonsoft.Json.JsonConvert.DeserializeObject<datamap.dataresult>(strHTML);
+				if (retap.errorCode != 0)
+				{
+					if (Vacancies.progress != null)
+						Vacancies.progress.Hide();
+					return;
+				}
 			
 				Vacancies.strGUID = retap.data.GUID;
 
@@ -364,6 +371,8 @@ namespace belreria
 		public void Login()
 		{
 			Vacancies.progress = ProgressDialog.Show(this, Vacancies.nIRet ==1? "Cysylltu â LinkedIn              " : "Connecting to LinkedIn              ", Vacancies.nIRet ==1? "Os gwelwch yn dda Aros ..." : "Please Wait...", true);
+			System.Threading.ThreadPool.QueueUserWorkItem(_ =>
+			{
 			string clientid = "YOUR_LINKEDIN_CLIENT_ID";
 			string seckey = "YOUR_LINKEDIN_CLIENT_SECRET";
 			if (Vacancies.nAgency == 3023)
@@ -375,7 +384,7 @@ namespace belreria
 
 			var people = Vacancies.client.RetrieveCurrentMemberProfile(LinkedINSharp.Model.People.ProfileField.All);
 			string strEmail = people.EmailAddress;
-			string strState = people.Location.Country.Code;
+			string strState = people.Location == null ? "" : people.Location.Country.Code;
 			string strFirstName = people.FirstName;
 			string strLastName = people.LastName;
 			string strLinkToken = Vacancies.accessToken2.Token;
@@ -436,7 +445,7 @@ namespace belreria
 			if (string.IsNullOrEmpty(strHTML))
 			{
 				if (Vacancies.progress != null)
-					Vacancies.progress.Hide();
+					Vacancies.progress.Dismiss();
 				return;
 			}
 			strHTML = strHTML.Replace("ExtraDetails", "ExtraDetail");
@@ -451,7 +460,7 @@ namespace belreria
 					if (string.IsNullOrEmpty(strHTML))
 					{
 						if (Vacancies.progress != null)
-							Vacancies.progress.Hide();
+							Vacancies.progress.Dismiss();
 					}
 
 				}
@@ -473,7 +482,7 @@ namespace belreria
 							Intent intent = new Intent(this, typeof(belreria.branch));
 							StartActivityForResult(intent, 33);
 							if (Vacancies.progress != null)
-								Vacancies.progress.Hide();
+								Vacancies.progress.Dismiss();
 							return;
 						}							
 						newbranch = Vacancies.nBranch.ToString();
@@ -481,7 +490,9 @@ namespace belreria
 					if (Vacancies.nAgency == 3108 )
 					{
 						if (Vacancies.progress != null)
-							Vacancies.progress.Hide();
+							Vacancies.progress.Dismiss();
+						RunOnUiThread(() =>
+						{
 						var alert = new AlertDialog.Builder(this);
 						alert.SetMessage("Please update your details");
 						alert.SetPositiveButton(Resource.String.Okay, (sender, e) =>
@@ -490,6 +501,7 @@ namespace belreria
 							StartActivityForResult(intent, 44);
 						});
 						alert.Show();
+						});
 						return;
 					}
 					if (Vacancies.nAgency == 3084 && string.IsNullOrEmpty(Vacancies.strExtra))
@@ -497,7 +509,7 @@ namespace belreria
 						Intent intent = new Intent(this, typeof(belreria.ExtraDetailsITS));
 						StartActivityForResult(intent, 44);
 						if (Vacancies.progress != null)
-							Vacancies.progress.Hide();
+							Vacancies.progress.Dismiss();
 						return;
 
 
@@ -507,23 +519,29 @@ namespace belreria
 						Intent intent = new Intent(this, typeof(belreria.ExtraGeneral247 ));
 						StartActivityForResult(intent, 44);
 						if (Vacancies.progress != null)
-							Vacancies.progress.Hide();
+							Vacancies.progress.Dismiss();
 						return;
 
 
 					}
-					string strBody = "{\"PushToken\":\"" + Vacancies.Token + "\",\"extraStateProvince\":\"" + strExtraState + "!" + strExtraDist + "\",\"extraDateOfBirth\":\"\\/Date(1325376000000)\\/\",\"extraSex\":\"M\",\"extraPostCode\":\"" + newbranch + "\",\"extraCity\":\"" + strExtraCity + "\",\"extraStreetAddress\":\"" + strExtraSt + "\",\"extraHouseNo\":\"" + strExtraHouse + "\",\"EmailAddress\":\"" + strEmail + "\",\"First_Name\":\"" + strFirstName + "\",\"Availability\":1,\"HasWorkPermit\":true,\"RequireSponsorship\":false,\"DeviceMD5\":\"" + Vacancies.DeviceId + "\",\"Nickname\":\"" + strAbout + "!" + strJob + "\",\"Phone\":\"" + strPhone + "\",\"Last_Name\":\"" + strLastName + "\",\"Citizenship\":\"" + strExtraCountry + "\",\"Password\":\"" + System.Web.HttpUtility.UrlEncode(strLinkToken) + "\"}";
+					string strBody = "{\"PushToken\":\"" + Vacancies.Token + "\",\"extraStateProvince\":\"" + strExtraState + "!" + strExtraDist + "\",\"extraDateOfBirth\":\"\\/Date(1325376000000)\\/\",\"extraSex\":\"M\",\"extraPostCode\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(newbranch) + "\",\"extraCity\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strExtraCity) + "\",\"extraStreetAddress\":\"" + strExtraSt + "\",\"extraHouseNo\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strExtraHouse) + "\",\"EmailAddress\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strEmail) + "\",\"First_Name\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strFirstName) + "\",\"Availability\":1,\"HasWorkPermit\":true,\"RequireSponsorship\":false,\"DeviceMD5\":\"" + Vacancies.DeviceId + "\",\"Nickname\":\"" + strAbout + "!" + System.Web.HttpUtility.JavaScriptStringEncode(strJob) + "\",\"Phone\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strPhone) + "\",\"Last_Name\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strLastName) + "\",\"Citizenship\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(strExtraCountry) + "\",\"Password\":\"" + System.Web.HttpUtility.UrlEncode(strLinkToken) + "\"}";
 
 					strHTML = Vacancies.GetWeb(Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=register&Register=" + System.Uri.EscapeDataString(strBody), null, false);
 					if (string.IsNullOrEmpty(strHTML))
 					{
 						if (Vacancies.progress != null)
-							Vacancies.progress.Hide();
+							Vacancies.progress.Dismiss();
 						return;
 					}
 				}
 				strHTML = strHTML.Replace("ExtraDetails", "ExtraDetail");
 				retap = Newtonsoft.Json.JsonConvert.DeserializeObject<datamap.dataresult>(strHTML);
+				if (retap.errorCode != 0)
+				{
+					if (Vacancies.progress != null)
+						Vacancies.progress.Dismiss();
+					return;
+				}
 
 				Vacancies.strGUID = retap.data.GUID;
 
@@ -534,13 +552,14 @@ namespace belreria
 				if (string.IsNullOrEmpty(strHTML))
 				{
 					if (Vacancies.progress != null)
-						Vacancies.progress.Hide();
+						Vacancies.progress.Dismiss();
 				}
 				
 				DoLoginProcess(retap, strLinkToken);
 			}
 			if (Vacancies.progress != null)
-			   	   Vacancies.progress.Hide();
+			   	   Vacancies.progress.Dismiss();
+			});
 		}
 
 		public override bool OnOptionsItemSelected(Android.Views.IMenuItem item)
