@@ -40,7 +40,7 @@ namespace belreria
 				else
 					strValue = ((PickerElement)section).Value;
 
-				str += "\"" + strCap + "\":\"" + strValue + "\",";
+				str += "\"" + strCap + "\":" + JsonConvert.ToString(strValue) + ",";
 			}
 
 			str = str.Substring(0, str.Length - 1) + "}";
@@ -62,7 +62,7 @@ namespace belreria
 				else
 					strValue = ((PickerElement)section).Value;
 				
-				str += "\"" + strCap + "\":\"" + strValue + "\",";
+				str += "\"" + strCap + "\":" + JsonConvert.ToString(strValue) + ",";
 			}
 
 			str = str.Substring(0, str.Length - 1) + "}";
@@ -125,7 +125,7 @@ namespace belreria
 
 				foreach (var item in j)
 				{
-					string[] s = item.ToString().Split(':');
+					string[] s = { ((JProperty)item).Name, ((JProperty)item).Value.ToString() };
 
 					s[0] = s[0].Replace("\"","").Replace("_"," ").Replace("txt","");
 

@@ -84,13 +84,17 @@ namespace belreria
             var cursor = ContentResolver.Query (
                 contentUri, proj, null, null, null);
 
+            string strPath = null;
             if (cursor != null && cursor.Count > 0) {
                 cursor.MoveToFirst();
                 int column_index = cursor.GetColumnIndex("_data");
-                return cursor.GetString(column_index);
+                if (column_index != -1)
+                    strPath = cursor.GetString(column_index);
             }
+            if (cursor != null)
+                cursor.Close();
 
-            return null;
+            return strPath;
         }
 
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
@@ -148,7 +152,13 @@ namespace belreria
                 case ExpenseView.TakeImageId:
                 {
                     Intent mediaScanIntent = new Intent("android.intent.action.MEDIA_SCANNER_SCAN_FILE");
+                    if (_file == null) {
+                        _file = new Java.IO.File(NSUserDefaults.StandardUserDefaults.StringForKey("TakeFile"));
+                        strFileName = _file.Name;
+                    }
                     Android.Net.Uri p = Android.Net.Uri.FromFile (_file);
+                    mediaScanIntent.SetData (p);
+                    SendBroadcast (mediaScanIntent);
                     string strpath = getRealPathFromURI(p);
                     if (string.IsNullOrEmpty(strpath)) {
                         strpath = p.Path;
@@ -343,6 +353,7 @@ namespace belreria
                             Intent intent = new Intent(MediaStore.ActionImageCapture);
                             strFileName = string.Format("{0}.png", Guid.NewGuid());
                             _file = new Java.IO.File(_dir, strFileName);
+                            NSUserDefaults.StandardUserDefaults.SetString(_file.Path, "TakeFile");
                             intent.PutExtra(MediaStore.ExtraOutput, Android.Net.Uri.FromFile(_file));
                             StartActivityForResult(intent, TakeImageId); 
                         }
@@ -381,7 +392,7 @@ namespace belreria
 
             if (Title == "Mileage")
             {
-                Price = new EntryElement("Miles", strPrice) { Numeric = true };
+                Price = new EntryElement("Miles", strPrice) { Numeric = true, KeyPress = Price.KeyPress };
                 bMileage = true;
                 var vehicle = new ButtonElement ("Vehicle", act);
 
@@ -398,7 +409,7 @@ namespace belreria
             }
             else
             {
-                Price = new EntryElement("Price", strPrice) { Numeric = true , NumericDecimal = true};
+                Price = new EntryElement("Price", strPrice) { Numeric = true , NumericDecimal = true, KeyPress = Price.KeyPress };
                 Root = new RootElement (Title){
                     new Section(""){
                         shiftDescription,

@@ -72,6 +72,8 @@ namespace belreria
 				{
 					if (Vacancies.nAgency == 3139)
 						clist = ag.ContactCats.Where("Title like '%_!%'").OrderedBy("Date-");
+					else
+						clist = ag.ContactCats.OrderedBy("Date-");
 
 					if (Vacancies.screen != 0)
 					{
@@ -140,7 +142,7 @@ namespace belreria
 				{
 					string ngram = Parts[j];
 
-					if (ng.FindIndex(x => x.StartsWith(ngram)) == -1)
+					if (ng.FindIndex(x => x == ngram) == -1)
 						ng.Add(ngram);
 				}
 			}

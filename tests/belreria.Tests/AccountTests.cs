@@ -130,6 +130,17 @@ namespace belreria.Tests
 			}
 		}
 
+		// an agency with job categories and no contact categories lists its positions
+		[Fact]
+		public void PositionWithoutContactCategories()
+		{
+			using (var run = AppRun.Home(r => r.Server.State.All<AgencyServer.ContactCat>().ForEach(c => r.Server.State.Delete<AgencyServer.ContactCat>(c.ID))))
+			{
+				run.Run("start Position", "item android:list 2");
+				Assert.Equal("Manufacturing", NSUserDefaults.StandardUserDefaults.StringForKey("CJobTitle"));
+			}
+		}
+
 		// each empty required field has its message, and nothing is sent
 		[Fact]
 		public void RequiredFields()
@@ -263,6 +274,18 @@ namespace belreria.Tests
 				Until(run, "signOutButton");
 				Assert.Equal("{\"txtLocation\":\"Manchester\",\"txtJob_Title\":\"Entry Level\",\"txtIndustry\":\"Healthcare\",\"txtSector\":\"Nursing & Care\"}",
 					run.Server.State.FindUser("bob@example.org").ExtraData);
+			}
+		}
+
+		// 3088: what is typed in the extra details, a quote or a colon in it, is there when the form is opened again
+		[Fact]
+		public void ExtraGeneralKeepsTypedValues()
+		{
+			using (var run = AppRun.Home())
+			{
+				Vacancies.nAgency = 3088;
+				run.Run("start ExtraGeneral", "type dialog_ValueField[0] Unit 4, \"The Mill\"", "type dialog_ValueField[1] Dock St: Gate 2", "back", "start ExtraGeneral");
+				Assert.Contains("EditText \"Dock St: Gate 2\"", run.Phone.Screen());
 			}
 		}
 	}

@@ -109,6 +109,8 @@ namespace belreria.Tests
 				run.Run("type dialog_ValueField[1] Focus", "tap contactSave");
 				Assert.Contains("== ExpenseView \"Mileage\"", run.Phone.Screen());
 				Assert.Contains("Focus", File.ReadAllText(Path.Combine(Path.GetDirectoryName(run.Db), "Expenses.json")));
+				run.Run("tap Vehicle", "type dialog_ValueField[2]", "tap contactSave");
+				Assert.Contains("== vehicledetails", run.Phone.Screen());
 			}
 		}
 
@@ -162,6 +164,22 @@ namespace belreria.Tests
 				Sam(run).Approved = false;
 				Assert.Contains("not yet been approved", run.Run("back", "tap includes", "screen"));
 				Assert.Contains("intent: android.intent.action.CALL tel:" + run.Server.State.Offices[0].Telephone, run.Run("dialog Yes"));
+			}
+		}
+
+		// the day view lists the chosen day's expenses; a row opens that expense, not the category's row of the same place
+		[Fact]
+		public void DayViewOpensTheDaysExpense()
+		{
+			using (var run = AppRun.Home())
+			{
+				DateTime last = DateTime.Today.AddMonths(-1);
+				run.Run("start Expenses", "item calendarView1 0", "item calendarView1 1");
+				Add(run, "Travel", "Taxi", "8");
+				run.Run("tap buttonOk", "back", "item calendarView1 " + (DateTime.DaysInMonth(last.Year, last.Month) + 1), "item calendarView1 " + DateTime.Today.Day);
+				Add(run, "Travel", "Bus", "3");
+				run.Run("tap buttonOk", "tap newitem", "item expListView1 3");
+				Assert.Contains("EditText \"Bus\"", run.Phone.Screen());
 			}
 		}
 

@@ -117,6 +117,17 @@ namespace belreria.Tests
 			}
 		}
 
+		// a push message without an alert still shows its notification
+		[Fact]
+		public void PushWithoutAnAlertShowsANotification()
+		{
+			using (var run = AppRun.Home())
+			{
+				run.Run("push message=\"Shift tomorrow\"");
+				run.Until(() => run.Phone.Notifications.Count == 1);
+			}
+		}
+
 		// a push message with a link: the home screen asks, and Yes opens just the link
 		[Fact]
 		public void PushMessageWithALinkOpensIt()

@@ -178,6 +178,16 @@ namespace belreria.Tests
 			}
 		}
 
+		// another agency's Career Tools lists its contact categories
+		[Fact]
+		public void CareerToolsOfAnotherAgency()
+		{
+			using (var run = AppRun.Home())
+			{
+				Assert.Contains("\"Career Tools!\"", run.Run("start Daltetra", "screen"));
+			}
+		}
+
 		// from home (Job unset): what it is about is asked first, and only a signed-in user sends
 		[Fact]
 		public void ContactUsFromHomeNeedsASubjectAndASignIn()

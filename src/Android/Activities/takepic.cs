@@ -52,6 +52,7 @@ namespace belreria
 
 						strFileName = String.Format("{0}.png", Guid.NewGuid());
 						_file = new Java.IO.File(_dir, strFileName);
+						NSUserDefaults.StandardUserDefaults.SetString(_file.Path, "TakeFile");
 						intent.PutExtra(MediaStore.ExtraOutput, Android.Net.Uri.FromFile(_file));
 						StartActivityForResult(intent, TakeImageId);
 						NSUserDefaults.StandardUserDefaults.SetInt(1, "Take");
@@ -71,6 +72,7 @@ namespace belreria
 
 							strFileName = String.Format("{0}.mp4", Guid.NewGuid());
 							_file = new Java.IO.File(_dir, strFileName);
+							NSUserDefaults.StandardUserDefaults.SetString(_file.Path, "TakeFile");
 							intent.PutExtra(MediaStore.ExtraOutput, Android.Net.Uri.FromFile(_file));
 							intent.PutExtra(MediaStore.ExtraVideoQuality, 1);
 							StartActivityForResult(intent, TakeImageId);
@@ -360,6 +362,7 @@ namespace belreria
 
 			if (resultCode != Result.Ok) {
 				Finish ();
+				return;
 			}
 			switch (requestCode){
 			case PickImageId:
@@ -371,7 +374,11 @@ namespace belreria
 
 				Intent scanningIntent = new Intent (Intent.ActionMediaScannerScanFile);
 			
+				if (_file == null)
+					_file = new Java.IO.File(NSUserDefaults.StandardUserDefaults.StringForKey("TakeFile"));
 				Android.Net.Uri mediaScanUri = Android.Net.Uri.FromFile(_file);
+				scanningIntent.SetData(mediaScanUri);
+				SendBroadcast(scanningIntent);
 
 				string strPathx = GetRealPathFromURI(mediaScanUri) ;
 				if (string.IsNullOrEmpty (strPathx)) {
@@ -418,10 +425,14 @@ namespace belreria
 						if (IsDownloadsDocument(uri)) 
 						{					
 							string id = Android.Provider.DocumentsContract.GetDocumentId(uri);
-							Android.Net.Uri contentUri = Android.Content.ContentUris.WithAppendedId(
-								Android.Net.Uri.Parse("content://downloads/public_downloads"), Convert.ToInt64(id));
+							long nId;
+							if (long.TryParse(id, out nId))
+							{
+								Android.Net.Uri contentUri = Android.Content.ContentUris.WithAppendedId(
+									Android.Net.Uri.Parse("content://downloads/public_downloads"), nId);
 
-							res = GetDataColumn(this, contentUri, null, null);
+								res = GetDataColumn(this, contentUri, null, null);
+							}
 						} 
 						else if (IsMediaDocument(uri)) 
 						{
@@ -514,10 +525,11 @@ namespace belreria
 		}
 		public String GetPathToImage(Android.Net.Uri contentUri)
 		{
+			Android.Database.ICursor cursor = null;
 			try {
 				string[] proj = { Android.Provider.MediaStore.MediaColumns.Data };
 
-				Android.Database.ICursor cursor = ContentResolver.Query(contentUri, proj, null, null, null);
+				cursor = ContentResolver.Query(contentUri, proj, null, null, null);
 				if (cursor != null && cursor.Count > 0)
  				{
 					cursor.MoveToFirst();		
@@ -532,6 +544,11 @@ namespace belreria
 			catch
 			{
 				return null;
+			}
+			finally
+			{
+				if (cursor != null)
+					cursor.Close();
 			}
 		}
 	}

@@ -57,9 +57,9 @@ namespace belreria
 				if (data.GetBooleanExtra ("bEdit", false)) {
 					if (Vacancies.ExpenseRow >= 0) {
 						Expense ei = Vacancies.ExpenseClaim.m_Categories [Vacancies.ExpenseCatID].m_Expenses [Vacancies.ExpenseRow];
-						dictGroup[Vacancies.ExpenseClaim.m_Categories[Vacancies.ExpenseCatID].strDescription][ Vacancies.ExpenseRow ] = ei.date.ToString ("ddd dd MMM") + "," + ei.strDescription;
+						dictGroup[Vacancies.ExpenseClaim.m_Categories[Vacancies.ExpenseCatID].strDescription][ nPos ] = ei.date.ToString ("ddd dd MMM") + "," + ei.strDescription;
 					} else {
-						dictGroup[Vacancies.ExpenseClaim.m_Categories[Vacancies.ExpenseCatID].strDescription].RemoveAt (- (Vacancies.ExpenseRow + 1));
+						dictGroup[Vacancies.ExpenseClaim.m_Categories[Vacancies.ExpenseCatID].strDescription].RemoveAt (nPos);
 					}
 
 				} else {
@@ -168,6 +168,12 @@ namespace belreria
 
 				Vacancies.ExpenseCatID = e.GroupPosition;
 				Vacancies.ExpenseRow = e.ChildPosition;
+				nPos = e.ChildPosition;
+				if (btn.Text == "View Claim") {
+					// the day view lists only that day's expenses: the row's place in the whole category
+					List<datamap.Expense> lst = catlist.m_Categories [e.GroupPosition].m_Expenses;
+					Vacancies.ExpenseRow = lst.IndexOf (lst.FindAll (z => z.date.Date == Vacancies.ExpenseDate.Date) [e.ChildPosition]);
+				}
 				Intent intent = new Intent (this, typeof(ExpenseView));
 				intent.PutExtra ("bEdit", true);
 				StartActivityForResult (intent, 0);
@@ -188,12 +194,15 @@ namespace belreria
 			}
 			Vacancies.options.InSampleSize = 1;
 			Bitmap imageBitmap = null;
+			Stream fileStream = null;
 			try {
-				Stream fileStream = act.Assets.Open(strFile);
+				fileStream = act.Assets.Open(strFile);
 				imageBitmap = BitmapFactory.DecodeStream (fileStream, null, Vacancies.options);
 				fileStream.Close ();
 			}
 			catch {
+				if (fileStream != null)
+					fileStream.Close ();
 				return null;
 			}
 
@@ -213,7 +222,8 @@ namespace belreria
 				}
 
 			}
-			imageBitmap.Recycle ();
+			if (resizedBitmap != imageBitmap)
+				imageBitmap.Recycle ();
 			return resizedBitmap;
 		}
 
@@ -369,8 +379,8 @@ namespace belreria
 				Vacancies.ExpenseClaim.Vehicle.strMake = Make.Value;
 				Vacancies.ExpenseClaim.Vehicle.strModel = Model.Value;
 				Vacancies.ExpenseClaim.Vehicle.strReg = Reg.Value;
-				Vacancies.ExpenseClaim.Vehicle.EngineCC = Convert.ToInt32(Engine.Value);
-				Vacancies.ExpenseClaim.Vehicle.Milometer = Convert.ToInt32(Milo.Value);
+				int.TryParse(Engine.Value, out Vacancies.ExpenseClaim.Vehicle.EngineCC);
+				int.TryParse(Milo.Value, out Vacancies.ExpenseClaim.Vehicle.Milometer);
 				if (Vacancies.ExpenseClaim.Vehicle.IsValid()) {
 					DefaultExpenses.Save ();
 					Finish ();

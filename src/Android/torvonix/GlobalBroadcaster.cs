@@ -77,9 +77,9 @@ namespace belreria
 
 			ISharedPreferences prefs = GetSharedPreferences (context.PackageName, FileCreationMode.Private);			
 			ISharedPreferencesEditor e = prefs.Edit ();
-			e.PutString ("last_msg", "" + intent.Extras.Get ("alert").ToString ());
+			e.PutString ("last_msg", "" + intent.Extras?.Get ("alert"));
 			e.Commit ();
-			createNotification (Resources.GetString (Resource.String.gcm_title), intent.Extras.Get ("alert").ToString ());
+			createNotification (Resources.GetString (Resource.String.gcm_title), "" + intent.Extras?.Get ("alert"));
 		}
 		
 		void createNotification (string title, string desc)
@@ -136,7 +136,7 @@ namespace belreria
 
 			CSList<JobCat> jobCats = null;
 			Agency csAgency = Agency.ReadSafe (Vacancies.nAgency);
-			if (csAgency != null && csAgency.ContactCats.CountFast > 0) {
+			if (csAgency != null && csAgency.JobCats.CountFast > 0) {
 				jobCats = csAgency.JobCats.OrderedBy ("Date");
 				Root = new RootElement (sTitle);
 				Section sec = new Section (sSection + sTitle);

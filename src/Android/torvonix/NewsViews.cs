@@ -78,7 +78,7 @@ namespace belreria
 				for (int x = 0; x < userGroups.Length; x++)
 				{
 					string str = userGroups[x];
-					if (allUserGroups.FindIndex (y => y.StartsWith (str)) == -1)
+					if (allUserGroups.FindIndex (y => y == str) == -1)
 						allUserGroups.Add(str);
 				}
 			}
@@ -105,11 +105,15 @@ namespace belreria
 					if (Vacancies.nAgency != 3168 && Vacancies.nAgency != 3242 && iStart != -1)
 			    {
 					int iEnd = story.Body.IndexOf ("/>", iStart);
+					int iLen = 2;
 					if (iEnd == -1)
+					{
 						iEnd = story.Body.IndexOf ("/img>", iStart);
+						iLen = 5;
+					}
 					if (iEnd != -1)
 					{
-						sBody = story.Body.Substring (iStart, iEnd - iStart + 2);
+						sBody = story.Body.Substring (iStart, iEnd - iStart + iLen);
 						sBody = sBody.Replace ("=\"310\"", "=\"155\"").Replace ("=\"300\"", "=\"150\"");
 						sBody = "<style>* {  margin: 0;  padding: 0;}</style><center>" + sBody + "</center>";
 					}
