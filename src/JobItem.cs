@@ -97,18 +97,21 @@ namespace belreria
 
                 btn.Click += (a, b) =>
                 {
-                    string strReturn = Vacancies.GetWeb(Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=interested&GUID=" + Vacancies.strGUID + "&DeviceMD5=" + Vacancies.DeviceId + "&ID=" + Vacancies.StoryID.ToString() + "&CATID=0", null, false);
-
-                    if (string.IsNullOrEmpty(strReturn)) return;
-
-                    string strResponse = "Your Interest has been noted.";
-
-                    datamap.deviceresult result = JsonConvert.DeserializeObject<datamap.deviceresult>(strReturn);
-                    if (result.errorCode != 0)
+                    System.Threading.ThreadPool.QueueUserWorkItem(o =>
                     {
-                        strResponse = result.errorMessage;
-                    }
-                    Toast.MakeText(this, strResponse, ToastLength.Short).Show();
+                        string strReturn = Vacancies.GetWeb(Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=interested&GUID=" + Vacancies.strGUID + "&DeviceMD5=" + Vacancies.DeviceId + "&ID=" + Vacancies.StoryID.ToString() + "&CATID=0", null, false);
+
+                        if (string.IsNullOrEmpty(strReturn)) return;
+
+                        string strResponse = "Your Interest has been noted.";
+
+                        datamap.deviceresult result = JsonConvert.DeserializeObject<datamap.deviceresult>(strReturn);
+                        if (result.errorCode != 0)
+                        {
+                            strResponse = result.errorMessage;
+                        }
+                        RunOnUiThread(() => Toast.MakeText(this, strResponse, ToastLength.Short).Show());
+                    });
 
                 };
             }
@@ -137,7 +140,7 @@ namespace belreria
                     webItem.SetBackgroundColor(Android.Graphics.Color.Transparent);
                 }
             }
-            if (Vacancies.bWebImages)
+            if (Vacancies.bWebImages && Android.OS.Build.VERSION.SdkInt != Android.OS.BuildVersionCodes.IceCreamSandwichMr1)
             {
                 webItem.SetBackgroundColor(Android.Graphics.Color.Transparent);
             }

@@ -139,13 +139,19 @@ namespace belreria
 		void SendAndReport(string strReason, string strMessage)
 		{
 			string strS = (strReason + "<br/>" + strMessage.Replace("\n", "<br/>"));
-			string strOut = Vacancies.uploadWeb(Vacancies.strAPI + Vacancies.nAgency + "&Request=messagecall&GUID=" + Vacancies.strGUID + "&DeviceMD5=" + Vacancies.DeviceId, "Details", strS, false);
-			if (string.IsNullOrEmpty(strOut))
+			System.Threading.ThreadPool.QueueUserWorkItem(o =>
 			{
-				this.showCustomDialog("Message failed. Please try again.");
-				return;
-			}
-			ShowDialog(3);
+				string strOut = Vacancies.uploadWeb(Vacancies.strAPI + Vacancies.nAgency + "&Request=messagecall&GUID=" + Vacancies.strGUID + "&DeviceMD5=" + Vacancies.DeviceId, "Details", strS, false);
+				RunOnUiThread(() =>
+				{
+					if (string.IsNullOrEmpty(strOut))
+					{
+						this.showCustomDialog("Message failed. Please try again.");
+						return;
+					}
+					ShowDialog(3);
+				});
+			});
 
 		}
 		void InitializeRoot()

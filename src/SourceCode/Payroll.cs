@@ -505,7 +505,7 @@ namespace belreria.payroll
 			pPayslip.AllowableExpenses = dAllowableExpenses;
 			pPayslip.FundsToBank = pPayslip.NetPay + dPayableAmount + dAllowableExpenses;
 
-			strHTML.Append("</table></font>");
+			strHTML.Append(pParams.m_dXml == 2 ? "</table>" : "</table></font>");
 			strHtml = strHTML.ToString();
 		}
 

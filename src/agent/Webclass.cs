@@ -37,7 +37,7 @@ namespace belreria
         public WebClientEx(Uri address)
         {
             this.timeout = 60000;
-            GetWebRequest(address);
+            this.BaseAddress = address.ToString();
         }
 
         protected override WebRequest GetWebRequest(Uri address)

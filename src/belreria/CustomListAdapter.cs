@@ -659,16 +659,19 @@ namespace belreria
 
                     }
                 }
-            titletext.SetTextColor(Vacancies.HeadlineColor);
-            if (!bPhone)
+            if (Vacancies.nAgency != 3049)
             {
-                titletext.TextSize = 18;
+                titletext.SetTextColor(Vacancies.HeadlineColor);
+                if (!bPhone)
+                {
+                    titletext.TextSize = 18;
 
-            }
-            else
-            {
-                titletext.TextSize = 12;
-               
+                }
+                else
+                {
+                    titletext.TextSize = 12;
+                   
+                }
             }
             
             if (Vacancies.nAgency != 3246)

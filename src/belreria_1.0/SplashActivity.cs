@@ -177,6 +177,12 @@ namespace belreria
             t1.Start();
         }
 
+        protected override void OnDestroy()
+        {
+            t1.Stop();
+            base.OnDestroy();
+        }
+
 
 
       

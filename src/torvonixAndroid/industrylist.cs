@@ -59,7 +59,7 @@ namespace belreria
 				((LinearLayout)FindViewById(Resource.Id.ilt)).Visibility = ViewStates.Visible;
 				Button b1 = FindViewById<Button>(Resource.Id.bia); helper.ButtonColor(b1); b1.Text = "Turn All Off"; b1.Visibility = ViewStates.Visible;
 				var metrics = this.Resources.DisplayMetrics;
-				nButtonHeight = (int)(metrics.HeightPixels*.14*(metrics.Ydpi/160f));
+				nButtonHeight = (int)(metrics.HeightPixels*.14);
 				if(nButtonHeight < 180){nButtonHeight = 180;}
 				b1.Click += delegate 
 				{

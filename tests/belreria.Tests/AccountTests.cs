@@ -288,5 +288,23 @@ namespace belreria.Tests
 				Assert.Contains("EditText \"Dock St: Gate 2\"", run.Phone.Screen());
 			}
 		}
+
+		// 3196's registration form: a quote and a backslash typed in it, and its dates under a culture with another date separator, are read back
+		[Fact]
+		public void ExtraGeneral247KeepsTypedValues()
+		{
+			var culture = System.Globalization.CultureInfo.DefaultThreadCurrentCulture;
+			using (var run = AppRun.Home())
+				try
+				{
+					System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("de-DE");
+					run.Run("start ExtraGeneral247", "type dialog_ValueField[1] Sam \"Jo\" O\\Neil", "back", "start ExtraGeneral247");
+					Assert.Contains("EditText \"Sam \"Jo\" O\\Neil\"", run.Phone.Screen());
+				}
+				finally
+				{
+					System.Globalization.CultureInfo.DefaultThreadCurrentCulture = culture;
+				}
+		}
 	}
 }

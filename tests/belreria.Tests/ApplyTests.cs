@@ -205,7 +205,7 @@ namespace belreria.Tests
 			}
 		}
 
-		// a news story that asks for interest: the Interested button sends it
+		// a news story that asks for interest: the Interested button sends it, and the screen answers while the agency has not
 		[Fact]
 		public void InterestedInANewsStoryIsSent()
 		{
@@ -213,7 +213,9 @@ namespace belreria.Tests
 			{
 				SignIn(run);
 				run.Run("menu News", "tap Events-Candidates", "tap Jobs fair in Leeds this Saturday");
-				Assert.Contains("Your Interest has been noted.", run.Run("tap imgApply"));
+				lock (run.Server.State)
+					Assert.DoesNotContain("Your Interest has been noted.", run.Run("tap imgApply"));
+				run.Until(() => run.Phone.Log.Contains("toast: Your Interest has been noted."));
 				Assert.Equal("2", run.Server.State.FindUser(Sam).Notes.Single(n => n.Kind == "interested").Fields["ID"]);
 			}
 		}

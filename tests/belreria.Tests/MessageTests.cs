@@ -70,7 +70,8 @@ namespace belreria.Tests
 				Assert.Contains("Select a reason", run.Run("tap btnMain5", "item android:list 2"));
 				Assert.Contains("Please enter a message.", run.Run("dialog Close", "item android:list 0", "dialog 1", "item android:list 2"));
 				Assert.Empty(Sam(run).Notes);
-				Assert.Contains("request has been sent", run.Run("dialog Close", "type dialog_ValueField Please ring me", "item android:list 2"));
+				run.Run("dialog Close", "type dialog_ValueField Please ring me", "item android:list 2");
+				run.Until("request has been sent");
 				Assert.Equal("Hours/Shift<br/>Please ring me", Sam(run).Notes.Single(n => n.Kind == "callback").Fields["Details"]);
 			}
 		}

@@ -49,7 +49,7 @@ namespace belreria
 					tg = ((PickerElement)el).Tag2;
 				}
 				if (el is DateElement) {
-					val = ((DateElement)el).DateValue.ToString("dd/MM/yyyy");
+					val = ((DateElement)el).DateValue.ToString("dd/MM/yyyy",System.Globalization.CultureInfo.InvariantCulture);
 					tg = ((DateElement)el).Tag2;
 					if (tg.IndexOf('*')!=-1) {
 						tg = tg.Replace ("*", "");
@@ -64,7 +64,7 @@ namespace belreria
 					}
 				}
 				if (!string.IsNullOrEmpty (tg)) {
-					fullJsn = fullJsn + "\"" + tg + "\":\"" + val + "\",";
+					fullJsn = fullJsn + "\"" + tg + "\":" + JsonConvert.ToString(val) + ",";
 				}
 			}
 			fullJsn = fullJsn.Substring (0, fullJsn.Length - 1) + "}";
@@ -91,7 +91,7 @@ namespace belreria
 					tg = ((PickerElement)el).Tag2;
 				}
 				if (el is DateElement) {
-					val = ((DateElement)el).DateValue.ToString("dd/MM/yyyy");
+					val = ((DateElement)el).DateValue.ToString("dd/MM/yyyy",System.Globalization.CultureInfo.InvariantCulture);
 					tg = ((DateElement)el).Tag2;
 					if (tg.IndexOf('*')!=-1) {
 						tg = tg.Replace ("*", "");
@@ -106,7 +106,7 @@ namespace belreria
 					}
 				}
 				if (!string.IsNullOrEmpty (tg)) {
-					fullJsn = fullJsn + "\"" + tg + "\":\"" + val + "\",";
+					fullJsn = fullJsn + "\"" + tg + "\":" + JsonConvert.ToString(val) + ",";
 				}
 			}
 			fullJsn = fullJsn.Substring (0, fullJsn.Length - 1) + "}";
@@ -128,9 +128,7 @@ namespace belreria
 				bContent = true;
 				foreach(JToken fl in jObj)
 				{
-					string[] values = fl.ToString().Split(new char[]{':'}, 2);
-					values[0] = values[0].Replace("\"", "");
-					values[1] = values[1].Replace("\"", "").Trim();
+					string[] values = { ((JProperty)fl).Name, ((JProperty)fl).Value.ToString() };
 					this.dct.Add(values[0],values[1]);
 				}
 				string str = dct[("selReferences")];	
@@ -240,7 +238,8 @@ namespace belreria
 					{ee.Value="";
 					 ee.Tag2 =  ee.Tag2.Replace ("*", "");}
 					else
-					{ee.Tag2 =  ee.Tag2.Replace ("*", "") +"*";}
+					{ee.Value="";
+					 ee.Tag2 =  ee.Tag2.Replace ("*", "") +"*";}
 					Saveposition();	ReloadData();	Restoreposition();
 				};
 			  main.Add (regis);
@@ -256,7 +255,8 @@ namespace belreria
 					{ee2.Value="";
 					 ee2.Tag2 =  ee2.Tag2.Replace ("*", "");}
 					else
-					{ee2.Tag2 =  ee2.Tag2.Replace ("*", "")+"*";}
+					{ee2.Value="";
+					 ee2.Tag2 =  ee2.Tag2.Replace ("*", "")+"*";}
 					Saveposition();	ReloadData();	Restoreposition();
 			  	};
 			  main.Add (regis);
@@ -282,7 +282,8 @@ namespace belreria
 					 eeD.Tag2 =  eeD.Tag2.Replace ("*", "");
 					 dbsDate.Tag2 = dbsDate.Tag2.Replace ("*", "");}
 					else
-					{eeD.Tag2 =  eeD.Tag2.Replace ("*", "")+"*";
+					{eeD.Value="";
+					 eeD.Tag2 =  eeD.Tag2.Replace ("*", "")+"*";
 					dbsDate.Tag2 =  dbsDate.Tag2.Replace ("*", "")+"*";}
 					Saveposition();	ReloadData();	Restoreposition();
 					
@@ -360,6 +361,8 @@ namespace belreria
 			  refd.ValueChanged += (object sender, System.EventArgs e) => {	
 			  	if (!r1.Enabled)
 			  	{ main.Remove(gb); }			  
+			  	else if (!main.Elements.Contains(gb))
+			  	{ main.Elements.Insert(main.Elements.IndexOf(refd) + 1, gb); }
 					r1.Enabled = !r1.Enabled; 
 					r2.Enabled = r1.Enabled; 
 					r3.Enabled = r1.Enabled;

@@ -47,6 +47,7 @@ namespace belreria
 			outState.PutBoolean("bTemp", Vacancies.bTemp);
 			outState.PutBoolean("bTypes", Vacancies.bTypes);
 			outState.PutBoolean("bSocial", Vacancies.bSocial);
+			outState.PutBoolean("bNeg", Vacancies.bNeg);
 			outState.PutInt("CatID", Vacancies.CatID);
 			outState.PutInt("StoryID", Vacancies.StoryID);
 			outState.PutInt("NewsCatID", Vacancies.NewsCatID);

@@ -132,7 +132,7 @@ namespace belreria
 			var font = "";
 			if (Vacancies.nAgency == 3151)
 			{
-				strHead = "<style>@font-face {font-family:Lato; src:url('file:///android_assets/Lato-Bold.ttf');   }</style>";				
+				strHead = "<style>@font-face {font-family:Lato; src:url('file:///android_asset/Lato-Bold.ttf');   }</style>";				
 				font = "face='Lato'";
 			}
 
@@ -194,7 +194,7 @@ namespace belreria
 			var font = "";
 			if (Vacancies.nAgency == 3151)
 			{
-				strHead = "<style>@font-face {font-family:Lato; src:url('file:///android_assets/Lato-Bold.ttf');   }</style>";				
+				strHead = "<style>@font-face {font-family:Lato; src:url('file:///android_asset/Lato-Bold.ttf');   }</style>";				
 				font = "face='Lato'";
 			}
 
@@ -209,7 +209,7 @@ namespace belreria
 				else webItem.SetBackgroundColor(Color.Transparent);
 			}
 
-			if (Vacancies.bWebImages)
+			if (Vacancies.bWebImages && (int)Android.OS.Build.VERSION.SdkInt!=15)
 				webItem.SetBackgroundColor(Color.Transparent);
 			else webItem.SetBackgroundColor(Vacancies.WindowColor);
 

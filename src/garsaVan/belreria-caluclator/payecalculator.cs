@@ -371,6 +371,7 @@ namespace belreria
                     foreach (string line in pair.Value)
                     {
                         strHeader = line;
+                        nLine = 0;
 
                         if (strHeader.Substring(0, 1) == "*") // Underline header
                         {
