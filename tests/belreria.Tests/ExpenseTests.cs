@@ -151,7 +151,7 @@ namespace belreria.Tests
 			}
 		}
 
-		// not signed in: to Profile; not approved (allowed.aspx NO): an offer to call the first office
+		// not signed in: to Profile; not approved (allowed.aspx NO): an offer to call the first office; on a tablet the number is in the message, none without the agency record
 		[Fact]
 		public void SendNeedsASignedInApprovedUser()
 		{
@@ -164,6 +164,17 @@ namespace belreria.Tests
 				Sam(run).Approved = false;
 				Assert.Contains("not yet been approved", run.Run("back", "tap includes", "screen"));
 				Assert.Contains("intent: android.intent.action.CALL tel:" + run.Server.State.Offices[0].Telephone, run.Run("dialog Yes"));
+				var screen = Android.App.Application.Context.Resources.DisplayMetrics;
+				Vacancies.nAgency = 3501;
+				screen.WidthPixels = 1600;
+				try
+				{
+					Assert.Contains("Ring us on  so we", run.Run("tap includes", "screen"));
+				}
+				finally
+				{
+					screen.WidthPixels = 720;
+				}
 			}
 		}
 

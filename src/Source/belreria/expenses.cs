@@ -118,7 +118,7 @@ namespace belreria
                     }
                     else
                     {
-                        string tel = ag.Offices[0].Telephone.Trim();
+                        string tel = ag != null ? ag.Offices[0].Telephone.Trim() : "";
                         builder2.SetMessage("Sorry, you have not yet been approved. Ring us on " + tel + " so we can complete the process.");
                         builder2.SetPositiveButton(Resource.String.ok, delegate { });
                     }
