@@ -231,7 +231,7 @@ namespace belreria
         {
             get
             {
-                return items.Count;
+                return items == null ? 0 : items.Count;
             }
         }
 
@@ -327,7 +327,7 @@ namespace belreria
         {
             get
             {
-                return items.Count;
+                return items == null ? 0 : items.Count;
             }
         }
 

@@ -178,6 +178,19 @@ namespace belreria.Tests
 			}
 		}
 
+		// 3032 without its agency record: the news, the contacts and Career Tools are empty lists
+		[Fact]
+		public void ListsWithoutTheAgencyRecord()
+		{
+			using (var run = AppRun.Home())
+			{
+				Vacancies.nAgency = 3032;
+				Assert.Contains("ListView (0 rows)", run.Run("start newslist", "screen"));
+				Assert.Contains("ListView (0 rows)", run.Run("back", "start ContactCatlist", "screen"));
+				Assert.Contains("ListView (0 rows)", run.Run("back", "start Daltetra", "screen"));
+			}
+		}
+
 		// another agency's Career Tools lists its contact categories
 		[Fact]
 		public void CareerToolsOfAnotherAgency()
