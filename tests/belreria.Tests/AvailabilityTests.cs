@@ -21,9 +21,9 @@ namespace belreria.Tests
 			return "item " + cal + " " + B.AddDays(k).Day;
 		}
 
-		static AppRun SignedIn()
+		static AppRun SignedIn(Action<AppRun> setup = null)
 		{
-			var run = AppRun.Home();
+			var run = AppRun.Home(setup);
 			run.Run("start Profile", "type email sam.taylor@example.com", "type password letmein", "tap signInButton");
 			run.Until("Sign Out");
 			run.Run("back");
@@ -139,11 +139,8 @@ namespace belreria.Tests
 		public void DiaryTileLeavesTheScreenFree()
 		{
 			foreach (string[] v in new[] { new[] { "3500", "3" }, new[] { "3101", "1" } })
-				using (var run = AppRun.Home(r => { r.Phone.Overrides["nAgency"] = v[0]; r.Phone.Overrides["nLayout"] = v[1]; }))
+				using (var run = SignedIn(r => { r.Phone.Overrides["nAgency"] = v[0]; r.Phone.Overrides["nLayout"] = v[1]; }))
 				{
-					run.Run("start Profile", "type email sam.taylor@example.com", "type password letmein", "tap signInButton");
-					run.Until("Sign Out");
-					run.Run("back");
 					run.Phone.CommandTimeoutSeconds = 5;
 					lock (run.Server.State)
 						Assert.DoesNotContain("busy", run.Run("tap btnMain1"));
