@@ -74,7 +74,7 @@ namespace belreria
                 case MESSAGE_DIALOG: // Generic message dialog
                     Android.App.AlertDialog.Builder builder1 = new Android.App.AlertDialog.Builder(this);
                     builder1.SetMessage("                                 ");
-                    builder1.SetPositiveButton(2131034135, (a, b) => { });
+                    builder1.SetPositiveButton(Resource.String.btnClose, (a, b) => { });
                     return builder1.Create();
                 default:
                     break;
