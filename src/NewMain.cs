@@ -521,7 +521,7 @@ namespace belreria
                     Vacancies.ats = ag.Attributes.CountFast;
                     
                     User u = CSObject<User, int>.ReadSafe(1);
-                    if ((CSObject)u != (CSObject)null)
+                    if (u != null)
                     {
                     Vacancies.signedin = u.SignedIn;
                     Vacancies.strGUID = u.GUID;

@@ -370,10 +370,10 @@ namespace belreria
                     {
                         var a = CSObject<datamap.Attribute>.All().Where("Title<>'Locations'");
                         for (int i = a.Count - 1; i >= 0; i--)
-                            ((CSObject)a[i]).Delete();
+                            a[i].Delete();
                         var j = CSObject<Job>.All().Where("Title like 'DummyJob%'");
                         for (int i = j.Count - 1; i >= 0; i--)
-                            ((CSObject)j[i]).Delete();
+                            j[i].Delete();
                     }
                     ((Activity)ct).RunOnUiThread(() =>
                     {
