@@ -40,8 +40,8 @@ namespace belreria
             var root = new RootElement("Brochures");
             var section = new Section("") { Hidden = true };
        
-            var firstOrDefault = CSObject.All<datamap.ContactCat>().Where("Title ='_Internal'").FirstOrDefault();
-            foreach (Contact co in firstOrDefault.Contacts)
+            var cat = CSObject.All<datamap.ContactCat>().Where("Title ='_Internal'").FirstOrDefault();
+            foreach (Contact co in cat.Contacts)
             {
                 BrochureElement be = null;
                 Action tapped = delegate
