@@ -145,15 +145,15 @@ namespace belreria
             Location = new EntryElement("Location", "Location", "");
             JobType = new RadioGroup("desert", 0);
 
-            string strAA = "Refer Colleague";
-            string strBB = "Colleague Details";
+            string strCaption = "Refer Colleague";
+            string strSection = "Colleague Details";
             if (Vacancies.nAgency == 3079)
             {
-                strAA = "Register Vacancy";
-                strBB = "Vacancy Details";
+                strCaption = "Register Vacancy";
+                strSection = "Vacancy Details";
             }
 
-            InitializeRoot(strAA,strBB);
+            InitializeRoot(strCaption,strSection);
             base.OnCreate(bundle);
             TextView tv = FindViewById<TextView>(Resource.Id.header);
             tv.Gravity = GravityFlags.Left | GravityFlags.CenterVertical;
@@ -176,12 +176,12 @@ namespace belreria
                 string strLocation = Location.Value;
                 string strJob = JobType.SelectedValue;
                 string strData2 = strFirst + "<br/>" + strLast + "<br/>" + strEmail + "<br/>" + strPhone + "<br/>" + strTitle + "<br/>" + strLocation + "<br/>" + strJob + "<br/>";
-                string str0 = "";
+                string strUrl = "";
                 if (Vacancies.nAgency == 3079)
-                { str0 = Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=RegVac&GUID=" + Vacancies.strGUID + "&DeviceMD5=" + Vacancies.DeviceId; }
+                { strUrl = Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=RegVac&GUID=" + Vacancies.strGUID + "&DeviceMD5=" + Vacancies.DeviceId; }
                 else
-                { str0 = Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=RefCol&GUID=" + Vacancies.strGUID + "&DeviceMD5=" + Vacancies.DeviceId; }
-                string strDone = Vacancies.uploadWeb(str0, "Details", strData2, false);
+                { strUrl = Vacancies.strAPI + Vacancies.nAgency.ToString() + "&Request=RefCol&GUID=" + Vacancies.strGUID + "&DeviceMD5=" + Vacancies.DeviceId; }
+                string strDone = Vacancies.uploadWeb(strUrl, "Details", strData2, false);
                 if (String.IsNullOrEmpty(strDone))
                 { return; }
                           ShowDialog(3);
