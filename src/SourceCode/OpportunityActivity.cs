@@ -68,7 +68,7 @@ namespace belreria
 				case MESSAGE_DIALOG:
 					var alert = new Android.App.AlertDialog.Builder(this);
 					alert.SetMessage("                                 ");
-					alert.SetPositiveButton(2131034135, (a, b) => { });
+					alert.SetPositiveButton(Resource.String.btnClose, (a, b) => { });
 					return alert.Create();
 				case 3:	//OnCreateDialog is called once, then stored and reused
 					var alert2 = new Android.App.AlertDialog.Builder(this);
