@@ -87,14 +87,14 @@ namespace belreria
 			}
 
 			ImageView view = FindViewById<ImageView>(Resource.Id.relLay);
-			double dRelease = (double)this.Resources.DisplayMetrics.WidthPixels/640d;
+			double dRatio = (double)this.Resources.DisplayMetrics.WidthPixels/640d;
 			if(!helper.HasMenuButton(this))
 			{
-				dRelease *= .88;
+				dRatio *= .88;
 			}
 			if(Vacancies.nAgency == 3023)
 			{
-				view.LayoutParameters.Height = (int)(440*dRelease);
+				view.LayoutParameters.Height = (int)(440*dRatio);
 				helper.LayoutView2(this,Resource.Id.btnMain0, strPrefix + "btnMain0.png",1);
 				helper.LayoutView2(this,Resource.Id.btnMain1, strPrefix + "btnMain1.png",2);
 				helper.LayoutView2(this,Resource.Id.btnMain2, strPrefix + "btnMain2.png",3);
@@ -102,7 +102,7 @@ namespace belreria
 			}
 			else
 			{
-				view.LayoutParameters.Height = (int)(220*dRelease);
+				view.LayoutParameters.Height = (int)(220*dRatio);
 				helper.LayoutView(this,Resource.Id.btnMain0, strPrefix + "btnMain0.png",1);
 				helper.LayoutView(this,Resource.Id.btnMain1, strPrefix + "btnMain1.png",2);
 				helper.LayoutView(this,Resource.Id.btnMain2, strPrefix + "btnMain2.png",3);
