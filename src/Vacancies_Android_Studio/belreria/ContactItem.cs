@@ -61,7 +61,7 @@ namespace belreria
 					view.StopLoading();
 				
 					var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url));
-					((Context)con).StartActivity(intent);
+					con.StartActivity(intent);
 					return true;
 				}
 
@@ -70,7 +70,7 @@ namespace belreria
 					view.StopLoading();
 
 					if (!string.IsNullOrEmpty(Vacancies.strGUID))					
-						((Context)con).StartActivity(typeof(RefCandidate));
+						con.StartActivity(typeof(RefCandidate));
 					else
 						con.ShowDialog(4);
 					return true;
@@ -80,7 +80,7 @@ namespace belreria
 					view.StopLoading();
 					
 					if (!string.IsNullOrEmpty(Vacancies.strGUID))					
-						((Context)con).StartActivity(typeof(ListReferrals));
+						con.StartActivity(typeof(ListReferrals));
 					else
 						con.ShowDialog(4);
 					return true;
@@ -94,12 +94,12 @@ namespace belreria
 					messageSend.PutExtra(Intent.ExtraSubject, con.item != null ? con.item.Title : con.Caption);
 					messageSend.PutExtra(Intent.ExtraEmail, new string[] { email });
 
-					((Context)con).StartActivity(Intent.CreateChooser (messageSend, "Send Email"));
+					con.StartActivity(Intent.CreateChooser (messageSend, "Send Email"));
 
 					return true;
 				}
 				var intentx = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url));
-				((Context)con).StartActivity(intentx);
+				con.StartActivity(intentx);
 
 				return true;
 				
