@@ -159,8 +159,7 @@ namespace belreria
 			if (Vacancies.ContactID == -1)
 			{
 				strText = NSUserDefaults.StandardUserDefaults.StringForKey("Dynamic");
-				var strT = NSUserDefaults.StandardUserDefaults.StringForKey("DynamicT");
-				Caption = strT;
+				Caption = NSUserDefaults.StandardUserDefaults.StringForKey("DynamicT");
 			}
 			else
 			{
