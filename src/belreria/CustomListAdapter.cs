@@ -440,45 +440,45 @@ namespace belreria
         private string getsalary(Job jb)
         {
 
-            string b = "/Day";
-            string ret1 = "";
-            if (jb.CurrCode == "GBP") ret1 = "£";
-            else if (jb.CurrCode == "EUR") ret1 = "€";
-            else if (jb.CurrCode == "USD" || jb.CurrCode == "CAD" || jb.CurrCode == "AUD" || jb.CurrCode == "NZD" || jb.CurrCode == "SGD") ret1 = "$";
-            else if (jb.CurrCode == "DKK" || jb.CurrCode == "SEK" || jb.CurrCode == "NOK") ret1 = "kr";
-            else if (jb.CurrCode == "PLN") ret1 = "zł";
-            else if (jb.CurrCode == "ANG") ret1 = "ƒ";
-            else if (jb.CurrCode == "RUB") ret1 = "руб";
-            if (string.IsNullOrEmpty(ret1)) ret1 = jb.CurrCode.ToLower();
-            Vacancies.current = ret1;
+            string per = "/Day";
+            string c = "";
+            if (jb.CurrCode == "GBP") c = "£";
+            else if (jb.CurrCode == "EUR") c = "€";
+            else if (jb.CurrCode == "USD" || jb.CurrCode == "CAD" || jb.CurrCode == "AUD" || jb.CurrCode == "NZD" || jb.CurrCode == "SGD") c = "$";
+            else if (jb.CurrCode == "DKK" || jb.CurrCode == "SEK" || jb.CurrCode == "NOK") c = "kr";
+            else if (jb.CurrCode == "PLN") c = "zł";
+            else if (jb.CurrCode == "ANG") c = "ƒ";
+            else if (jb.CurrCode == "RUB") c = "руб";
+            if (string.IsNullOrEmpty(c)) c = jb.CurrCode.ToLower();
+            Vacancies.current = c;
             if (jb.MaxSalary == 0.0m)
             {
-                if (Vacancies.bNeg) return ret1 + "Neg";
+                if (Vacancies.bNeg) return c + "Neg";
                 return "";
             }
-            if (jb.SalaryType == 1) b = "/Hour";
-            else if (jb.SalaryType == 3) b = "/Week";
-            else if (jb.SalaryType == 4) b = "/Month";
-            else if (jb.SalaryType == 5) b = "/Year";
+            if (jb.SalaryType == 1) per = "/Hour";
+            else if (jb.SalaryType == 3) per = "/Week";
+            else if (jb.SalaryType == 4) per = "/Month";
+            else if (jb.SalaryType == 5) per = "/Year";
             if (Vacancies.nAgency == 3010)
             {
                 if (jb.MinSalary > 1000)
                 {
                     if (jb.MinSalary == jb.MaxSalary)
                     {
-                        return ret1 + (jb.MinSalary / 1000).ToString("###.#") + "k" + b;
+                        return c + (jb.MinSalary / 1000).ToString("###.#") + "k" + per;
                     }
                     else
-                        return ret1 + (jb.MinSalary / 1000).ToString("###.#") + "k(" + ret1 + (jb.MaxSalary / 1000).ToString("###.#") + "k OTE)";
+                        return c + (jb.MinSalary / 1000).ToString("###.#") + "k(" + c + (jb.MaxSalary / 1000).ToString("###.#") + "k OTE)";
                 }
                 else
                 {
                     if (jb.MinSalary == jb.MaxSalary)
                     {
-                        return ret1 + jb.MinSalary.ToString("##.##") + b;
+                        return c + jb.MinSalary.ToString("##.##") + per;
                     }
                     else
-                        return ret1 + jb.MinSalary.ToString("##.##") + " - " + ret1 + jb.MaxSalary.ToString("##.##") + b;
+                        return c + jb.MinSalary.ToString("##.##") + " - " + c + jb.MaxSalary.ToString("##.##") + per;
                 }
             }
             else
@@ -486,19 +486,19 @@ namespace belreria
             {
                 if (jb.MinSalary == jb.MaxSalary)
                 {
-                    return ret1 + (jb.MinSalary / 1000).ToString("###.#") + "k" + b;
+                    return c + (jb.MinSalary / 1000).ToString("###.#") + "k" + per;
                 }
                 else
-                    return ret1 + (jb.MinSalary / 1000).ToString("###.#") + "k - " + ret1 + (jb.MaxSalary / 1000).ToString("###.#") + "k" + b;
+                    return c + (jb.MinSalary / 1000).ToString("###.#") + "k - " + c + (jb.MaxSalary / 1000).ToString("###.#") + "k" + per;
             }
             else
             {
                 if (jb.MinSalary == jb.MaxSalary)
                 {
-                    return ret1 + jb.MinSalary.ToString("##.##") + b;
+                    return c + jb.MinSalary.ToString("##.##") + per;
                 }
                 else
-                    return ret1 + jb.MinSalary.ToString("##.##") + " - " + ret1 + jb.MaxSalary.ToString("##.##") + b;
+                    return c + jb.MinSalary.ToString("##.##") + " - " + c + jb.MaxSalary.ToString("##.##") + per;
 
             }
         }
