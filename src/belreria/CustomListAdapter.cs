@@ -532,18 +532,18 @@ namespace belreria
             ImageView image = (ImageView)view.FindViewById(Resource.Id.imageView1);
             TextView titletext = view.FindViewById(Resource.Id.textView2) as TextView;
             ImageView im = (ImageView)view.FindViewById(Resource.Id.im);
-            Int32 nn = l.Viewed;
+            Int32 nViewed = l.Viewed;
             if (Vacancies.nAgency != 3246)
             {
-                if (nn == 1) image.SetImageResource(Resource.Drawable.cog_icon);
+                if (nViewed == 1) image.SetImageResource(Resource.Drawable.cog_icon);
                 else
-                if (nn == 2) image.SetImageResource(Resource.Drawable.applied_icon);
+                if (nViewed == 2) image.SetImageResource(Resource.Drawable.applied_icon);
                 else
-                if (nn == 0) image.SetImageResource(Resource.Drawable.unread_icon);
+                if (nViewed == 0) image.SetImageResource(Resource.Drawable.unread_icon);
             }
             if (Vacancies.screen != 0)
             {
-                if (nn == 0)
+                if (nViewed == 0)
                 {
                     if (Vacancies.nAgency == 3079 || Vacancies.nAgency == 3061) image.SetColorFilter(Android.Graphics.Color.Yellow, PorterDuff.Mode.Multiply);
                     else
