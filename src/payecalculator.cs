@@ -351,22 +351,22 @@ namespace belreria
                     }
 
                     int nComma = strHeader.IndexOf(",");
-                    string lstLeft;
-                    string lstRight = "";
+                    string strLeft;
+                    string strRight = "";
                     if (nComma == -1)
                     {
-                        lstLeft = strHeader;
+                        strLeft = strHeader;
                     }
                     else
                     {
-                        lstLeft = strHeader.Substring(0, nComma);
-                        lstRight = strHeader.Substring(nComma + 1);
+                        strLeft = strHeader.Substring(0, nComma);
+                        strRight = strHeader.Substring(nComma + 1);
                     }
 
-                    if (Vacancies.advance && lstLeft == "PAYE") // Umbrella only email
+                    if (Vacancies.advance && strLeft == "PAYE") // Umbrella only email
                         continue;
 
-                    strbody.Append("<b>" + lstLeft + "</b>   <b>" + lstRight + "</b><br/>");
+                    strbody.Append("<b>" + strLeft + "</b>   <b>" + strRight + "</b><br/>");
 
                     foreach (string line in pair.Value)
                     {
@@ -385,37 +385,37 @@ namespace belreria
                         }
 
                         nComma = strHeader.IndexOf(",");
-                        lstRight = "";
+                        strRight = "";
                         if (nComma == -1)
                         {
-                            lstLeft = strHeader;
+                            strLeft = strHeader;
                         }
                         else
                         {
-                            lstLeft = strHeader.Substring(0, nComma);
-                            lstRight = strHeader.Substring(nComma + 1);
+                            strLeft = strHeader.Substring(0, nComma);
+                            strRight = strHeader.Substring(nComma + 1);
                         }
 
                         switch (nLine)
                         {
                             case 0:
                                 {
-                                    strbody.Append(lstLeft + " " + lstRight + "<br/>");
+                                    strbody.Append(strLeft + " " + strRight + "<br/>");
                                 }
                                 break;
                             case 1:
                                 {
-                                    strbody.Append(" " + lstLeft + " " + lstRight + "<br/>");
+                                    strbody.Append(" " + strLeft + " " + strRight + "<br/>");
                                 }
                                 break;
                             case 2:
-                                if (!string.IsNullOrEmpty(lstRight))
+                                if (!string.IsNullOrEmpty(strRight))
                                 {
-                                    strbody.Append("<i>" + lstLeft + "</i> " + lstRight + "<br/>");
+                                    strbody.Append("<i>" + strLeft + "</i> " + strRight + "<br/>");
                                 }
                                 else
                                 {
-                                    strbody.Append("<i>" + lstLeft + "</i><br/>");
+                                    strbody.Append("<i>" + strLeft + "</i><br/>");
                                 }
                                 break;
 
