@@ -267,7 +267,7 @@ namespace belreria
             EditText edittext = FindViewById<EditText>(Resource.Id.editTextRate);
             edittext.Text = Vacancies.Rate;
 
-            View btnedit = (View)FindViewById<ImageButton>(Resource.Id.imgbtnedit);
+            View btnedit = FindViewById<ImageButton>(Resource.Id.imgbtnedit);
             btnedit.Visibility = ViewStates.Gone;
             btnedit.Click += (a, b) =>
             {
