@@ -33,8 +33,8 @@ namespace belreria
 		static EntryElement Address2 = new EntryElement("Address Two", NSUserDefaults.StandardUserDefaults.StringForKey("Address2"),Resource.Layout.entry );
 		static EntryElement Town = new EntryElement("Town", NSUserDefaults.StandardUserDefaults.StringForKey("Town"),Resource.Layout.entry );
 		static EntryElement PostCode = new EntryElement("Post Code", NSUserDefaults.StandardUserDefaults.StringForKey("PostCode"),Resource.Layout.entry );
-		static MonoDroid.Dialog.RadioGroup tl = new MonoDroid.Dialog.RadioGroup("el",NSUserDefaults.StandardUserDefaults.IntForKey("Eligibility"));
-		static MonoDroid.Dialog.RadioGroup se = new MonoDroid.Dialog.RadioGroup("del",NSUserDefaults.StandardUserDefaults.IntForKey("Sector"));
+		static MonoDroid.Dialog.RadioGroup Eligibility = new MonoDroid.Dialog.RadioGroup("el",NSUserDefaults.StandardUserDefaults.IntForKey("Eligibility"));
+		static MonoDroid.Dialog.RadioGroup Sector = new MonoDroid.Dialog.RadioGroup("del",NSUserDefaults.StandardUserDefaults.IntForKey("Sector"));
 
 		void InitializeRoot ()
 		{
@@ -46,7 +46,7 @@ namespace belreria
 					Address2,
 					Town,
 					PostCode,
-					new RootElement("Eligibility",tl)
+					new RootElement("Eligibility",Eligibility)
 					{
 						new Section()
 						{
@@ -55,7 +55,7 @@ namespace belreria
 						    new RadioElement("None of the above","el")
 						},
 					},
-					new RootElement("Sector",se)
+					new RootElement("Sector",Sector)
 					{
 						new Section()
 						{
