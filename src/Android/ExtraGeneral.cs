@@ -31,14 +31,14 @@ namespace belreria
 		protected override void OnPause() {
 			string str = "{", strValue = "";
 
-			foreach (var section in Root.Sections[0])
+			foreach (var element in Root.Sections[0])
 			{
-				string strCap = "txt" + section.Caption.Replace(" ","_");
+				string strCap = "txt" + element.Caption.Replace(" ","_");
 
-				if (section is EntryElement)
-					strValue = ((EntryElement)section).Value;
+				if (element is EntryElement)
+					strValue = ((EntryElement)element).Value;
 				else
-					strValue = ((PickerElement)section).Value;
+					strValue = ((PickerElement)element).Value;
 
 				str += "\"" + strCap + "\":" + JsonConvert.ToString(strValue) + ",";
 			}
@@ -53,14 +53,14 @@ namespace belreria
 		protected override void OnStop() {
 			string str = "{", strValue = "";
 
-			foreach (var section in Root.Sections[0])
+			foreach (var element in Root.Sections[0])
 			{
-				string strCap = "txt" + section.Caption.Replace(" ","_");
+				string strCap = "txt" + element.Caption.Replace(" ","_");
 
-				if (section is EntryElement)
-					strValue = ((EntryElement)section).Value;
+				if (element is EntryElement)
+					strValue = ((EntryElement)element).Value;
 				else
-					strValue = ((PickerElement)section).Value;
+					strValue = ((PickerElement)element).Value;
 				
 				str += "\"" + strCap + "\":" + JsonConvert.ToString(strValue) + ",";
 			}
