@@ -100,11 +100,11 @@ namespace belreria
 				{
 					datamap.extramessage em = JsonConvert.DeserializeObject<datamap.extramessage>(html);
 
-					var stuPatGroups = em.data.Where(p => p.PushedMessage.ThreadID != null)
+					var threads = em.data.Where(p => p.PushedMessage.ThreadID != null)
 						.GroupBy(p => p.PushedMessage.ThreadID,p => p.PushedMessage)
 							.Select(g => new {
-							Message = g.Key,
-							Cars = g.ToList()
+							ThreadID = g.Key,
+							Replies = g.ToList()
 							});
 
 					foreach (var d in em.data) 
@@ -116,11 +116,11 @@ namespace belreria
 
 							try
 							{
-								var st = stuPatGroups.Where(p => p.Message == d.ID).First();
+								var st = threads.Where(p => p.ThreadID == d.ID).First();
 							
 								if (st != null)
 								{
-									foreach (var ad in st.Cars)
+									foreach (var ad in st.Replies)
 									{
 										Element ee1 = new MessageElement(ad.Message.Replace("�","£"), ad.ThreadID.Value,this, ad.ThreadID != null);
 										main.Add (ee1);
