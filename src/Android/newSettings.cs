@@ -116,7 +116,7 @@ namespace belreria
 	[Activity (Label = "", WindowSoftInputMode = Android.Views.SoftInput.StateAlwaysVisible)]			
 	public class newSettings : DialogActivity
 	{
-		List<string> ng;
+		List<string> allUserGroups;
 
 		protected override void OnCreate (Bundle savedInstanceState)
 		{
@@ -128,7 +128,7 @@ namespace belreria
 		{
 			List<datamap.NewCat> lstd = CSObject<datamap.NewCat>.All().ToList();
 
-			ng = new List<string>();
+			allUserGroups = new List<string>();
 
 			foreach (datamap.NewCat d in lstd)
 			{
@@ -140,14 +140,14 @@ namespace belreria
 
 				for (int j = 0; j < Parts.Length; j++)
 				{
-					string ngram = Parts[j];
+					string userGroup = Parts[j];
 
-					if (ng.FindIndex(x => x == ngram) == -1)
-						ng.Add(ngram);
+					if (allUserGroups.FindIndex(x => x == userGroup) == -1)
+						allUserGroups.Add(userGroup);
 				}
 			}
 
-			ng.Sort(delegate (string x,string y)
+			allUserGroups.Sort(delegate (string x,string y)
 			{
 				return(x.CompareTo(y));
 			});
@@ -157,7 +157,7 @@ namespace belreria
 
 			var pre = Android.App.Application.Context.GetSharedPreferences("MyPreferences", FileCreationMode.Private);
 
-			foreach (string str in ng)
+			foreach (string str in allUserGroups)
 			{
 				bool bOn = NSUserDefaults.StandardUserDefaults.BoolForKey(str);
 				if (!pre.Contains(str))
