@@ -206,16 +206,15 @@ namespace belreria
 				return null;
 			}
 
-			double heightratio = (double)dm.WidthPixels / (double)imageBitmap.Width;
-			double sizeh = heightratio;
+			double ratio = (double)dm.WidthPixels / (double)imageBitmap.Width;
 			Bitmap resizedBitmap = null;
 			try {
-				resizedBitmap = Bitmap.CreateScaledBitmap (imageBitmap, (int)(imageBitmap.Width * heightratio), (int)(imageBitmap.Height * sizeh), true);
+				resizedBitmap = Bitmap.CreateScaledBitmap (imageBitmap, (int)(imageBitmap.Width * ratio), (int)(imageBitmap.Height * ratio), true);
 			}
 			catch(Exception) {
 				System.GC.Collect ();
 				try {
-					resizedBitmap = Bitmap.CreateScaledBitmap (imageBitmap, (int)(imageBitmap.Width * heightratio), (int)(imageBitmap.Height * sizeh), true);
+					resizedBitmap = Bitmap.CreateScaledBitmap (imageBitmap, (int)(imageBitmap.Width * ratio), (int)(imageBitmap.Height * ratio), true);
 				}
 				catch (Exception) {
 					resizedBitmap = null;
