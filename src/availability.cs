@@ -227,7 +227,7 @@ namespace belreria
 			currentDialog=dialog;
 	    }
 	    
-	    protected void showCustomDialog(String text, int id = 2) 
+	    protected void showCustomDialog(String text, int id = MESSAGE_DIALOG) 
 	    { 
 			dismissDialog();
 			dialogMessage=text;
