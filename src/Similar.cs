@@ -79,7 +79,7 @@ namespace belreria
 			{
 				view.SetBackgroundDrawable (Vacancies.background);    
 			}else{
-				view.SetBackgroundColor (new Color (Vacancies.WindowColor));										
+				view.SetBackgroundColor (Vacancies.WindowColor);										
 			}      
 			listView.Adapter=listAdapter;
 			listView.ItemClick+=listView_ItemClick;   
