@@ -95,7 +95,7 @@ namespace belreria
 			if (Vacancies.nAgency == 3246)
 				Vacancies.ats = 1;
 
-			TextView text = (TextView)FindViewById<EditText> (Resource.Id.txtSearch);
+			TextView text = FindViewById<EditText> (Resource.Id.txtSearch);
 			text.SetTextColor (Vacancies.TextColor);
 			string strText = text.Text;
 			string strSearch;

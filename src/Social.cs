@@ -46,7 +46,7 @@ namespace belreria
 
         private void setCustomText(ViewGroup layout, int i, int a, String strExtra)
         {
-            if (((View)layout.FindViewById(i)) is TextView)
+            if (layout.FindViewById(i) is TextView)
             {
                 var l = layout.FindViewById(i) as TextView;
                 l.TextSize = 16;
@@ -59,7 +59,7 @@ namespace belreria
 
         private void setCustomText(ViewGroup layout, int i, int a)
         {
-            if (((View)layout.FindViewById(i)) is TextView)
+            if (layout.FindViewById(i) is TextView)
             {
                 var l = (layout.FindViewById(i)) as TextView;
                 if (Vacancies.bPhone == false) l.TextSize = 22;
