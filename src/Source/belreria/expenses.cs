@@ -125,7 +125,7 @@ namespace belreria
                     builder2.Show();
                     return;
                 }
-                TimeSpan ts = DateTime.Now - Vacancies.lasttime; ts = TimeSpan.FromTicks(ts.Ticks);
+                TimeSpan ts = DateTime.Now - Vacancies.lasttime;
                 if (ts.TotalSeconds > 30) 
                     Vacancies.ExpenseClaim.ClaimDetails.bConfirmed = false;
                 if (!Vacancies.ExpenseClaim.ClaimDetails.IsConfirmed())
