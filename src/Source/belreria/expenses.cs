@@ -282,9 +282,9 @@ namespace belreria
 
         private void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var selectedCarData = Ea.GetItemAtPosition(e.Position);
-            Vacancies.ExpenseCatID = selectedCarData._nSection;
-            Vacancies.ExpenseRow = selectedCarData._nRow;
+            var selectedExpense = Ea.GetItemAtPosition(e.Position);
+            Vacancies.ExpenseCatID = selectedExpense._nSection;
+            Vacancies.ExpenseRow = selectedExpense._nRow;
             Intent intent = new Intent(this, typeof(ExpenseView));
             intent.PutExtra("bEdit", true);
             StartActivityForResult(intent, 0);
