@@ -449,9 +449,8 @@ namespace belreria
             {
                 convertView = _activity.LayoutInflater.Inflate(Resource.Layout.expenseheaderrow, null);
             }
-            string txtString = groupText;
             TextView txtView = convertView.FindViewById<TextView>(Resource.Id.textView);
-            txtView.SetText(txtString, TextView.BufferType.Normal);
+            txtView.SetText(groupText, TextView.BufferType.Normal);
             return convertView;
         }
 
