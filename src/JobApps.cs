@@ -20,7 +20,7 @@ namespace belreria
 		string dialogMessage;
 		protected const int MESSAGE_DIALOG = 2;
 		JobListAdapter2 listAdapter = null;
-		QueryResult[] koop;
+		QueryResult[] results;
 
 		protected override Dialog OnCreateDialog(int id)
 		{
@@ -86,14 +86,14 @@ namespace belreria
 			{
 				datamap.statusresult status = Newtonsoft.Json.JsonConvert.DeserializeObject<datamap.statusresult>(Json);
 				Vacancies.status = status;
-				koop = new QueryResult[status.data != null ? status.data.Count : 0];
+				results = new QueryResult[status.data != null ? status.data.Count : 0];
 				var n = 0;
 				if (status.data != null && status.data.Count > 0)
 				{
 					foreach (var z in status.data)
 					{
-						koop[n] = new QueryResult();
-						koop[n++].JobID = z.JOBID;
+						results[n] = new QueryResult();
+						results[n++].JobID = z.JOBID;
 					}
 				}
 			}
@@ -108,10 +108,10 @@ namespace belreria
 				return;
 			}
 
-			if (koop == null)
+			if (results == null)
 			{
 				setup ();
-				listAdapter.items = koop;
+				listAdapter.items = results;
 				listAdapter.NotifyDataSetChanged ();
 			}
 		}
@@ -126,7 +126,7 @@ namespace belreria
 
 			setup();
 
-			listAdapter = new JobListAdapter2 (this, koop);
+			listAdapter = new JobListAdapter2 (this, results);
 
 			ListView listView = FindViewById<ListView> (Resource.Id.listView1);
 			if (Vacancies.bTableViews)
@@ -143,7 +143,7 @@ namespace belreria
 			}
 			listView.Adapter = listAdapter;
 			listView.ItemClick += new EventHandler<AdapterView.ItemClickEventArgs> (listView_ItemClick);
-			listAdapter.items = koop;
+			listAdapter.items = results;
 			listAdapter.NotifyDataSetChanged ();
 		}
 		void listView_ItemClick (object sender, AdapterView.ItemClickEventArgs e)

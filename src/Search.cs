@@ -16,7 +16,7 @@ namespace belreria
 	public class search : ActivityA
 	{
 		JobListAdapter2 listAdapter = null;
-		QueryResult[] koop;
+		QueryResult[] results;
 
 		string makesearch (string strSearch)
 		{
@@ -117,8 +117,8 @@ namespace belreria
 				+ " having count(attributeId)={0}) order by job.Viewed,job.date DESC", Vacancies.ats, strSearch);
 
 
-			koop = CSDatabase.RunQuery<QueryResult> (strsql);
-			if (koop.Length == 0)
+			results = CSDatabase.RunQuery<QueryResult> (strsql);
+			if (results.Length == 0)
 			{
 				strSearch = makesearch (strText.Replace (" ", " and "));
 
@@ -135,9 +135,9 @@ namespace belreria
 					+ "on job.JobID = catjobs.jobid WHERE attribute.AgencyID ="+Vacancies.nAgency+" and AttributeItem.Visible = 1 and jobcat.Visible = 1 " + " and ({1}))" + " group by jobid "
 					+ " having count(attributeId)={0}) order by job.Viewed,job.date DESC", Vacancies.ats, strSearch);
 
-				koop = CSDatabase.RunQuery<QueryResult> (strsql);
+				results = CSDatabase.RunQuery<QueryResult> (strsql);
 
-				if (koop.Length == 0)
+				if (results.Length == 0)
 				{
 					strSearch = makesearch (strText.Replace (" ", " or "));
 
@@ -154,10 +154,10 @@ namespace belreria
 						+ "on job.JobID = catjobs.jobid WHERE attribute.AgencyID ="+Vacancies.nAgency+" and AttributeItem.Visible = 1 and jobcat.Visible = 1 " + " and ({1}))" + " group by jobid "
 						+ " having count(attributeId)={0}) order by job.Viewed,job.date DESC", Vacancies.ats, strSearch);
 
-					koop = CSDatabase.RunQuery<QueryResult> (strsql);
+					results = CSDatabase.RunQuery<QueryResult> (strsql);
 				}
 			}
-			listAdapter.items = koop;
+			listAdapter.items = results;
 			listAdapter.NotifyDataSetChanged ();
 		}
 		protected override void OnCreate (Bundle bundle)
@@ -206,9 +206,9 @@ namespace belreria
 				+ "on job.JobID = catjobs.jobid WHERE attribute.AgencyID ="+Vacancies.nAgency+" and AttributeItem.Visible = 1 and jobcat.Visible = 1)" + " group by jobid "
 				+ " having count(attributeId)={0}) order by job.Viewed,job.date DESC", Vacancies.ats);
 
-			koop = CSDatabase.RunQuery<QueryResult> (strsql);
+			results = CSDatabase.RunQuery<QueryResult> (strsql);
 
-			listAdapter = new JobListAdapter2 (this, koop);
+			listAdapter = new JobListAdapter2 (this, results);
 
 			ListView listView = FindViewById<ListView> (Resource.Id.listView1);
 			if (Vacancies.bTableViews)

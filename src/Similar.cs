@@ -19,7 +19,7 @@ namespace belreria
 	public class Similar : ActivityA
 	{
 		JobListAdapter2 listAdapter; 
-		datamap.QueryResult[] koop;
+		datamap.QueryResult[] results;
 		string strLinked;
 
 
@@ -49,9 +49,9 @@ namespace belreria
       	public void DoSearch()
       	{
 			string strSQL = "select distinct job.JobID from job  where  " + strLinked + " order by job.date DESC ";
-			koop = CSDatabase.RunQuery<datamap.QueryResult>( strSQL );
+			results = CSDatabase.RunQuery<datamap.QueryResult>( strSQL );
 			
-			listAdapter.items =koop;
+			listAdapter.items =results;
 			listAdapter.NotifyDataSetChanged();
       	}
             protected override void OnCreate(Bundle bundle)
@@ -68,8 +68,8 @@ namespace belreria
 			
 			strLinked = Vacancies.strLinked;
 			string strSQL = "select distinct job.JobID from job  where  " + Vacancies.strLinked + " order by job.date DESC ";
-			koop = CSDatabase.RunQuery<datamap.QueryResult>( strSQL );
-			listAdapter = new JobListAdapter2(this, koop);
+			results = CSDatabase.RunQuery<datamap.QueryResult>( strSQL );
+			listAdapter = new JobListAdapter2(this, results);
 			ListView listView=FindViewById<ListView>(Resource.Id.MyRecyclerView);
 			if (Vacancies.bTableViews)
 			{

@@ -20,7 +20,7 @@ namespace belreria
 		ViewGroup view;
 		ListView listView;
 		JobCat cat;
-		QueryResult[] koop;
+		QueryResult[] results;
 		public override bool OnCreateOptionsMenu(IMenu menu)
 		{
 			Vacancies.Menus(menu);
@@ -65,8 +65,8 @@ namespace belreria
 			base.OnCreate(bundle);
 			view = (ViewGroup)Window.PeekDecorView();
 			string sql = string.Format("select JobID from job,agency where agency.agencyid =" + Vacancies.nAgency.ToString() + "  and ((agency.JobtypeSetting & job.jobtype ) = job.jobtype) and " + Vacancies.Salary() + " jobid in (select jobid from (SELECT distinct catjobs.jobid,Attribute.AttributeId  FROM catjobs  inner join attribjob on attribjob.jobid = catjobs.jobid inner join AttributeItem on attributeItem.AttributeItemId = attribjob.AttributeItemId  inner join Attribute on attribute.AttributeID = AttributeItem.AttributeID  WHERE   attribute.AgencyID =" + Vacancies.nAgency.ToString() + " and catjobs.catid = {0} and AttributeItem.Visible = 1 ) group by jobid  having count(attributeId)={1}) order by job.Viewed,job.date DESC", Vacancies.CatID, Vacancies.ats);
-			koop = CSDatabase.RunQuery<QueryResult>(sql);
-			listAdapter = new JobListAdapter2(this, koop);
+			results = CSDatabase.RunQuery<QueryResult>(sql);
+			listAdapter = new JobListAdapter2(this, results);
 
 			listView = FindViewById<ListView>(Resource.Id.listJobs);
 			if (Vacancies.bTableViews) {

@@ -24,7 +24,7 @@ namespace belreria
 	
 
 		private JobListAdapter2 listAdapter;	
-		private datamap.QueryResult[] koop;
+		private datamap.QueryResult[] results;
 
 
 		public override bool OnCreateOptionsMenu (IMenu menu)
@@ -52,11 +52,11 @@ namespace belreria
 			if (Vacancies.nAgency == 3168)
 				s = "Favorite";
 
-			koop= Vici.CoolStorage.CSDatabase.RunQuery<datamap.QueryResult>(strFavs);
+			results= Vici.CoolStorage.CSDatabase.RunQuery<datamap.QueryResult>(strFavs);
 		
 		
 			bool bNone = false;
-			if (koop == null || koop.Length == 0)
+			if (results == null || results.Length == 0)
 				bNone = true;
 		
 			if (bNone)
@@ -69,7 +69,7 @@ namespace belreria
 				});
 		
 
-			listAdapter.items=koop;
+			listAdapter.items=results;
 			listAdapter.NotifyDataSetChanged ();
 
 		}
@@ -85,7 +85,7 @@ namespace belreria
 				Caption = "Favorites";
 			base.OnCreate (bundle); 	
 
-			listAdapter = new JobListAdapter2(this, koop);
+			listAdapter = new JobListAdapter2(this, results);
 			var listView = FindViewById<ListView>(Resource.Id.listView1);
 
 			if (Vacancies.bTableViews)
