@@ -7,7 +7,7 @@ using datamap;
 using Newtonsoft.Json;
 
 using Vici.CoolStorage;
-using tallarix = connex;
+using connex;
 using Android.Content;
 
 using Android.App;
@@ -70,8 +70,8 @@ namespace belreria
 		private void Update()
 		{
 			if (Vacancies.BookingID != -1) {
-				List<tallarix.Event> l = new List<tallarix.Event> ();
-				tallarix.Event e = Vacancies.bookings.Events [(int)Vacancies.BookingID];
+				List<Event> l = new List<Event> ();
+				Event e = Vacancies.bookings.Events [Vacancies.BookingID];
 				l.Add (e);
 				this.listAdapter = new BookingViewListAdapter(this, l);
 			}
@@ -91,8 +91,8 @@ namespace belreria
 			view = (ViewGroup)Window.PeekDecorView ();
 
 			if (Vacancies.BookingID != -1) {
-				List<tallarix.Event> l = new List<tallarix.Event> ();
-				tallarix.Event e = Vacancies.bookings.Events [(int)Vacancies.BookingID];
+				List<Event> l = new List<Event> ();
+				Event e = Vacancies.bookings.Events [Vacancies.BookingID];
 				l.Add (e);
 				this.listAdapter = new BookingViewListAdapter(this, l);
 			}
