@@ -51,7 +51,7 @@ namespace belreria
             else
                 view.SetBackgroundColor(Vacancies.WindowColor);
             citizenship cp = null;
-			List<citizenship> james = new List<citizenship>();
+			List<citizenship> countries = new List<citizenship>();
 			System.IO.StreamReader sr = new System.IO.StreamReader(Assets.Open("ISO-3166-alpha2.en.json"));
 			while(!sr.EndOfStream)
 			{
@@ -61,10 +61,10 @@ namespace belreria
                 cp = new citizenship(strLine.Substring(nPos + 1), strValue, strValue == vx.strCit );
 				if(strValue == vx.strCit)
 					last = cp;
-				james.Add(cp);
+				countries.Add(cp);
 			}
 			sr.Close();
-            listAdapter = new CitizenListAdapter(this, james);
+            listAdapter = new CitizenListAdapter(this, countries);
 			listView.Adapter = listAdapter;
             listView.ItemClick += listView_ItemClick;
 		}
