@@ -50,12 +50,12 @@ namespace belreria
 			}
 
 			var result = new DBChooser.Result (data);
-			var path = result.Name;
+			var name = result.Name;
 			var Url= result.Link.ToString ();
 
 			if (String.IsNullOrEmpty(Vacancies.uploadWeb2 (Vacancies.strDropFile+"?Agency=" + Vacancies.nAgency.ToString ()+"&type=" +Vacancies.documenttype.ToString (),
 				new string[] {"data","name","GUID"}, 
-				new string [] { Url,path, Vacancies.strGUID},true))) {
+				new string [] { Url,name, Vacancies.strGUID},true))) {
 				Toast t = Toast.MakeText (this,"Unable to connect.   Please try again when you have a stable internet connection.",ToastLength.Long);
 				t.SetGravity (GravityFlags.Center, 0, 0);
 				t.Show ();
@@ -133,8 +133,8 @@ namespace belreria
 
 
 			string strData = "";
-			string fileName = (_dir ?? Android.OS.Environment.ExternalStorageDirectory).AbsolutePath;
-			bool bDrowningInAgency = false;
+			string folder = (_dir ?? Android.OS.Environment.ExternalStorageDirectory).AbsolutePath;
+			bool bAgencyTypes = false;
 
 			strData=Vacancies.GetWeb(Vacancies.strAPI+Vacancies.nAgency.ToString ()+"&Request=docgroup&GUID="+Vacancies.strGUID,null,false);
 			DocGroupResult dgr = null;
@@ -143,12 +143,12 @@ namespace belreria
 			}
 			if ((dgr != null) && (dgr.data == null)) {
 				strData=Vacancies.GetWeb(Vacancies.strAPI+Vacancies.nAgency.ToString ()+"&Request=doctypes",null,false);
-				bDrowningInAgency = true;
+				bAgencyTypes = true;
 			}
 
 			if ((!String.IsNullOrEmpty (strData))) {
 				List<Section> typeList = new List<Section> ();
-				if (bDrowningInAgency) {
+				if (bAgencyTypes) {
 					doctyperesult dtr = JsonConvert.DeserializeObject<doctyperesult> (strData);
 					foreach (doctype dt in dtr.data) {
 						Section t = new Section ("") {};
@@ -171,7 +171,7 @@ namespace belreria
 						myTick tx = (myTick)(t.Elements [0]);
 						document[] q = dr.data.Where (f => f.type == tx.value).ToArray ();
 						for (int j = 0; j < q.Length; j++) {
-							t.Add (new MyDocumentElement (q [j].size, q [j].name, q [j].ID, Path.Combine (fileName, q [j].filename), this));
+							t.Add (new MyDocumentElement (q [j].size, q [j].name, q [j].ID, Path.Combine (folder, q [j].filename), this));
 						}
 						if (Vacancies.nAgency != 3168) {
 							root.Add (t);
