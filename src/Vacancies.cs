@@ -176,8 +176,7 @@ namespace belreria
 
 		public CVItem GetItemAtPosition(int position)
 		{
-			CVItem item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 
@@ -289,8 +288,7 @@ namespace belreria
 
 		public Event GetItemAtPosition(int position)
 		{
-			Event item = items[position];
-			return item;
+			return items[position];
 		}
 	}	
 
@@ -381,8 +379,7 @@ namespace belreria
 
 		public Event GetItemAtPosition(int position)
 		{
-			Event item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 
@@ -448,8 +445,7 @@ namespace belreria
 
 		public ExpenseEx GetItemAtPosition(int position)
 		{
-			ExpenseEx item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 
@@ -515,8 +511,7 @@ namespace belreria
 
 		public Receipt GetItemAtPosition(int position)
 		{
-			Receipt item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 
@@ -588,8 +583,7 @@ namespace belreria
 
 		public citizenship GetItemAtPosition(int position)
 		{
-			citizenship item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 
@@ -650,8 +644,7 @@ namespace belreria
 
 		public AttributeItem GetItemAtPosition(int position)
 		{
-			AttributeItem item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 
@@ -724,8 +717,7 @@ namespace belreria
 
 		public Industry GetItemAtPosition(int position)
 		{
-			Industry item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 
@@ -790,8 +782,7 @@ namespace belreria
 
 		public JobCat GetItemAtPosition(int position)
 		{
-			JobCat item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 
@@ -879,8 +870,7 @@ namespace belreria
 
 		public filter GetItemAtPosition(int position)
 		{
-			filter item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 
@@ -964,8 +954,7 @@ namespace belreria
 
 		public jobtype GetItemAtPosition(int position)
 		{
-			jobtype item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 
@@ -1054,8 +1043,7 @@ namespace belreria
 
 		public NewStory GetItemAtPosition(int position)
 		{
-			NewStory item = items[position];
-			return item;
+			return items[position];
 		}
 	}
 

@@ -293,8 +293,7 @@ namespace belreria
 			{
 				foreach (datamap.CV m in Vacancies.myCV.data)
 				{
-					datamap.CV m1 = m;
-					CVItems.Add(new CVItem(m1.name, m1.ID));
+					CVItems.Add(new CVItem(m.name, m.ID));
 				}	
 			}                
 			listAdapter = new CVListAdapter(this, CVItems, bMode);
