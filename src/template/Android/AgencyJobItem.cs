@@ -221,7 +221,7 @@ namespace belreria
 
 				Vacancies.strLinked = strL;
 
-				int sc = (int)CSDatabase.GetScalar<int>("select Count(job.JobID) from job  where  " + strL);
+				int sc = CSDatabase.GetScalar<int>("select Count(job.JobID) from job  where  " + strL);
 
 
 				if (sc == 0)
@@ -274,7 +274,7 @@ namespace belreria
 			if (Vacancies.nAgency == 3246)
 			{
 				string typ = "Long Term Contract";
-				if (item.JobType != (Int32)1)
+				if (item.JobType != 1)
 					typ = "Permanent";
 
 				youTube = "<font face=\"" + f + "\"><p><b>" + item.Title + "</b><br/>" + item.Location + "<br/>" + typ + "<br/>" + "<font color='blue'>" + getsalary(item) + "</font>" + "<hr/>#" + item.Reference.Substring(0, item.Reference.IndexOf('!'))+ "<br/>" + item.Date.ToString("MMMM dd, yyyy") + "</p></font>";
@@ -800,7 +800,7 @@ namespace belreria
 										{
 											foreach (retap r in srr.data)
 											{
-												int nID = (int)CSDatabase.GetScalar<int>(string.Format("select jobid from job where JobID='{0}'", r.JOBID.ToString()));
+												int nID = CSDatabase.GetScalar<int>(string.Format("select jobid from job where JobID='{0}'", r.JOBID.ToString()));
 												r.JOBID = nID;
 											}
 
@@ -1038,7 +1038,7 @@ namespace belreria
 
 										if ((srr.data != null) && (srr.data.Count > 0)) {
 											foreach (retap r in srr.data) {
-												int nID = (int)CSDatabase.GetScalar<int> (string.Format ("select jobid from job where JobID='{0}'",r.JOBID.ToString()));
+												int nID = CSDatabase.GetScalar<int> (string.Format ("select jobid from job where JobID='{0}'",r.JOBID.ToString()));
 												r.JOBID = nID;
 											}
 
@@ -1234,7 +1234,7 @@ namespace belreria
 									if (srr.errorCode == 0) {
 										if ((srr.data != null) && (srr.data.Count > 0)) {
 											foreach (retap r in srr.data) {
-												int nID = (int)CSDatabase.GetScalar<int> (string.Format ("select jobid from job where JobID={0}",r.JOBID.ToString()));
+												int nID = CSDatabase.GetScalar<int> (string.Format ("select jobid from job where JobID={0}",r.JOBID.ToString()));
 												r.JOBID = nID;
 											}
 
