@@ -1264,7 +1264,7 @@ namespace belreria
 					}
 				});
 				return n.Create();
-			case 2:
+			case MESSAGE_DIALOG:
 				AlertDialog.Builder ml = new AlertDialog.Builder (this);
 				ml.SetMessage ("                                 ");
 				ml.SetPositiveButton (Resource.String.ok, delegate {
