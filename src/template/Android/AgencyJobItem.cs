@@ -266,10 +266,10 @@ namespace belreria
 				f = "face='Lato'";
 			}
 
-			string youTube = "";
+			string header = "";
 
 			if (Vacancies.nAgency == 3139)
-				youTube = "<img src='LatestJobs.jpg' Width='100%'/>";
+				header = "<img src='LatestJobs.jpg' Width='100%'/>";
 
 			if (Vacancies.nAgency == 3246)
 			{
@@ -277,7 +277,7 @@ namespace belreria
 				if (item.JobType != 1)
 					typ = "Permanent";
 
-				youTube = "<font face=\"" + f + "\"><p><b>" + item.Title + "</b><br/>" + item.Location + "<br/>" + typ + "<br/>" + "<font color='blue'>" + getsalary(item) + "</font>" + "<hr/>#" + item.Reference.Substring(0, item.Reference.IndexOf('!'))+ "<br/>" + item.Date.ToString("MMMM dd, yyyy") + "</p></font>";
+				header = "<font face=\"" + f + "\"><p><b>" + item.Title + "</b><br/>" + item.Location + "<br/>" + typ + "<br/>" + "<font color='blue'>" + getsalary(item) + "</font>" + "<hr/>#" + item.Reference.Substring(0, item.Reference.IndexOf('!'))+ "<br/>" + item.Date.ToString("MMMM dd, yyyy") + "</p></font>";
 
 
 				string addstr = "<div style ='position: relative; left:-5px'><center>";
@@ -292,7 +292,7 @@ namespace belreria
 				body = body + addstr;
 			}
 
-			webItem.LoadDataWithBaseURL("file:///android_asset/", youTube + st + "<font " + f + " color='#" + Vacancies.TextColor.ToArgb().ToString("x").ToUpper().Substring(2) + "'>" + body + "</font>", "text/html", "utf-8", "");
+			webItem.LoadDataWithBaseURL("file:///android_asset/", header + st + "<font " + f + " color='#" + Vacancies.TextColor.ToArgb().ToString("x").ToUpper().Substring(2) + "'>" + body + "</font>", "text/html", "utf-8", "");
 
 			if (Vacancies.nAgency != 3246)
 			{
