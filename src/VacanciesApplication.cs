@@ -38,7 +38,7 @@ namespace belreria
 		public static Color TitleColor, TintColor, WindowColorA, MenuColor, WindowColor, TextColor, HeadlineColor, ButtonColor;
 		public static string dropboxAppKey, agency_guid, Token, Twitter, strGUID, DeviceId, strPhoneNo, strPassword, strCitizen, strCitvalue, strExtra;
 		public static string strAPI, strApp, strPath, strProdUrl, strProduction, strDrop, strDropFile, strBookings, dropurl;
-		public static string strJobRef, AppID, strMessage, strLinked, Rate, current, Category;
+		public static string strJobRef, AppID, strMessage, strLinked, Rate, currency, Category;
 		public static string[] strIndustry = new string[0];
 		public static DateTime ExpenseDate = DateTime.Today, lasttime;
 		public static datamap.ExpenseClaim ExpenseClaim;

@@ -450,7 +450,7 @@ namespace belreria
             else if (jb.CurrCode == "ANG") c = "ƒ";
             else if (jb.CurrCode == "RUB") c = "руб";
             if (string.IsNullOrEmpty(c)) c = jb.CurrCode.ToLower();
-            Vacancies.current = c;
+            Vacancies.currency = c;
             if (jb.MaxSalary == 0.0m)
             {
                 if (Vacancies.bNeg) return c + "Neg";

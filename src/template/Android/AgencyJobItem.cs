@@ -65,7 +65,7 @@ namespace belreria
 			if(String.IsNullOrEmpty(c))
 				c = jb.CurrCode.ToLower();
 
-			Vacancies.current = c;
+			Vacancies.currency = c;
 
 			if (jb.MaxSalary == 0)
 			{
